@@ -241,11 +241,11 @@ namespace TalteFen
         private void FrmKontPrijJedenKS_Load(object sender, System.EventArgs e)
         {
             int nErr = 0;
-            string szRetBuf, szRetBuf1, szRetBuf2, szRetBuf3, szRetBuf4;
-            int nRetIDTask;
-            double fRetMnozstvi;
-            string szRetSarze;
-            double fRetMnozstviVBaleni;
+            string szRetBuf = "", szRetBuf1 = "", szRetBuf2 = "", szRetBuf3 = "", szRetBuf4 = "";
+            int nRetIDTask = 0;
+            double fRetMnozstvi = 0;
+            string szRetSarze = "";
+            double fRetMnozstviVBaleni = 0;
             int nRetIDCisBaleni = 0, nRetIDCteckaPrijemKont = 0, nRetIDPaletaPol = 0;
 
             try
@@ -265,8 +265,8 @@ namespace TalteFen
                 dsBaleni = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "",
                                                   0, 0, "", "", "", "", 0,
                                                   20, 1, 0, "", 0,
-                                                  out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni,
-                                                  out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                  ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni,
+                                                  ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                 if (nErr != 0)
                 {
                     MessageBox.Show(cisChyba.GetErrText(nErr));
@@ -405,8 +405,8 @@ namespace TalteFen
                     eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "",
                  0, 0, "", m_szPaleta, "", "", 0,
                  2, 1, 0, "", idCisBaleni,
-                 out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni,
-                 out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                 ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni,
+                 ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
 
                     lblInfo.Text = szRetBuf;
 
@@ -454,9 +454,9 @@ namespace TalteFen
 
                     _dsParametry = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, "",
                                                                              m_szPaleta, "", txtCislo.Text, 0, 1, 1, 0, "", 0,
-                                                                             out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4,
-                                                                             out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni, out nRetIDPaletaPol,
-                                                                             out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                                             ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4,
+                                                                             ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni, ref nRetIDPaletaPol,
+                                                                             ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
 
                     lblInfo.Text = szRetBuf;
                     DialogResult pressBtn = DialogResult.Abort;
@@ -474,9 +474,9 @@ namespace TalteFen
                             {
                                 _dsParametry = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, "",
                                                                                              m_szPaleta, "", txtCislo.Text, 0, 1, 2, m_IDCteckaPrijemKont, "", 0,
-                                                                                             out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4,
-                                                                                             out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni, out nRetIDPaletaPol,
-                                                                                             out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                                                             ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4,
+                                                                                             ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni, ref nRetIDPaletaPol,
+                                                                                             ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                                 // If the repeated lookup fails, the form is cleared. The code
                                 // still goes on, because pressBtn is Yes and the booking condition
                                 // below still holds.
@@ -547,8 +547,8 @@ namespace TalteFen
                         // lookup, or the row returned after error 3.
                         eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, nMnozstvi, nMnozstviVBaleni, m_szSarze,
                         txtPaleta.Text, m_nSarze.ToString(), txtCislo.Text, 0, 3, 1, m_IDCteckaPrijemKont, "", idCisBaleni,
-                        out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze,
-                        out fRetMnozstviVBaleni, out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                        ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze,
+                        ref fRetMnozstviVBaleni, ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                         lblInfo.Text = szRetBuf;
 
                         // On success the form is cleared for the next item. ClearForm also empties
@@ -636,8 +636,8 @@ namespace TalteFen
                 int nRetIDCteckaPrijemKont = 0, nRetIDCisBaleni = 0, nRetIDPaletaPol = 0;
                 eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, nMnozstviVBaleni, nMnozstvi, "",
                                                           "", "", "", 0, 15, 0, 0, "", 0,
-                                                          out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni,
-                                                          out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                          ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni,
+                                                          ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                 lblInfo.Text = szRetBuf;
                 if (nErr != 0)
                 {
@@ -690,9 +690,9 @@ namespace TalteFen
                 dsCteckaExped = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, 
                                                           txtZbozi.Text, txtPaleta.Text, "", txtCislo.Text, 0,
                                                           11, 1, 0, "", 0,
-                                                          out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3,
-                                                          out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni,
-                                                          out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                          ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3,
+                                                          ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni,
+                                                          ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                 if (nErr != 0)
                 {
                     MessageBox.Show(cisChyba.GetErrText(nErr));
@@ -774,9 +774,9 @@ namespace TalteFen
                 {
                     eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, nMnozstviVBaleni, nMnozstvi, "",
                                                                   "", "", "", 0, 4, 3, 0, "", 0,
-                                                                  out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4,
-                                                                  out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni, out nRetIDPaletaPol,
-                                                                  out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                                  ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4,
+                                                                  ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni, ref nRetIDPaletaPol,
+                                                                  ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                     lblInfo.Text = szRetBuf;
 
                     if (nErr == 96)
@@ -787,8 +787,8 @@ namespace TalteFen
                         {
                             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", 0, 0, "",
                             "", "", "", 0, 9, 3, 0, "", 0,
-                            out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze,
-                            out fRetMnozstviVBaleni, out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                            ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze,
+                            ref fRetMnozstviVBaleni, ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
 
                             lblInfo.Text = szRetBuf;
 
@@ -841,8 +841,8 @@ namespace TalteFen
                 int nRetIDCteckaPrijemKont = 0, nRetIDCisBaleni = 0, nRetIDPaletaPol = 0;
                 eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, "",
                                                          "", "", "", 0, 5, 2, 0, "", 0,
-                                                         out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni,
-                                                         out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                         ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni,
+                                                         ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                 lblInfo.Text = szRetBuf;
                 if (nErr == 0)
                 {
@@ -1025,8 +1025,8 @@ namespace TalteFen
                 {
                     eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, pocetJednotek, pocetBaleni,
                     m_szSarze, txtPaleta.Text, m_nSarze.ToString(), txtCislo.Text, 0, 3, 1, m_IDCteckaPrijemKont, "", idCisBaleni,
-                    out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze,
-                    out fRetMnozstviVBaleni, out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                    ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze,
+                    ref fRetMnozstviVBaleni, ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
 
                     lblInfo.Text = szRetBuf;
 
@@ -1091,9 +1091,9 @@ namespace TalteFen
 
                     _dsParametry = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, "",
                                                                              m_szPaleta, "", txtCislo.Text, 0, 1, 1, 0, "", 0,
-                                                                             out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4,
-                                                                             out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni, out nRetIDPaletaPol,
-                                                                             out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                                             ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4,
+                                                                             ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni, ref nRetIDPaletaPol,
+                                                                             ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
 
                     lblInfo.Text = szRetBuf;
                     DialogResult pressBtn = DialogResult.Abort;
@@ -1108,9 +1108,9 @@ namespace TalteFen
                             {
                                 _dsParametry = eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, 0, 0, "",
                                                                                              m_szPaleta, "", txtCislo.Text, 0, 1, 2, m_IDCteckaPrijemKont, "", 0,
-                                                                                             out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4,
-                                                                                             out fRetMnozstvi, out szRetSarze, out fRetMnozstviVBaleni, out nRetIDPaletaPol,
-                                                                                             out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                                                                                             ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4,
+                                                                                             ref fRetMnozstvi, ref szRetSarze, ref fRetMnozstviVBaleni, ref nRetIDPaletaPol,
+                                                                                             ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                                 if (nErr != 0)
                                 {
                                     MessageBox.Show(cisChyba.GetErrText(nErr));
@@ -1167,8 +1167,8 @@ namespace TalteFen
 
                         eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, nMnozstvi, nMnozstviVBaleni,
                             m_szSarze, txtPaleta.Text, m_nSarze.ToString(), txtCislo.Text, 0, 3, 1, m_IDCteckaPrijemKont, "", idCisBaleni,
-                            out szRetBuf, out szRetBuf1, out szRetBuf2, out szRetBuf3, out nRetIDTask, out szRetBuf4, out fRetMnozstvi, out szRetSarze,
-                            out fRetMnozstviVBaleni, out nRetIDPaletaPol, out nRetIDCisBaleni, out nRetIDCteckaPrijemKont, out nErr);
+                            ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze,
+                            ref fRetMnozstviVBaleni, ref nRetIDPaletaPol, ref nRetIDCisBaleni, ref nRetIDCteckaPrijemKont, ref nErr);
                         lblInfo.Text = szRetBuf;
 
                         if (nErr == 0)

@@ -501,6 +501,8 @@ namespace TalteFen
       get { return m_nIDTask; }
       set { m_nIDTask = value; }
     }
+    // Výdejka, kterou otevřela kontrola výdejky (FrmKontVydejka).
+    public int nIDVydejka { get; set; }
     public CisChyba cisChyba
     {
       get { return m_cisChyba; }

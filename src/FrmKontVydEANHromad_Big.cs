@@ -547,7 +547,9 @@ namespace TalteFen
 		{
 			get { return m_nIDTask;}
 			set { m_nIDTask = value;}
-		}		
+		}
+		// Výdejka, kterou otevřela kontrola výdejky (FrmKontVydejka).
+		public int nIDVydejka { get; set; }		
 
 		public CisChyba cisChyba 
 		{

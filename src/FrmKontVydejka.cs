@@ -280,7 +280,7 @@ namespace TalteFen
                 // is handled by one form only.
                 UnRegisterEventScanner();
 
-                FrmKont_One_Vydejka frm = new FrmKont_One_Vydejka(_scanner, eanKusWS, terminalWS);
+                FrmKontVydEANHromad frm = new FrmKontVydEANHromad(_scanner, eanKusWS, terminalWS);
                 frm.szUser = szUser;
                 frm.szSluzba = szSluzba;
                 frm.szHeslo = szHeslo;

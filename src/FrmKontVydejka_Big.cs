@@ -298,7 +298,7 @@ namespace TalteFen
 				// its scans do not also trigger validation here, and it is attached again once
 				// that form returns.
 				this.UnRegisterEventScanner();
-                FrmKont_One_Vydejka_Big frm = new FrmKont_One_Vydejka_Big(this._scanner, this.eanKusWS, this.terminalWS);
+                FrmKontVydEANHromad_Big frm = new FrmKontVydEANHromad_Big(this._scanner, this.eanKusWS, this.terminalWS);
 				frm.szUser = this.szUser;
 				frm.szSluzba = this.szSluzba;
 				frm.szHeslo = this.szHeslo;

@@ -357,7 +357,7 @@ namespace TalteFen
                         _scanner.ErrorBeep();
                         // The error text comes from m_cisChyba, which exists only once Load has
                         // run.
-                        DevTerminal.Library.MessageBox.Show(m_cisChyba.GetErrText(nErr));
+                        System.Windows.Forms.MessageBox.Show(m_cisChyba.GetErrText(nErr));
                         // vycisti pole
                         ClearForm();
                         // prejdi do pole
@@ -368,13 +368,13 @@ namespace TalteFen
 
             catch (Exception ex)
             {
-                DevTerminal.Library.MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
                 System.Windows.Forms.MessageBoxButtons msgButton = System.Windows.Forms.MessageBoxButtons.OK;
                 // Any exception is shown twice: first as its own message, then as a
                 // lost-connection notice.
-                DialogResult dlgResult = DevTerminal.Library.MessageBox.Show("Není signál. "
+                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show("Není signál. "
                     + "Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", msgButton,
-                    DevTerminal.Library.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                    System.Windows.Forms.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
             }
             finally
             {
@@ -463,7 +463,7 @@ namespace TalteFen
             {
                 // vyhod chybu 
                 _scanner.ErrorBeep();
-                DevTerminal.Library.MessageBox.Show(m_cisChyba.GetErrText(nErr));
+                System.Windows.Forms.MessageBox.Show(m_cisChyba.GetErrText(nErr));
                 // vycisti pole
                 ClearForm();
                 // prejdi do pole
@@ -611,7 +611,7 @@ namespace TalteFen
                     // zobrez chybu
 
                     _scanner.ErrorBeep();
-                    DevTerminal.Library.MessageBox.Show(m_cisChyba.GetErrText(nErr));
+                    System.Windows.Forms.MessageBox.Show(m_cisChyba.GetErrText(nErr));
                     // vycisti pole
                     ClearForm();
                     // prejdi do pole

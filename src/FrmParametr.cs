@@ -369,7 +369,7 @@ namespace TalteFen
                     string szSerStav = "";
                     // Operation code 13 stores the scanned serial number against the task; eSerErr
                     // starts at 999 so that a call which never sets it still counts as an error.
-                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, m_szSarze, m_szPaleta, m_nSarze.ToString(),m_szCislo, 0, 13, 1, 0, "", 0, ref szSerStav, ref szserial, ref szSoucast, ref szSerCislo, ref nIDSklad, ref szserial2, ref nMnozstvi, ref szUDI, ref nIDSklMisto, ref nUDILen, ref nPOZNAM_ID, ref eSerErr);
+                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, m_szSarze, m_szPaleta, m_nSarze.ToString(),m_szCislo, 0, 13, 1, 0, "", 0, out szSerStav, out szserial, out szSoucast, out szSerCislo, out nIDSklad, out szserial2, out nMnozstvi, out szUDI, out nIDSklMisto, out nUDILen, out nPOZNAM_ID, out eSerErr);
                     if (eSerErr != 0)
                     {
                         _scanner.ErrorBeep();
@@ -454,7 +454,7 @@ namespace TalteFen
                 // The typed serial goes through the same server call as a scanned one (operation
                 // 13); the field is cleared only after a success, so a rejected number stays in
                 // place to be corrected.
-                eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, m_szSarze, m_szPaleta, m_nSarze.ToString(), m_szCislo, 0, 13, 1, 0, "", 0, ref szEstr, ref szserial, ref szSoucast, ref szSerCislo, ref nIDSklad, ref szMistoX, ref nMnozstvi, ref szUDI, ref nIDSklMisto, ref nUDILen, ref nPOZNAM_ID, ref nET);
+                eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, m_szSarze, m_szPaleta, m_nSarze.ToString(), m_szCislo, 0, 13, 1, 0, "", 0, out szEstr, out szserial, out szSoucast, out szSerCislo, out nIDSklad, out szMistoX, out nMnozstvi, out szUDI, out nIDSklMisto, out nUDILen, out nPOZNAM_ID, out nET);
                 if (nET != 0)
                 {
                     _scanner.ErrorBeep();
@@ -563,7 +563,7 @@ namespace TalteFen
 
                     // Operation 14 removes the number; nIDSklad is still 0 when it is passed as
                     // text, which differs from the mode value sent in the store call.
-                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, nIDSklad.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, ref szEstr, ref szserial, ref szSoucast, ref szSerCislo, ref nIDSklad, ref szMistoX, ref nMnozstvi, ref szUDI, ref nIDSklMisto, ref nUDILen, ref nPOZNAM_ID, ref nET);
+                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, nIDSklad.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, out szEstr, out szserial, out szSoucast, out szSerCislo, out nIDSklad, out szMistoX, out nMnozstvi, out szUDI, out nIDSklMisto, out nUDILen, out nPOZNAM_ID, out nET);
                     if (nET != 0)
                     {
                         _scanner.ErrorBeep();

@@ -228,7 +228,7 @@ namespace TalteFen
                     // replaces the current one.
                     _ParametrDataset = eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, e.ScannerCode, _IDCisParametru, 
                         string.Empty, string.Empty, _IDCteckaPrijemKont, 1, 1, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                     // nOut4 is the service's result code. Zero means success. Any other value is
                     // looked up in CisChyba for the message text, and the list is left as it was.
@@ -248,7 +248,7 @@ namespace TalteFen
                 {
                     _ParametrDataset = eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, e.ScannerCode, _IDCisParametru,
                         string.Empty, string.Empty, _IDCteckaPrijemKont, 11, 1, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                     if (nOut4 == 0)
                         ReadParametrDataset();
@@ -300,7 +300,7 @@ namespace TalteFen
                     {
                         eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, string.Empty, 0, string.Empty, string.Empty, _IDCteckaPrijemKont, 3,
                         0, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                         if (nOut4 == 0)
                             this.DialogResult = DialogResult.Cancel;
@@ -330,7 +330,7 @@ namespace TalteFen
                     {
                         eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, string.Empty, 0, string.Empty, string.Empty, _IDCteckaPrijemKont, 13,
                         0, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                         if (nOut4 == 0)
                             this.DialogResult = DialogResult.Cancel;
@@ -494,7 +494,7 @@ namespace TalteFen
                     {
                         _ParametrDataset = eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, ((TextBox)sender).Text, _IDCisParametru, string.Empty, string.Empty, 
                             _IDCteckaPrijemKont,
-                        1, 2, 0, out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        1, 2, 0, ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                         if (nOut4 == 0)
                             ReadParametrDataset();
@@ -509,7 +509,7 @@ namespace TalteFen
                     {
                         _ParametrDataset = eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, ((TextBox)sender).Text, _IDCisParametru, string.Empty, string.Empty, 
                             _IDCteckaPrijemKont,
-                        11, 2, 0, out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        11, 2, 0, ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                         if (nOut4 == 0)
                             ReadParametrDataset();
@@ -557,7 +557,7 @@ namespace TalteFen
 
                     eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, string.Empty, 0, string.Empty, string.Empty, _IDCteckaPrijemKont, 
                         2, 0, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                     if (nOut4 == 0)
                         this.DialogResult = DialogResult.OK;
@@ -581,7 +581,7 @@ namespace TalteFen
 
                     eanKusWS.WebServicesEAN.BHT_Kont_Param_EAN_V2(nIDUser, nIDBht, nIDTask, string.Empty, 0, string.Empty, string.Empty, _IDCteckaPrijemKont, 
                         12, 0, 0,
-                        out sOut1, out sOut2, out nOut1, out sOut3, out sOut4, out dOut1, out nOut3, out nOut4);
+                        ref sOut1, ref sOut2, ref nOut1, ref sOut3, ref sOut4, ref dOut1, ref nOut3, ref nOut4);
 
                     if (nOut4 == 0)
                         this.DialogResult = DialogResult.OK;

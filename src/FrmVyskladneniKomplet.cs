@@ -452,8 +452,8 @@ namespace TalteFen
                 0,
                 3,
                 1,
-                out szMsg, out m_nIDLoto, out szPaleta, out szPozice, out szZbozi, out szNazev, out szEAN_Zbozi, out
-                szJedn, out m_fMaxPocet, out m_nIDCteckaVydej, out nErr);
+                ref szMsg, ref m_nIDLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN_Zbozi, ref
+                szJedn, ref m_fMaxPocet, ref m_nIDCteckaVydej, ref nErr);
                 // Only codes 97, 105 and 50 are handled here. Any other non-zero code leaves the
                 // fields as they were and gives no message, and focus still moves to txtPaleta.
                 if (nErr != 0)
@@ -488,8 +488,8 @@ namespace TalteFen
                             0,
                             24,
                             1,
-                            out szMsg, out m_nIDLoto, out szPaleta, out szPozice, out szZbozi, out szNazev, out szEAN_Zbozi, out
-                            szJedn, out m_fMaxPocet, out m_nIDCteckaVydej, out nErr);
+                            ref szMsg, ref m_nIDLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN_Zbozi, ref
+                            szJedn, ref m_fMaxPocet, ref m_nIDCteckaVydej, ref nErr);
                             if (nErr != 0)
                             {
                                 _scanner.ErrorBeep();
@@ -599,17 +599,17 @@ namespace TalteFen
                 _scanner.DisableBar();
                 m_szCodeScanner = kod;
                 bool RefreshData = false;
-                int num, nPocet, nIDCteckaVydej;
+                int num, nPocet = 0, nIDCteckaVydej = 0;
                 string szBarKod;
-                string szPaleta;
-                string szPozice;
-                string szZbozi;
-                string szNazev;
-                string szEAN_Zbozi;
-                string szJedn;
-                double pocet;
-                string szMessage;
-                int nErr;
+                string szPaleta = "";
+                string szPozice = "";
+                string szZbozi = "";
+                string szNazev = "";
+                string szEAN_Zbozi = "";
+                string szJedn = "";
+                double pocet = 0;
+                string szMessage = "";
+                int nErr = 999;
                 //paleta
                 if (txtPaleta.Focused == true)
                 {
@@ -630,8 +630,8 @@ namespace TalteFen
                             0,
                             26,
                             1,
-                            out szMessage, out nPocet, out szPaleta, out szPozice, out szZbozi, out
-                            szNazev, out szEAN_Zbozi, out szJedn, out pocet, out nIDCteckaVydej, out nErr);
+                            ref szMessage, ref nPocet, ref szPaleta, ref szPozice, ref szZbozi, ref
+                            szNazev, ref szEAN_Zbozi, ref szJedn, ref pocet, ref nIDCteckaVydej, ref nErr);
 
                             // On error, focus goes to the goods field even though the pallet was
                             // not accepted. m_bIsReadingBox stays false, so a later goods scan is
@@ -701,17 +701,17 @@ namespace TalteFen
                             0,
                             1,
                             1,
-                            out szMessage,
-                            out nPocet, 
-                            out szPaleta, 
-                            out szPozice, 
-                            out szZbozi, 
-                            out szNazev, 
-                            out szEAN_Zbozi, 
-                            out szJedn, 
-                            out pocet, 
-                            out nIDCteckaVydej,
-                            out nErr
+                            ref szMessage,
+                            ref nPocet, 
+                            ref szPaleta, 
+                            ref szPozice, 
+                            ref szZbozi, 
+                            ref szNazev, 
+                            ref szEAN_Zbozi, 
+                            ref szJedn, 
+                            ref pocet, 
+                            ref nIDCteckaVydej,
+                            ref nErr
                             );
 
                         if (nErr != 0)
@@ -915,17 +915,17 @@ namespace TalteFen
                    0,
                    5,
                    1,
-                   out szMessage,
-                   out m_nIDCteckaVydej, 
-                   out szPaleta, 
-                   out szPozice, 
-                   out szZbozi, 
-                   out szNazev, 
-                   out szJedn, 
-                   out szMessage,
-                   out pocet, 
-                   out nPocet, 
-                   out nErr);
+                   ref szMessage,
+                   ref m_nIDCteckaVydej, 
+                   ref szPaleta, 
+                   ref szPozice, 
+                   ref szZbozi, 
+                   ref szNazev, 
+                   ref szJedn, 
+                   ref szMessage,
+                   ref pocet, 
+                   ref nPocet, 
+                   ref nErr);
 
                 if (nErr != 0)
                 {
@@ -1002,17 +1002,17 @@ namespace TalteFen
                pocet,
                22,
                1,
-               out szMessage,
-               out nIDCteckaVydej, 
-               out szPaleta, 
-               out szPozice, 
-               out szZbozi,
-               out szNazev, 
-               out szJedn, 
-               out szEAN_Zbozi, 
-               out KolIngrLotaAktualni, 
-               out ErrLoto, 
-               out nErr);
+               ref szMessage,
+               ref nIDCteckaVydej, 
+               ref szPaleta, 
+               ref szPozice, 
+               ref szZbozi,
+               ref szNazev, 
+               ref szJedn, 
+               ref szEAN_Zbozi, 
+               ref KolIngrLotaAktualni, 
+               ref ErrLoto, 
+               ref nErr);
 
                 if (nErr != 0)
                 {
@@ -1052,17 +1052,17 @@ namespace TalteFen
                                      pocet,
                                      21,
                                      fi.nIDLotoReturn,
-                                     out szMessage,
-                                     out nIDCteckaVydej, 
-                                     out szPaleta, 
-                                     out szPozice, 
-                                     out szZbozi, 
-                                     out szNazev, 
-                                     out szJedn, 
-                                     out szEAN_Zbozi, 
-                                     out KolIngrLotaAktualni, 
-                                     out ErrLoto, 
-                                     out nErr
+                                     ref szMessage,
+                                     ref nIDCteckaVydej, 
+                                     ref szPaleta, 
+                                     ref szPozice, 
+                                     ref szZbozi, 
+                                     ref szNazev, 
+                                     ref szJedn, 
+                                     ref szEAN_Zbozi, 
+                                     ref KolIngrLotaAktualni, 
+                                     ref ErrLoto, 
+                                     ref nErr
                             );
                             if (nErr != 0)
                             {
@@ -1091,17 +1091,17 @@ namespace TalteFen
                             0,
                             2,
                             0,
-                            out szMessage,
-                            out nIDCteckaVydej, 
-                            out szPaleta, 
-                            out szPozice, 
-                            out szZbozi, 
-                            out szNazev, 
-                            out szJedn, 
-                            out szEAN_Zbozi, 
-                            out KolIngrLotaAktualni, 
-                            out ErrLoto, 
-                            out nErr);
+                            ref szMessage,
+                            ref nIDCteckaVydej, 
+                            ref szPaleta, 
+                            ref szPozice, 
+                            ref szZbozi, 
+                            ref szNazev, 
+                            ref szJedn, 
+                            ref szEAN_Zbozi, 
+                            ref KolIngrLotaAktualni, 
+                            ref ErrLoto, 
+                            ref nErr);
 
                             if (nErr != 0)
                             {
@@ -1166,17 +1166,17 @@ namespace TalteFen
                 0,
                 0,
                 2,
-                out szMessage,
-                out nIDCteckaVydej, 
-                out szPaleta, 
-                out szPozice, 
-                out szZbozi, 
-                out szNazev, 
-                out szEAN_Zbozi, 
-                out szJedn, 
-                out pocet, 
-                out nPocet, 
-                out nErr);
+                ref szMessage,
+                ref nIDCteckaVydej, 
+                ref szPaleta, 
+                ref szPozice, 
+                ref szZbozi, 
+                ref szNazev, 
+                ref szEAN_Zbozi, 
+                ref szJedn, 
+                ref pocet, 
+                ref nPocet, 
+                ref nErr);
 
                 if (nErr != 0)
                 {
@@ -1241,17 +1241,17 @@ namespace TalteFen
                 0,
                 0,
                 3,
-                out szMessage,
-                out m_nIDCteckaVydej, 
-                out szPaleta, 
-                out szPozice, 
-                out szZbozi, 
-                out szNazev, 
-                out szEAN_Zbozi, 
-                out szJedn, 
-                out pocet, 
-                out nIDCteckaVydej, 
-                out nErr);
+                ref szMessage,
+                ref m_nIDCteckaVydej, 
+                ref szPaleta, 
+                ref szPozice, 
+                ref szZbozi, 
+                ref szNazev, 
+                ref szEAN_Zbozi, 
+                ref szJedn, 
+                ref pocet, 
+                ref nIDCteckaVydej, 
+                ref nErr);
 
                 if (nErr != 0)
                 {
@@ -1401,17 +1401,17 @@ namespace TalteFen
              fPocetKusu,
              2,
              1,
-             out szMessage,
-             out nIDCteckaVydej, 
-             out szPaleta, 
-             out szPozice, 
-             out szZbozi, 
-             out szNazev, 
-             out szJedn, 
-             out szMessage,
-             out pocet, 
-             out nPocet, 
-             out nErr);
+             ref szMessage,
+             ref nIDCteckaVydej, 
+             ref szPaleta, 
+             ref szPozice, 
+             ref szZbozi, 
+             ref szNazev, 
+             ref szJedn, 
+             ref szMessage,
+             ref pocet, 
+             ref nPocet, 
+             ref nErr);
 
             // Only success moves on to the next item. On error the worker stays in the quantity
             // box to correct it.
@@ -1454,17 +1454,17 @@ namespace TalteFen
                 0,
                 23,
                 1,
-                out szMessage,
-                out nIDCteckaVydej, 
-                out szPaleta, 
-                out szPozice, 
-                out szZbozi, 
-                out szNazev, 
-                out szJedn, 
-                out szMessage,
-                out KolIngrLotaAktualni, 
-                out nPocet, 
-                out nErr);
+                ref szMessage,
+                ref nIDCteckaVydej, 
+                ref szPaleta, 
+                ref szPozice, 
+                ref szZbozi, 
+                ref szNazev, 
+                ref szJedn, 
+                ref szMessage,
+                ref KolIngrLotaAktualni, 
+                ref nPocet, 
+                ref nErr);
 
             if (nErr != 0)
             {
@@ -1541,7 +1541,7 @@ namespace TalteFen
             {
                 _scanner.DisableBar();
 
-                int num, nPocet, nIDCteckaVydej;
+                int num, nPocet = 0, nIDCteckaVydej = 0;
                 // An empty box or any key other than Enter does nothing, but the bar is still
                 // disabled and re-enabled in finally on every keystroke.
                 if (e.KeyChar == (char)Keys.Enter && !string.IsNullOrEmpty(((TextBox)sender).Text))
@@ -1583,17 +1583,17 @@ namespace TalteFen
                             0,
                             1,
                             1,
-                            out szMessage,
-                            out nPocet, 
-                            out szPaleta, 
-                            out szPozice, 
-                            out szZbozi, 
-                            out szNazev, 
-                            out szEAN_Zbozi, 
-                            out szJedn, 
-                            out pocet, 
-                            out nIDCteckaVydej, 
-                            out nErr);
+                            ref szMessage,
+                            ref nPocet, 
+                            ref szPaleta, 
+                            ref szPozice, 
+                            ref szZbozi, 
+                            ref szNazev, 
+                            ref szEAN_Zbozi, 
+                            ref szJedn, 
+                            ref pocet, 
+                            ref nIDCteckaVydej, 
+                            ref nErr);
 
                         if (nErr != 0)
                         {
