@@ -635,7 +635,7 @@ namespace TalteFen
       obal.szDoklad = m_szCarKod;
       result = obal.ShowDialog();
 
-      if (result != DialogResult.OK && result != DialogResult.Cancel)
+      if (result == DialogResult.OK || result == DialogResult.Cancel)
       {
 		// po návratu z formu se spustí metoda RegisterEventScanner
 		RegisterEventScanner();
@@ -676,7 +676,7 @@ namespace TalteFen
 
         result = obal.ShowDialog();
 
-        if (result != DialogResult.OK && result != DialogResult.Cancel)
+        if (result == DialogResult.OK || result == DialogResult.Cancel)
         {
           // po návratu z formu se spustí metoda RegisterEventScanner
           RegisterEventScanner();
@@ -720,7 +720,7 @@ namespace TalteFen
       obal.szDoklad = m_szCarKod;
       result = obal.ShowDialog();
 
-      if (result != DialogResult.OK && result != DialogResult.Cancel)
+      if (result == DialogResult.OK || result == DialogResult.Cancel)
       {
 		RegisterEventScanner();
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -763,7 +763,7 @@ namespace TalteFen
       obal.szDoklad = m_szCarKod;
       result = obal.ShowDialog();
 	    
-      if (result != DialogResult.OK && result != DialogResult.Cancel)
+      if (result == DialogResult.OK || result == DialogResult.Cancel)
       {
 		RegisterEventScanner();
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -803,7 +803,7 @@ namespace TalteFen
 
         result = obal.ShowDialog();
 
-        if (result != DialogResult.OK && result != DialogResult.Cancel)
+        if (result == DialogResult.OK || result == DialogResult.Cancel)
         {
           RegisterEventScanner();
           this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -846,7 +846,7 @@ namespace TalteFen
       obal.szDoklad = m_szCarKod;
       result = obal.ShowDialog();
 
-      if (result != DialogResult.OK && result != DialogResult.Cancel)
+      if (result == DialogResult.OK || result == DialogResult.Cancel)
       {
 		RegisterEventScanner();
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -891,7 +891,7 @@ namespace TalteFen
       obal.m_lVratka = lVratka;
       result = obal.ShowDialog();
 
-      if (result != DialogResult.OK && result != DialogResult.Cancel)
+      if (result == DialogResult.OK || result == DialogResult.Cancel)
       {
 		RegisterEventScanner();
         this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -936,7 +936,7 @@ namespace TalteFen
         obal.m_lVratka = lVratka;
         result = obal.ShowDialog();
 
-        if (result != DialogResult.OK && result != DialogResult.Cancel)
+        if (result == DialogResult.OK || result == DialogResult.Cancel)
         {
         RegisterEventScanner();
           this.DialogResult = System.Windows.Forms.DialogResult.OK;
