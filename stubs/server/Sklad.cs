@@ -157,6 +157,12 @@ namespace TalteFen.Server
         public List<string> Ean { get; set; } = new();
         /// <summary>Parameters to collect for each reading line of this goods (Param_EAN_V2).</summary>
         public List<ParametrZbozi> Parametry { get; set; } = new();
+        /// <summary>Scan type on receipt (Prij2 mode 1 #21): 0 none, 200 expiry date, 300 batch, 400 serial numbers.</summary>
+        public int TypSkenuPrijem { get; set; }
+        /// <summary>Scan type on issue (Vyd #20): 0 quantity typed, 450 serial numbers, 800 package code.</summary>
+        public int TypSkenuVydej { get; set; }
+        /// <summary>DRAVARIO labels of this goods: label code and the quantity one label carries.</summary>
+        public Dictionary<string, double> Etikety { get; set; } = new();
     }
 
     public partial class ParametrZbozi
@@ -215,7 +221,17 @@ namespace TalteFen.Server
         public int Id { get; set; }
         public int DokladId { get; set; }
         public Zbozi Zbozi { get; set; }
+        /// <summary>The quantity this line is for (ordered, to pick or to check).</summary>
+        public double Mnozstvi { get; set; }
         /// <summary>Parameter values by parameter id (Param_EAN_V2).</summary>
         public Dictionary<int, string> Parametry { get; } = new();
+        /// <summary>Serial numbers read for this line, each with its own id.</summary>
+        public List<SerioveCislo> SerCisla { get; } = new();
+    }
+
+    public class SerioveCislo
+    {
+        public int Id { get; set; }
+        public string Cislo { get; set; }
     }
 }
