@@ -4,9 +4,11 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using CallWebServicesProject;
+using Xunit;
 
 namespace TalteFen.Tests
 {
@@ -19,6 +21,7 @@ namespace TalteFen.Tests
     public sealed class Obsluha : IDisposable
     {
         private static Control s_ui;
+        private static Thread s_vlaknoUI;
         private static FormHlavni s_hlavni;
         private const int Cekani = 15000;
 
@@ -54,7 +57,7 @@ namespace TalteFen.Tests
             if (s_ui != null)
                 return;
             var pripraveno = new ManualResetEvent(false);
-            var vlakno = new Thread(() =>
+            s_vlaknoUI = new Thread(() =>
             {
                 s_ui = new Control();
                 s_ui.CreateControl();
@@ -62,16 +65,45 @@ namespace TalteFen.Tests
                 pripraveno.Set();
                 Application.Run();
             });
-            vlakno.SetApartmentState(ApartmentState.STA);
-            vlakno.IsBackground = true;
-            vlakno.Start();
+            s_vlaknoUI.SetApartmentState(ApartmentState.STA);
+            s_vlaknoUI.IsBackground = true;
+            s_vlaknoUI.Start();
             pripraveno.WaitOne();
+        }
+
+        /// <summary>Ends the UI thread after the last test, before the process exits.</summary>
+        public static void Ukonci()
+        {
+            if (s_ui == null)
+                return;
+            s_ui.BeginInvoke((Action)(() =>
+            {
+                if (s_hlavni != null)
+                    s_hlavni.Close();
+                Application.ExitThread();
+            }));
+            s_vlaknoUI.Join(Cekani);
         }
 
         /// <summary>Runs f on the UI thread and returns its result.</summary>
         public T Na<T>(Func<T> f)
         {
-            return (T)s_ui.Invoke(f);
+            if (!s_ui.InvokeRequired)
+                return f();
+            T vysledek = default(T);
+            Exception chyba = null;
+            var hotovo = new ManualResetEvent(false);
+            s_ui.BeginInvoke((Action)(() =>
+            {
+                try { vysledek = f(); }
+                catch (Exception ex) { chyba = ex; }
+                hotovo.Set();
+            }));
+            if (!hotovo.WaitOne(Cekani))
+                throw new TimeoutException("Vlákno formulářů neodpovídá");
+            if (chyba != null)
+                ExceptionDispatchInfo.Capture(chyba).Throw();
+            return vysledek;
         }
 
         /// <summary>Posts an action to the UI thread without waiting (it may open a modal dialog).</summary>
@@ -237,7 +269,8 @@ namespace TalteFen.Tests
                     horni.DialogResult = DialogResult.Cancel;
                     horni.Close();
                 });
-                Thread.Sleep(100);
+                for (int i = 0; i < 20 && Horni == horni; i++)
+                    Thread.Sleep(100);
             }
         }
 
@@ -249,6 +282,20 @@ namespace TalteFen.Tests
             ws.ServiceName = Nastaveni["Sluzba"];
             ws.InitializeWebService();
             return ws.WebServicesEAN;
+        }
+    }
+
+    /// <summary>All UI tests share one UI thread and run one after another; the thread ends after them.</summary>
+    [CollectionDefinition("UI")]
+    public class KolekceUI : ICollectionFixture<KonecUI>
+    {
+    }
+
+    public sealed class KonecUI : IDisposable
+    {
+        public void Dispose()
+        {
+            Obsluha.Ukonci();
         }
     }
 }
