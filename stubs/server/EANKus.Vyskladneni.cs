@@ -194,7 +194,7 @@ namespace TalteFen.Server
         {
             int nChyba = Vyskladni(radek, fPocet);
             if (nChyba == Chyba.OK)
-                UvolniRadek(radek, true);
+                Dokonci(radek);
             return nChyba;
         }
 
@@ -203,7 +203,7 @@ namespace TalteFen.Server
         {
             int nChyba = Vyskladni(radek, fPocet);
             if (nChyba == Chyba.OK && radek.Zpracovano >= radek.Mnozstvi)
-                UvolniRadek(radek, true);
+                Dokonci(radek);
             return nChyba;
         }
 
@@ -218,7 +218,7 @@ namespace TalteFen.Server
                 return nChyba;
             radek.Lot = lot.Id;
             if (radek.Zpracovano >= radek.Mnozstvi)
-                UvolniRadek(radek, true);
+                Dokonci(radek);
             return Chyba.OK;
         }
 
@@ -243,7 +243,7 @@ namespace TalteFen.Server
                 return Chyba.DokladUzavren;
             doklad.Stav = StavDokladu.Ukonceno;
             foreach (RadekDokladu r in doklad.Radky)
-                UvolniRadek(r, r.Vyskladneno);
+                r.BhtVyskladneni = 0;
             return Chyba.OK;
         }
 
@@ -254,7 +254,7 @@ namespace TalteFen.Server
                 return Chyba.DokladUzavren;
             doklad.Stav = StavDokladu.Preruseno;
             foreach (RadekDokladu r in doklad.Radky.Where(r => r.BhtVyskladneni == nIDBht))
-                UvolniRadek(r, r.Vyskladneno);
+                r.BhtVyskladneni = 0;
             return Chyba.OK;
         }
 
@@ -309,9 +309,9 @@ namespace TalteFen.Server
             return Chyba.OK;
         }
 
-        private static void UvolniRadek(RadekDokladu radek, bool bVyskladneno)
+        private static void Dokonci(RadekDokladu radek)
         {
-            radek.Vyskladneno = bVyskladneno;
+            radek.Vyskladneno = true;
             radek.BhtVyskladneni = 0;
         }
 
