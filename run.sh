@@ -22,6 +22,9 @@ build() {
 SERVERS=()
 start_server() {   # start_server PORT [--Name=value ...]
     local port=$1; shift
+    if (exec 3<>/dev/tcp/127.0.0.1/$port) 2>/dev/null; then
+        echo "port $port is already in use" >&2; return 1
+    fi
     dotnet stubs/server/bin/Release/net10.0/TalteFen.Server.dll --Url=http://127.0.0.1:$port "$@" &
     SERVERS+=($!)
     for i in $(seq 100); do

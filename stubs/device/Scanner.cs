@@ -3,6 +3,7 @@
 // standard input is one scan; Scan(code) gives a code from a program (the tests use it).
 using System;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace Scanner.InterfaceDevice
 {
@@ -52,7 +53,7 @@ namespace Scanner.InterfaceDevice
                 vlakno.IsBackground = true;
                 vlakno.Start();
             }
-            if (SynchronizationContext.Current != null)
+            if (SynchronizationContext.Current is WindowsFormsSynchronizationContext)
                 m_scanner.m_uiContext = SynchronizationContext.Current;
             return m_scanner;
         }
