@@ -204,7 +204,8 @@ namespace TalteFen.Server
             ctecka.PrijemPaleta = szPaleta;
             doklad.Prijmy.Add(new PrijemRadek { Id = m_sklad.NoveId(), CteckaId = ctecka.Id, Paleta = szPaleta, Zbozi = zbozi.Cislo, Sarze = szSarze, Mnozstvi = fMnozstvi });
             PrijemPrepocti(doklad);
-            v.szInfo = "Přijato " + zbozi.Cislo + " " + fMnozstvi + " " + zbozi.Jednotka + " na " + szPaleta;
+            v.szInfo = "Přijato " + zbozi.Cislo + " " + fMnozstvi + " " + zbozi.Jednotka + " na " + szPaleta + ", celkem "
+                + doklad.Prijmy.Where(p => p.Zbozi == zbozi.Cislo).Sum(p => p.Mnozstvi) + " z " + ctecka.Mnozstvi;
             return Chyba.OK;
         }
 

@@ -33,7 +33,7 @@ namespace TalteFen.Tests
                 t.CekejNa<FrmKontPrijEANHromad>();
                 Assert.Equal("6", t.Text("txtPocetJednotek"));
                 t.Skenuj("8590330003301");
-                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 12 ks na P33001", "přijato 12");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 12 ks na P33001, celkem 12 z 24", "přijato 12");
                 Control krokZpet = t.Prvek("butKrokZpet");
                 t.Na(() => krokZpet.Visible = true);   // the program never shows the button
                 t.Klikni("Krok zpět");
@@ -42,7 +42,7 @@ namespace TalteFen.Tests
                 t.Skenuj("8590330003301");
                 t.Cekej(() => t.Text("txtPocetBaleni") == "2", "zboží");
                 t.Napis("txtPocetBaleni", "2");
-                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 24 ks na P33001", "přijato 24");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 24 ks na P33001, celkem 24 z 24", "přijato 24");
 
                 // serial numbers
                 t.Skenuj("P33001");
@@ -56,7 +56,7 @@ namespace TalteFen.Tests
                 t.CekejNa<FrmKontPrijEANHromad>();
                 Assert.Equal("2", t.Text("txtPocetBaleni"));
                 t.Napis("txtPocetBaleni", "2");
-                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3302 2 ks na P33001", "přijata sériová čísla");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3302 2 ks na P33001, celkem 2 z 2", "přijata sériová čísla");
 
                 // parameters
                 t.Skenuj("P33002");
@@ -68,7 +68,7 @@ namespace TalteFen.Tests
                 t.Klikni("OK");
                 t.CekejNa<FrmKontPrijEANHromad>();
                 t.Napis("txtPocetBaleni", "5");
-                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3303 5 ks na P33002", "přijata barva");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3303 5 ks na P33002, celkem 5 z 5", "přijata barva");
 
                 t.Klikni("Seznam zb.");
                 t.CekejNa<FrmSeznamZbPrijem>();
@@ -85,16 +85,173 @@ namespace TalteFen.Tests
             Assert.Equal("5", Sklad("P33002", 3).Single()[3]);
         }
 
+        [Fact]
+        public void VratkaZeSeznamuVelke()
+        {
+            using (var t = new Obsluha(true))
+            {
+                t.Klikni("5 Kontrola příjmu");
+                t.CekejNa<FrmVysklEANCislo_Big>();
+                t.Klikni("Seznam dokladů");
+                t.CekejNa<FrmSeznamHD_Big>();
+                int nRadek = t.Radky("lstHrDoklad").FindIndex(r => r[0] == "VR33-002");
+                Assert.Equal("1", t.Radky("lstHrDoklad")[nRadek][2]);
+                var seznam = (ListView)t.Prvek("lstHrDoklad");
+                t.Na(() => seznam.Items[nRadek].Selected = true);
+                t.Klikni("OK");
+                var frm = t.CekejNa<FrmKontPrijEANHromad_Big>();
+                Assert.Equal(1, frm.m_lVratka);
+
+                t.Skenuj("P33003");
+                t.Skenuj("8590330003301");
+                t.Cekej(() => t.Text("txtPocetBaleni") == "1", "zboží");
+                t.Klikni("Zboží NO");
+                t.CekejNa<FormInfo_Big>();
+                Assert.Equal(new[] { "Z3301", "Šroub M6x40", "0/12" }, t.Radky("lstZbyva")[0]);
+                Assert.Equal(3, t.Radky("lstZbyva").Count);
+                t.Klikni("Storno");
+                t.CekejNa<FrmKontPrijEANHromad_Big>();
+                t.Skenuj("8590330003301");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 12 ks na P33003, celkem 12 z 12", "přijato 12");
+
+                t.Skenuj("P33003");
+                t.Skenuj("8590330003302");
+                t.CekejNa<FrmPrijSerCislo_Big>();
+                t.Klikni("Interval");
+                t.Napis("txtSerCislo", "SN-B2001", false);
+                t.Napis("txtPocet", "1", false);
+                t.Klikni("butOK");
+                t.CekejNa<FrmKontPrijEANHromad_Big>();
+                Assert.Equal("1", t.Text("txtPocetBaleni"));
+                t.Skenuj("8590330003302");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3302 1 ks na P33003, celkem 1 z 1", "přijata vrtačka");
+
+                t.Skenuj("P33003");
+                t.Skenuj("8590330003303");
+                t.CekejNa<FrmParametrDataSet_Big>();
+                t.Skenuj("240601");
+                t.Cekej(() => t.Radky("listParametry")[0][2] == "240601", "hodnota parametru");
+                t.Klikni("OK");
+                t.CekejNa<FrmKontPrijEANHromad_Big>();
+                t.Skenuj("8590330003303");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3303 2 ks na P33003, celkem 2 z 2", "přijata barva");
+
+                t.Klikni("Ukončit");
+                Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal(new[] { "12", "1", "2" }, Sklad("P33003", 3).Select(r => r[3]));
+        }
+
+        [Fact]
+        public void PoKusech()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("6 Kontrola příjmu po kusech");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Skenuj("PR33-003");
+                t.CekejNa<FrmKontPrijJedenKS>();
+                t.Skenuj("P3301");
+                t.Cekej(() => t.Text("lblInfo") == "Paleta P3301 (D-01-02)", "paleta");
+                for (int i = 1; i <= 3; i++)
+                {
+                    t.Skenuj("8590330003301");
+                    t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 1 ks na P3301, celkem " + i + " z 3", i + ". kus");
+                }
+                t.Klikni("Ukončit");
+                Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal(new[] { "D-01-02", "Z3301", "Šroub M6x40", "9" }, Sklad("P3301", 3).Single());
+        }
+
+        [Fact]
+        public void ZboziMimoDokladARozdilPriUkonceni()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("5 Kontrola příjmu");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Skenuj("PR33-004");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Skenuj("P33004");
+                t.Skenuj("8590330003304");
+                string szOtazka = t.Odpovez(DialogResult.No);
+                Assert.Equal("Zboží není na dokladu nebo je na jiné paletě. Chcete ho přesto přijmout?", szOtazka);
+                Assert.Equal("", t.Text("txtCislo"));
+                t.Skenuj("8590330003304");
+                Assert.Equal(szOtazka, t.Odpovez(DialogResult.Yes));
+                t.Cekej(() => t.Text("txtCislo") == "Z3304", "zboží po potvrzení");
+                t.Skenuj("8590330003304");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3304 100 ks na P33004, celkem 100 z 0", "přijato mimo doklad");
+
+                t.Skenuj("P33004");
+                t.Skenuj("8590330003301");
+                t.Cekej(() => t.Text("txtCislo") == "Z3301", "zboží");
+                t.Napis("txtPocetBaleni", "1");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 12 ks na P33004, celkem 12 z 24", "přijata polovina");
+
+                t.Klikni("Ukončit");
+                t.Odpovez(DialogResult.Yes);
+                Assert.Equal("Načtené množství se liší od dokladu. Chcete přesto ukončit?", t.Odpovez(DialogResult.No));
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Klikni("Ukončit");
+                t.Odpovez(DialogResult.Yes);
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal(new[] { "100", "12" }, Sklad("P33004", 3).Select(r => r[3]));
+        }
+
+        [Fact]
+        public void ChybnaPaletaNeznameZboziParametryAPreruseni()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("5 Kontrola příjmu");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Skenuj("PR33-005");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Skenuj("8590330003303");
+                Assert.Equal("Chybná paleta.", t.Odpovez());
+                t.Skenuj("P33005");
+                t.Skenuj("8590330009999");
+                Assert.Equal("Zboží nebylo nalezeno.", t.Odpovez());
+
+                t.Skenuj("8590330003303");
+                t.CekejNa<FrmParametrDataSet>();
+                t.Napis("txtCarKod", "12AB");
+                Assert.Equal("Chybná hodnota parametru.", t.Odpovez());
+                t.Klikni("OK");
+                Assert.Equal("Nejsou vyplněny všechny povinné parametry.", t.Odpovez());
+                t.Klikni("Konec");
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FrmKontPrijEANHromad>();
+                Assert.Equal(new[] { "", "" }, new[] { t.Text("txtPaleta"), t.Text("txtCislo") });
+
+                t.Klikni("Přerušit");
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal("přerušený", Prij2("", 30, 1).Tables[0].Select("Cislo = 'PR33-005'").Single()[2]);
+        }
+
         /// <summary>Stock inquiry (mode 16): the rows of a code without their hidden id.</summary>
         internal static List<string[]> Sklad(string szKod, int nTyp)
+        {
+            return Prij2(szKod, 16, nTyp).Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Skip(1).Select(x => x.ToString()).ToArray()).ToList();
+        }
+
+        /// <summary>A BHT_Kont_Prij2_EAN_V2 call of the test itself, which must succeed.</summary>
+        private static DataSet Prij2(string szKod, int nRezim, int nTyp)
         {
             string a = "", b = "", c = "", d = "", e = "", f = "";
             int g = 0, h = 0, i = 0, j = 0, nStatus = 999;
             double k = 0, l = 0;
-            DataSet ds = Obsluha.Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szKod, 0, 1, "", "", "", "", 0, 16, nTyp, 0, "", 0,
+            DataSet ds = Obsluha.Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szKod, 0, 1, "", "", "", "", 0, nRezim, nTyp, 0, "", 0,
                 ref a, ref b, ref c, ref d, ref g, ref e, ref k, ref f, ref l, ref h, ref i, ref j, ref nStatus);
             Assert.Equal(0, nStatus);
-            return ds.Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Skip(1).Select(x => x.ToString()).ToArray()).ToList();
+            return ds;
         }
     }
 }
