@@ -435,6 +435,7 @@ namespace TalteFen
                                 if (nTypSkenu == 400)
                                     _SberSeriovychCisel = true;
                                 else _SberSeriovychCisel = false;
+                                SberSarze(nTypSkenu);
 
                                 // For serial collection the scanner handler is detached while
                                 // FrmPrijSerCislo runs, so its scans do not reach SendKod. It is
@@ -679,6 +680,7 @@ namespace TalteFen
                                     if (nTypSkenu == 400)
                                         _SberSeriovychCisel = true;
                                     else _SberSeriovychCisel = false;
+                                    SberSarze(nTypSkenu);
 
                                     if (_SberSeriovychCisel)
                                     {
@@ -2050,6 +2052,7 @@ namespace TalteFen
                                     if (nTypSkenu == 400)
                                         _SberSeriovychCisel = true;
                                     else _SberSeriovychCisel = false;
+                                    SberSarze(nTypSkenu);
 
                                     if (_SberSeriovychCisel)
                                     {
@@ -2240,6 +2243,7 @@ namespace TalteFen
                                         if (nTypSkenu == 400)
                                             _SberSeriovychCisel = true;
                                         else _SberSeriovychCisel = false;
+                                        SberSarze(nTypSkenu);
 
                                         if (_SberSeriovychCisel)
                                         {
@@ -2485,6 +2489,30 @@ namespace TalteFen
                 DialogResult dlgRes = MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", buts, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
 
             }
+        }
+
+        /// <summary>
+        /// Zboží s expirací (200) nebo se šarží (300): FrmParametr ji načte a příjem (režim 3) ji
+        /// pošle v m_szSarze a m_nSarze.
+        /// </summary>
+        private void SberSarze(int nTypSkenu)
+        {
+            if (nTypSkenu != 200 && nTypSkenu != 300)
+                return;
+            UnRegisterEventScanner();
+            FrmParametr frmParametr = new FrmParametr(_scanner, eanKusWS, terminalWS);
+            frmParametr.nIDUser = nIDUser;
+            frmParametr.nIDBht = nIDBht;
+            frmParametr.nIDTask = m_nIDTask;
+            frmParametr.szInfo = lblInfo.Text;
+            frmParametr.nSarze = nTypSkenu;
+            frmParametr.szCarKod = txtZbozi.Text;
+            frmParametr.szPaleta = txtPaleta.Text;
+            frmParametr.szCislo = txtCislo.Text;
+            frmParametr.ShowDialog();
+            RegisterEventScanner();
+            m_szSarze = frmParametr.szSarze;
+            m_nSarze = frmParametr.nSarze;
         }
 
         /// <summary>

@@ -354,6 +354,7 @@ namespace TalteFen
                                      // saving.
                                      if (nIDZbozi == 400) _SberSeriovychCisel = true;
                                      else _SberSeriovychCisel = false;
+                                     SberSarze(nIDZbozi);
 
                                      #region SCAN
                                      // The scanner handler is removed while a child dialog is open
@@ -601,6 +602,7 @@ namespace TalteFen
                                        txtPocetJednotek.Text = Convert.ToString(fMnozstviCteno);
                                        if (nIDZbozi == 400) _SberSeriovychCisel = true;
                                        else _SberSeriovychCisel = false;
+                                       SberSarze(nIDZbozi);
                                        #region SCAN
                                        if (_SberSeriovychCisel)
                                        {
@@ -1714,6 +1716,7 @@ namespace TalteFen
                                     txtPocetBaleni.Text = Convert.ToString(fMnzBalCislo);
                                      if (nIDZbozi == 400) _SberSeriovychCisel = true;
                                      else _SberSeriovychCisel = false;
+                                     SberSarze(nIDZbozi);
 
                                      #region SCAN
                                      if (_SberSeriovychCisel)
@@ -1910,6 +1913,7 @@ namespace TalteFen
                                         txtPocetBaleni.Text = Convert.ToString(fMnzBalCislo);
                                         if (nIDZbozi == 400) _SberSeriovychCisel = true;
                                         else _SberSeriovychCisel = false;
+                                        SberSarze(nIDZbozi);
                                         #region SCAN
                                         if (_SberSeriovychCisel)
                                         {
@@ -2158,6 +2162,30 @@ namespace TalteFen
                 MessageBoxButtons key3 = MessageBoxButtons.OK;
                 DialogResult key4 = MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", key3, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
             }
+        }
+
+        /// <summary>
+        /// Zboží s expirací (200) nebo se šarží (300): FrmParametr_Big ji načte a příjem (režim 3) ji
+        /// pošle v m_szSarze a m_nSarze.
+        /// </summary>
+        private void SberSarze(int nTypSkenu)
+        {
+            if (nTypSkenu != 200 && nTypSkenu != 300)
+                return;
+            UnRegisterEventScanner();
+            FrmParametr_Big frmParametr = new FrmParametr_Big(_scanner, eanKusWS, terminalWS);
+            frmParametr.nIDUser = nIDUser;
+            frmParametr.nIDBht = nIDBht;
+            frmParametr.nIDTask = m_nIDTask;
+            frmParametr.szInfo = lblInfo.Text;
+            frmParametr.nSarze = nTypSkenu;
+            frmParametr.szCarKod = txtZbozi.Text;
+            frmParametr.szPaleta = txtPaleta.Text;
+            frmParametr.szCislo = txtCislo.Text;
+            frmParametr.ShowDialog();
+            RegisterEventScanner();
+            m_szSarze = frmParametr.szSarze;
+            m_nSarze = frmParametr.nSarze;
         }
 
         /// <summary>

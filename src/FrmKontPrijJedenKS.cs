@@ -338,6 +338,30 @@ namespace TalteFen
         }
 
         /// <summary>
+        /// Zboží s expirací (200) nebo se šarží (300): FrmParametr ji načte a příjem (režim 3) ji
+        /// pošle v m_szSarze a m_nSarze.
+        /// </summary>
+        private void SberSarze(int nTypSkenu)
+        {
+            if (nTypSkenu != 200 && nTypSkenu != 300)
+                return;
+            UnRegisterEventScanner();
+            FrmParametr frmParametr = new FrmParametr(_scanner, eanKusWS, terminalWS);
+            frmParametr.nIDUser = nIDUser;
+            frmParametr.nIDBht = nIDBht;
+            frmParametr.nIDTask = m_nIDTask;
+            frmParametr.szInfo = lblInfo.Text;
+            frmParametr.nSarze = nTypSkenu;
+            frmParametr.szCarKod = txtZbozi.Text;
+            frmParametr.szPaleta = txtPaleta.Text;
+            frmParametr.szCislo = txtCislo.Text;
+            frmParametr.ShowDialog();
+            RegisterEventScanner();
+            m_szSarze = frmParametr.szSarze;
+            m_nSarze = frmParametr.nSarze;
+        }
+
+        /// <summary>
         /// The scanner outlives this form. Turning the bar off and detaching the handler stops
         /// later scans from reaching a closed form.
         /// </summary>
@@ -542,6 +566,8 @@ namespace TalteFen
                             }
                             RegisterEventScanner();
                         }
+
+                        SberSarze(nRetIDTask);
 
                         // Mode 3 books the piece against the reader row. The row is 0 for a plain
                         // lookup, or the row returned after error 3.
@@ -1165,6 +1191,7 @@ namespace TalteFen
                             RegisterEventScanner();
                         }
 
+                        SberSarze(nRetIDTask);
                         eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(nIDUser, nIDBht, m_nIDTask, txtZbozi.Text, nMnozstvi, nMnozstviVBaleni,
                             m_szSarze, txtPaleta.Text, m_nSarze.ToString(), txtCislo.Text, 0, 3, 1, m_IDCteckaPrijemKont, "", idCisBaleni,
                             ref szRetBuf, ref szRetBuf1, ref szRetBuf2, ref szRetBuf3, ref nRetIDTask, ref szRetBuf4, ref fRetMnozstvi, ref szRetSarze,

@@ -142,7 +142,8 @@ namespace TalteFen.Server
             ctecka.PrijemPaleta = v.szPaleta ?? "";
             ctecka.Mnozstvi = radek?.Mnozstvi ?? 0;
             double fZbyva = Math.Max(0, ctecka.Mnozstvi - (radek?.Zpracovano ?? 0));
-            v.szInfo = zbozi.Cislo + ": přijato " + (radek?.Zpracovano ?? 0) + " z " + ctecka.Mnozstvi + " " + zbozi.Jednotka;
+            v.szInfo = zbozi.Cislo + ": přijato " + (radek?.Zpracovano ?? 0) + " z " + ctecka.Mnozstvi + " " + zbozi.Jednotka
+                + (zbozi.TypSkenuPrijem == 200 ? ", zadejte datum expirace (RRMMDD)" : zbozi.TypSkenuPrijem == 300 ? ", zadejte šarži" : "");
             v.szCisloOut = zbozi.Cislo;
             v.szNazev = zbozi.Nazev;
             v.nTypSkenu = zbozi.TypSkenuPrijem;

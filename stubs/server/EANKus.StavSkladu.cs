@@ -21,7 +21,7 @@ namespace TalteFen.Server
                         return StavChyba(v, Chyba.ZboziNenalezeno);
                     ds = Sklad.Tabulka("lID", "Číslo zb.", "Název", "Firma", "Zůstatek", "Loto", "Pozice");
                     foreach (Lot lot in NaSklade().Where(l => l.Zbozi == zbozi.Cislo))
-                        ds.Tables[0].Rows.Add(lot.Id, zbozi.Cislo, zbozi.Nazev, zbozi.Firma, lot.Mnozstvi.ToString(), lot.Id.ToString(), m_sklad.NajdiPaletu(lot.Paleta).Pozice);
+                        ds.Tables[0].Rows.Add(lot.Id, zbozi.Cislo, zbozi.Nazev, zbozi.Firma, lot.Mnozstvi.ToString(), lot.Sarze.Length > 0 ? lot.Sarze : lot.Id.ToString(), m_sklad.NajdiPaletu(lot.Paleta).Pozice);
                     break;
                 case 2:
                     if (!m_sklad.Palety.Any(p => p.Pozice == szKod && !p.NaVydeji))

@@ -236,6 +236,52 @@ namespace TalteFen.Tests
             Assert.Equal("přerušený", Prij2("", 30, 1).Tables[0].Select("Cislo = 'PR33-005'").Single()[2]);
         }
 
+        [Fact]
+        public void ExpiraceASarze()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("5 Kontrola příjmu");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Skenuj("PR33-006");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Skenuj("P33006");
+                t.Skenuj("8590330003305");
+                t.CekejNa<FrmParametr>();
+                Assert.Equal("Z3305: přijato 0 z 20 ks, zadejte datum expirace (RRMMDD)", t.Text("lblInfo"));
+                t.Napis("txtSerCislo", "261340");
+                Assert.Equal("Špatný fotmát datumu expirace. Zadejte znovu.", t.Odpovez());
+                t.Napis("txtSerCislo", "261231");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Napis("txtPocetBaleni", "1");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3305 10 ks na P33006, celkem 10 z 20", "první expirace");
+
+                t.Skenuj("P33006");
+                t.Skenuj("8590330003305");
+                t.CekejNa<FrmParametr>();
+                t.Skenuj("020859033000330515270630");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Napis("txtPocetBaleni", "1");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3305 10 ks na P33006, celkem 20 z 20", "druhá expirace");
+
+                t.Skenuj("P33006");
+                t.Skenuj("8590330003306");
+                t.CekejNa<FrmParametr>();
+                t.Napis("txtSerCislo", "L");
+                Assert.Equal("Šarže musí být vyplněna.", t.Odpovez());
+                t.Skenuj("L2405-A");
+                t.CekejNa<FrmKontPrijEANHromad>();
+                t.Napis("txtPocetBaleni", "5");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3306 5 ks na P33006, celkem 5 z 5", "šarže");
+
+                t.Klikni("Ukončit");
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal(new[] { "10 261231", "10 270630" }, Sklad("8590330003305", 1).Select(r => r[3] + " " + r[4]));
+            Assert.Equal("5 L2405-A", Sklad("8590330003306", 1).Select(r => r[3] + " " + r[4]).Single());
+        }
+
         /// <summary>Stock inquiry (mode 16): the rows of a code without their hidden id.</summary>
         internal static List<string[]> Sklad(string szKod, int nTyp)
         {
