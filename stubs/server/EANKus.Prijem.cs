@@ -55,7 +55,7 @@ namespace TalteFen.Server
                     return PrijemChyba(v, PrijemZauctuj(v, doklad));
                 case 8:
                     Zbozi zbozi = m_sklad.NajdiZbozi(v.szCarKod);
-                    Ctecka radek = m_sklad.Ctecky.Values.Where(c => c.DokladId == doklad.Id && c.Zbozi == zbozi && c.PrijemPaleta == v.szPaleta).MaxBy(c => c.Id);
+                    Ctecka radek = m_sklad.Ctecky.Values.Where(c => c.DokladId == doklad.Id && c.Zbozi == zbozi).MaxBy(c => c.Id);
                     if (radek == null || v.fPocet <= 0)
                         return PrijemChyba(v, Chyba.NeznamyKod);
                     radek.PrijemOpravenyPocet = v.fPocet;
@@ -160,7 +160,7 @@ namespace TalteFen.Server
 
         /// <summary>
         /// Mode 3: books the quantity of a reading line on its pallet: units per package (#5) times
-        /// packages (#6), or the serial numbers read. The batch or expiry date (#7, kind in #9) is kept
+        /// packages (#6), or the serial numbers read and not booked yet. The batch or expiry date (#7, kind in #9) is kept
         /// with it. A refusal is told in #17, the only thing the client shows.
         /// </summary>
         private int PrijemZauctuj(Prij2V2 v, Doklad doklad)
@@ -174,7 +174,8 @@ namespace TalteFen.Server
                 return Chyba.NeznamyKod;
             }
             Zbozi zbozi = ctecka.Zbozi;
-            double fMnozstvi = zbozi.TypSkenuPrijem == 400 ? ctecka.SerCisla.Count : v.fPocet * v.fMnozstvi;
+            double fMnozstvi = zbozi.TypSkenuPrijem != 400 ? v.fPocet * v.fMnozstvi
+                : ctecka.SerCisla.Count - doklad.Prijmy.Where(p => p.CteckaId == ctecka.Id).Sum(p => p.Mnozstvi);
             if (szPaleta.Length == 0)
             {
                 v.szInfo = "Není zadána paleta.";
@@ -301,7 +302,7 @@ namespace TalteFen.Server
 
     public partial class Ctecka
     {
-        /// <summary>Receipt: the pallet of the line and the unit count corrected by "Jiný počet" (mode 8).</summary>
+        /// <summary>Receipt: the pallet of the line and the unit count corrected by "Jiný počet" (mode 8, last line of the goods).</summary>
         public string PrijemPaleta { get; set; } = "";
         public double PrijemOpravenyPocet { get; set; }
     }
