@@ -367,8 +367,8 @@ namespace TalteFen
 
                 DialogResult dlgResult = FrmPaleta.ShowDialog();
 
-                // A child result other than OK or Cancel closes this form as well.
-                if (!(dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel))
+                // An OK or Cancel from the child closes this form as well.
+                if (dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel)
                 {
                     DialogResult = DialogResult.OK;
                 }
@@ -690,7 +690,7 @@ namespace TalteFen
 
                 DialogResult dlgResult = FrmVysklKomp.ShowDialog();
 
-                if (!(dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel))
+                if (dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel)
                 {
                     RegisterEventScanner();
                     DialogResult = DialogResult.OK;
@@ -728,7 +728,7 @@ namespace TalteFen
 
                 DialogResult dlgResult = FrmVysklKomp.ShowDialog();
 
-                if (!(dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel))
+                if (dlgResult == DialogResult.OK || dlgResult == DialogResult.Cancel)
                 {
                     RegisterEventScanner();
                     DialogResult = DialogResult.OK;
