@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TalteFen.Tests
+{
+    /// <summary>Dispatch into pallets and boxes (7 Vyskladnění s kontrolou), variants 50 and DRAVARIO (51).</summary>
+    [Collection("UI")]
+    public class VyskladneniKompletTest
+    {
+        private const string Konec = "Doklad je vyskladněn, není další položka.";
+
+        [Theory]
+        [InlineData(false, "KP35-001", "B3501", "B3502")]
+        [InlineData(true, "KP35-002", "B3511", "B3512")]
+        public void DokladVyskladnenDoObalu(bool bVelke, string szDoklad, string szObal, string szNovyObal)
+        {
+            using (var t = new Obsluha(bVelke))
+            {
+                string sz = bVelke ? "_Big" : "";
+                OtevriDoklad(t, szDoklad, "FrmPaleta" + sz);
+                Assert.Equal("Hromadný doklad: " + szDoklad, t.Text("lblInfo"));
+                Skenuj(t, "txtPaleta", szObal);
+                CekejNa(t, "FrmVyskladneniKomplet" + sz);
+                Assert.Equal("Paleta: " + szObal, t.Text("lblInfo2"));
+                Vyskladni(t, "P3501", "8590350000011", "4");
+
+                // the rest goes into a new box
+                t.Klikni("Nový obal");
+                CekejNa(t, "FrmJinaPaletaNew" + sz);
+                Skenuj(t, "txtPaleta", szNovyObal);
+                ZpetNa(t, "FrmVyskladneniKomplet" + sz);
+                Assert.Equal("Paleta: " + szNovyObal, t.Text("lblInfo2"));
+                Vyskladni(t, "P3502", "8590350000028", "3");
+
+                // the glue has a batch to collect before its count
+                Vyskladni(t, "P3503", "8590350000035", null);
+                CekejNa(t, "FrmParametrDataSet" + sz);
+                t.Cekej(() => t.Text("lblParametr") == "Naskenujte parametr(Šarže)", "vybraná šarže");
+                t.Skenuj("240301");
+                t.Cekej(() => t.Radky("listParametry")[0][4] == "OK", "uložená šarže");
+                t.Klikni("OK");
+                CekejNa(t, "FrmVyskladneniKomplet" + sz);
+                ZadejPocet(t, "2");
+                Assert.Equal(Konec, t.Odpovez());
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3501 4" }, VObalu(szObal));
+                Assert.Equal(new[] { "Z3502 3", "Z3503 2" }, VObalu(szNovyObal));
+                Assert.False(Otevreny(szDoklad));
+            }
+        }
+
+        /// <summary>Variant 50: picking opens at once, with no box until "Nový obal"; a line that takes a whole pallet (50, 26).</summary>
+        [Theory]
+        [InlineData(false, "KP35-003", "B3503", "P3504")]
+        [InlineData(true, "KP35-004", "B3513", "P3505")]
+        public void CelaPaletaANovyObal(bool bVelke, string szDoklad, string szObal, string szCelaPaleta)
+        {
+            using (var t = new Obsluha(bVelke))
+            {
+                string sz = bVelke ? "_Big" : "";
+                OtevriDoklad(t, szDoklad, "FrmVyskladneniKomplet" + sz);
+                Vyskladni(t, "P3501", "8590350000011", null);
+                Assert.Equal("Špatný obal.", t.Odpovez());
+                t.Klikni("Nový obal");
+                CekejNa(t, "FrmJinaPaletaNew" + sz);
+                Skenuj(t, "txtPaleta", szObal);
+                ZpetNa(t, "FrmVyskladneniKomplet" + sz);
+                Vyskladni(t, "P3501", "8590350000011", "2");
+
+                t.Cekej(() => t.Text("txtPaleta") == szCelaPaleta && t.Text("txtPocet") == "10", "celá paleta");
+                Skenuj(t, "txtPaleta", szCelaPaleta);
+                Assert.Equal(Konec, t.Odpovez());
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3501 2" }, VObalu(szObal));
+                Assert.Equal(new[] { "Z3504 10" }, VObalu(szCelaPaleta));
+                Assert.False(Otevreny(szDoklad));
+            }
+        }
+
+        /// <summary>DRAVARIO (51): the small screen from both entry forms; labels add their quantity (2/11), a typed count (2/22).</summary>
+        [Theory]
+        [InlineData(false, "KP35-005", "B3505")]
+        [InlineData(true, "KP35-006", "B3515")]
+        public void DravarioPoEtiketach(bool bVelke, string szDoklad, string szObal)
+        {
+            using (var t = new Obsluha(bVelke))
+            {
+                OtevriDoklad(t, szDoklad, "FrmVyskladneniKompletDRAVARIO");
+                Assert.Equal(new[] { "P3507", "0", "8", "ks" }, new[] { t.Text("txtPaleta"), t.Text("txtPocet"), t.Text("txtPocetCelkem"), t.Text("txtJednotka") });
+                t.Klikni("Nový obal");
+                CekejNa(t, "FrmJinaPaletaNew");
+                Skenuj(t, "txtPaleta", szObal);
+                ZpetNa(t, "FrmVyskladneniKompletDRAVARIO");
+                Skenuj(t, "txtPaleta", "P3507");
+                Skenuj(t, "txtZbozi", "E350501");
+                t.Cekej(() => t.Text("txtPocet") == "4", "první etiketa");
+                Skenuj(t, "txtZbozi", "E350502");
+                t.Cekej(() => t.Text("txtPaleta") == "P3508" && t.Text("txtPocetCelkem") == "3", "druhá položka");
+
+                Skenuj(t, "txtPaleta", "P3508");
+                t.Napis("txtPocet", "3");
+                Assert.Equal(Konec, t.Odpovez());
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3505 8", "Z3506 3" }, VObalu(szObal));
+                Assert.False(Otevreny(szDoklad));
+            }
+        }
+
+        /// <summary>A pallet in stock is no box; "Přerušit" on the pallet screen; the document again from the list, "Seznam" and "Ulož".</summary>
+        [Fact]
+        public void PreruseniAPokracovaniZeSeznamu()
+        {
+            using (var t = new Obsluha())
+            {
+                OtevriDoklad(t, "KP35-007", "FrmPaleta");
+                Skenuj(t, "txtPaleta", "P3501");
+                Assert.Equal("Chybná paleta.", t.Odpovez());
+                t.Klikni("Přerušit");
+                t.CekejNa<FormHlavni>();
+                Assert.True(Otevreny("KP35-007"));
+
+                t.Klikni("7 Vyskladnění s kontrolou");
+                CekejNa(t, "FrmVysklAKontrola");
+                t.Klikni("Seznam dokladů");
+                CekejNa(t, "FrmSeznamHD");
+                var seznam = (ListView)t.Prvek("lstHrDoklad");
+                t.Na(() =>
+                {
+                    foreach (ListViewItem i in seznam.Items)
+                        i.Selected = i.Text == "KP35-007";   // the first row comes selected
+                    return seznam.SelectedItems.Count;
+                });
+                t.Klikni("OK");
+                CekejNa(t, "FrmPaleta");
+                Skenuj(t, "txtPaleta", "B3507");
+                CekejNa(t, "FrmVyskladneniKomplet");
+                Vyskladni(t, "P3501", "8590350000011", "2");
+                t.Cekej(() => t.Text("txtPaleta") == "P3502" && t.Text("txtPocet") == "5", "druhá položka");
+
+                t.Klikni("butZbyva");
+                CekejNa(t, "FormInfo");
+                Assert.Equal(new[] { "P3502", "E-01-02", "Z3502", "Matice M8 (100 ks)", "5" }, t.Radky("lstZbyva").Single());
+                t.Klikni("butStorno");
+                CekejNa(t, "FrmVyskladneniKomplet");
+                t.Klikni("butUlozit");
+                Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3501 2" }, VObalu("B3507"));
+                Assert.False(Otevreny("KP35-007"));
+            }
+        }
+
+        /// <summary>The last line taken over from another terminal (105, 24), part from another lot (22, 21), another position (23), the rest not there (2/0).</summary>
+        [Fact]
+        public void PrevzetiJineLotoAJinaPozice()
+        {
+            using (var t = new Obsluha(true))
+            {
+                double fP3501 = NaPalete("P3501");
+                Assert.Equal(0, Vyskl3(2, 3508, "KP35-008", 3));
+                OtevriDoklad(t, "KP35-008", "FrmPaleta_Big");
+                Skenuj(t, "txtPaleta", "B3508");
+                Assert.Equal("Chcete převzít poslední položku pro vyskladnění?", t.Odpovez(DialogResult.Yes));
+                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.Cekej(() => t.Text("txtPaleta") == "P3501", "převzatá položka");
+
+                // 2 found on P3501, the other 4 from the lot on P3506
+                t.Napis("txtPocet", "2", false);
+                t.Klikni("butNeni");
+                CekejNa(t, "FormInfo_Big");
+                Assert.Equal(new[] { "P3506", "E-03-01", "Z3501", "Šroub M8x40 (100 ks)", "50" }, t.Radky("lstZbyva").Single());
+                t.Klikni("Vyber loto");
+                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.Cekej(() => t.Text("txtPaleta") == "P3506" && t.Text("txtPocet") == "4", "zbytek z P3506");
+
+                t.Klikni("Jiná pozice");
+                CekejNa(t, "FormInfo_Big");
+                Assert.Equal(new[] { "E-01-01", "P3501", "Šroub M8x40 (100 ks)", (fP3501 - 2).ToString() }, t.Radky("lstZbyva").Single());
+                t.Klikni("Vyber pozici");
+                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.Cekej(() => t.Text("txtPaleta") == "P3501", "položka z pozice E-01-01");
+                t.Klikni("butNeni");
+                CekejNa(t, "FormInfo_Big");
+                t.Klikni("Není loto");
+                Assert.Equal(Konec, t.Odpovez());
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3501 2" }, VObalu("B3508"));
+                Assert.Equal(new[] { fP3501 - 2, 50 }, new[] { NaPalete("P3501"), NaPalete("P3506") });
+                Assert.False(Otevreny("KP35-008"));
+            }
+        }
+
+        private static void OtevriDoklad(Obsluha t, string szDoklad, string szFormular)
+        {
+            t.Klikni("7 Vyskladnění s kontrolou");
+            t.CekejNa<Form>();
+            t.Skenuj(szDoklad);
+            CekejNa(t, szFormular);
+        }
+
+        /// <summary>One line: the source pallet, the goods and (unless null) the count with Enter.</summary>
+        private static void Vyskladni(Obsluha t, string szPaleta, string szEan, string szPocet)
+        {
+            t.Cekej(() => t.Text("txtPaleta") == szPaleta, "položka na paletě " + szPaleta);
+            Skenuj(t, "txtPaleta", szPaleta);
+            Skenuj(t, "txtZbozi", szEan);
+            if (szPocet != null)
+                ZadejPocet(t, szPocet);
+        }
+
+        private static void ZadejPocet(Obsluha t, string szPocet)
+        {
+            var pocet = (TextBox)t.Prvek("txtPocet");
+            t.Cekej(() => !pocet.ReadOnly, "odemčený počet");
+            t.Napis("txtPocet", szPocet);
+        }
+
+        /// <summary>A scan into the box the form routes it by: waits until the box has the focus.</summary>
+        private static void Skenuj(Obsluha t, string szPole, string szKod)
+        {
+            Control pole = t.Prvek(szPole);
+            t.Cekej(() => pole.Focused, szPole + " se zaměřením");
+            t.Skenuj(szKod);
+        }
+
+        /// <summary>
+        /// Back on the picking screen from "Nový obal": the screen puts the focus on txtPaleta as the
+        /// dialog closes, but under Xvfb without a window manager the focus events of the closed
+        /// window come later and can take it away again; wait until it stays there (set it again if
+        /// it went).
+        /// </summary>
+        private static void ZpetNa(Obsluha t, string szFormular)
+        {
+            CekejNa(t, szFormular);
+            Control pole = t.Prvek("txtPaleta");
+            DateTime konec = DateTime.Now.AddSeconds(3);
+            for (int nStale = 0; nStale < 5 && DateTime.Now < konec; nStale++)
+            {
+                Thread.Sleep(50);
+                if (t.Na(() => pole.Focused))
+                    continue;
+                t.Na(() => pole.Focus());
+                nStale = -1;
+            }
+        }
+
+        private static void CekejNa(Obsluha t, string szFormular)
+        {
+            t.Cekej(() => t.Horni.GetType().Name == szFormular, szFormular);
+        }
+
+        /// <summary>Content of a box or pallet at dispatch (stock inquiry, mode 16/4) as "goods quantity".</summary>
+        private static List<string> VObalu(string szPaleta)
+        {
+            return Sklad(szPaleta, 4).Select(r => r[1] + " " + r[3]).OrderBy(s => s).ToList();
+        }
+
+        /// <summary>Quantity on a pallet in stock (stock inquiry, mode 16/3).</summary>
+        private static double NaPalete(string szPaleta)
+        {
+            return Sklad(szPaleta, 3).Sum(r => double.Parse((string)r[4], CultureInfo.InvariantCulture));
+        }
+
+        private static IEnumerable<DataRow> Sklad(string szPaleta, int nTyp)
+        {
+            string s1 = "", s2 = "", s3 = "", s4 = "", s5 = "", s6 = "";
+            int n1 = 0, n2 = 0, n3 = 0, n4 = 0, nStatus = 999;
+            double f1 = 0, f2 = 0;
+            DataSet ds = Obsluha.Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szPaleta, 0, 0, "", "", "", "", 0, 16, nTyp, 0, "", 0,
+                ref s1, ref s2, ref s3, ref s4, ref n1, ref s5, ref f1, ref s6, ref f2, ref n2, ref n3, ref n4, ref nStatus);
+            Assert.Equal(0, nStatus);
+            return ds.Tables[0].Rows.Cast<DataRow>();
+        }
+
+        /// <summary>Whether the document is still in the list of open dispatch documents (mode 30).</summary>
+        private static bool Otevreny(string szDoklad)
+        {
+            string s1 = "", s2 = "", s3 = "", s4 = "", s5 = "", s6 = "", s7 = "";
+            int n1 = 0, n2 = 0, nErr = 999;
+            double f1 = 0;
+            DataSet ds = Obsluha.Server().BHT_Vyskl3_EAN_V2(1, 1, 0, "", 0, "", 0, 30, 1,
+                ref s1, ref n1, ref s2, ref s3, ref s4, ref s5, ref s6, ref s7, ref f1, ref n2, ref nErr);
+            return ds.Tables[0].Rows.Cast<DataRow>().Any(r => (string)r[1] == szDoklad);
+        }
+
+        private static int Vyskl3(int nIDBht, int nIDTask, string szKod, int nRezim)
+        {
+            string s1 = "", s2 = "", s3 = "", s4 = "", s5 = "", s6 = "", s7 = "";
+            int n1 = 0, n2 = 0, nErr = 999;
+            double f1 = 0;
+            Obsluha.Server().BHT_Vyskl3_EAN_V2(1, nIDBht, nIDTask, "", 0, szKod, 0, nRezim, 1,
+                ref s1, ref n1, ref s2, ref s3, ref s4, ref s5, ref s6, ref s7, ref f1, ref n2, ref nErr);
+            return nErr;
+        }
+    }
+}
