@@ -81,8 +81,8 @@ namespace TalteFen.Tests
                 Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
                 t.CekejNa<FormHlavni>();
             }
-            Assert.Equal(new[] { new[] { "D-01-01", "Z3301", "Šroub M6x40", "24" }, new[] { "D-01-01", "Z3302", "Aku vrtačka 18 V", "2" } }, Sklad("P33001", 3));
-            Assert.Equal("5", Sklad("P33002", 3).Single()[3]);
+            Assert.Equal(new[] { new[] { "D-01-01", "Z3301", "Šroub M6x40", "24" }, new[] { "D-01-01", "Z3302", "Aku vrtačka 18 V", "2" } }, Obsluha.StavSkladu("P33001", 3));
+            Assert.Equal("5", Obsluha.StavSkladu("P33002", 3).Single()[3]);
         }
 
         [Fact]
@@ -96,8 +96,7 @@ namespace TalteFen.Tests
                 t.CekejNa<FrmSeznamHD_Big>();
                 int nRadek = t.Radky("lstHrDoklad").FindIndex(r => r[0] == "VR33-002");
                 Assert.Equal("1", t.Radky("lstHrDoklad")[nRadek][2]);
-                var seznam = (ListView)t.Prvek("lstHrDoklad");
-                t.Na(() => seznam.Items[nRadek].Selected = true);
+                t.Vyber("lstHrDoklad", "VR33-002");
                 t.Klikni("OK");
                 var frm = t.CekejNa<FrmKontPrijEANHromad_Big>();
                 Assert.Equal(1, frm.m_lVratka);
@@ -140,7 +139,7 @@ namespace TalteFen.Tests
                 Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
                 t.CekejNa<FormHlavni>();
             }
-            Assert.Equal(new[] { "12", "1", "2" }, Sklad("P33003", 3).Select(r => r[3]));
+            Assert.Equal(new[] { "12", "1", "2" }, Obsluha.StavSkladu("P33003", 3).Select(r => r[3]));
         }
 
         [Fact]
@@ -163,7 +162,7 @@ namespace TalteFen.Tests
                 Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
                 t.CekejNa<FormHlavni>();
             }
-            Assert.Equal(new[] { "D-01-02", "Z3301", "Šroub M6x40", "9" }, Sklad("P3301", 3).Single());
+            Assert.Equal(new[] { "D-01-02", "Z3301", "Šroub M6x40", "9" }, Obsluha.StavSkladu("P3301", 3).Single());
         }
 
         [Fact]
@@ -201,7 +200,7 @@ namespace TalteFen.Tests
                 t.Odpovez(DialogResult.Yes);
                 t.CekejNa<FormHlavni>();
             }
-            Assert.Equal(new[] { "100", "12" }, Sklad("P33004", 3).Select(r => r[3]));
+            Assert.Equal(new[] { "100", "12" }, Obsluha.StavSkladu("P33004", 3).Select(r => r[3]));
         }
 
         [Fact]
@@ -278,14 +277,8 @@ namespace TalteFen.Tests
                 t.Odpovez(DialogResult.Yes);
                 t.CekejNa<FormHlavni>();
             }
-            Assert.Equal(new[] { "10 261231", "10 270630" }, Sklad("8590330003305", 1).Select(r => r[3] + " " + r[4]));
-            Assert.Equal("5 L2405-A", Sklad("8590330003306", 1).Select(r => r[3] + " " + r[4]).Single());
-        }
-
-        /// <summary>Stock inquiry (mode 16): the rows of a code without their hidden id.</summary>
-        internal static List<string[]> Sklad(string szKod, int nTyp)
-        {
-            return Prij2(szKod, 16, nTyp).Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Skip(1).Select(x => x.ToString()).ToArray()).ToList();
+            Assert.Equal(new[] { "10 261231", "10 270630" }, Obsluha.StavSkladu("8590330003305", 1).Select(r => r[3] + " " + r[4]));
+            Assert.Equal("5 L2405-A", Obsluha.StavSkladu("8590330003306", 1).Select(r => r[3] + " " + r[4]).Single());
         }
 
         /// <summary>A BHT_Kont_Prij2_EAN_V2 call of the test itself, which must succeed.</summary>

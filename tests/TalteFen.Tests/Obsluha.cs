@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -218,6 +219,32 @@ namespace TalteFen.Tests
             scanner.Scan(szKod);
         }
 
+        /// <summary>A scan into the box the form routes it by: waits until that box has the focus.</summary>
+        public void SkenujDo(string szPole, string szKod)
+        {
+            Control pole = Prvek(szPole);
+            Cekej(() => pole.Focused, szPole + " se zaměřením");
+            Skenuj(szKod);
+        }
+
+        /// <summary>Waits until the form of that type name is on top (for the types a test does not see).</summary>
+        public void CekejNa(string szFormular)
+        {
+            Cekej(() => Horni.GetType().Name == szFormular && !JeZprava(Horni), szFormular);
+        }
+
+        /// <summary>Selects the one row of a list view of the top form whose first column is the text (the list may come with its first row selected).</summary>
+        public void Vyber(string szSeznam, string szText)
+        {
+            var seznam = (ListView)Prvek(szSeznam);
+            Na(() =>
+            {
+                foreach (ListViewItem radek in seznam.Items)
+                    radek.Selected = radek.Text == szText;
+                return seznam.SelectedItems.Count;
+            });
+        }
+
         /// <summary>Rows of a list view of the top form, each as its sub-item texts.</summary>
         public List<string[]> Radky(string szNazev)
         {
@@ -273,6 +300,18 @@ namespace TalteFen.Tests
                 for (int i = 0; i < 20 && Horni == horni; i++)
                     Thread.Sleep(100);
             }
+        }
+
+        /// <summary>The server's stock (stock inquiry, Prij2 mode 16/nTyp): the rows of a code without their hidden id.</summary>
+        public static List<string[]> StavSkladu(string szKod, int nTyp)
+        {
+            string a = "", b = "", c = "", d = "", e = "", f = "";
+            int g = 0, h = 0, i = 0, j = 0, nStatus = 999;
+            double k = 0, l = 0;
+            DataSet ds = Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szKod, 0, 1, "", "", "", "", 0, 16, nTyp, 0, "", 0,
+                ref a, ref b, ref c, ref d, ref g, ref e, ref k, ref f, ref l, ref h, ref i, ref j, ref nStatus);
+            Assert.Equal(0, nStatus);
+            return ds.Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Skip(1).Select(x => x.ToString()).ToArray()).ToList();
         }
 
         /// <summary>The web service of the server replacement, for reading back its state.</summary>

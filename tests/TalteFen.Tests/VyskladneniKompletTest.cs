@@ -25,28 +25,28 @@ namespace TalteFen.Tests
                 string sz = bVelke ? "_Big" : "";
                 OtevriDoklad(t, szDoklad, "FrmPaleta" + sz);
                 Assert.Equal("Hromadný doklad: " + szDoklad, t.Text("lblInfo"));
-                Skenuj(t, "txtPaleta", szObal);
-                CekejNa(t, "FrmVyskladneniKomplet" + sz);
+                t.SkenujDo("txtPaleta", szObal);
+                t.CekejNa("FrmVyskladneniKomplet" + sz);
                 Assert.Equal("Paleta: " + szObal, t.Text("lblInfo2"));
-                Vyskladni(t, "P3501", "8590350000011", "4");
+                VyskladneniTest.Vyskladni(t, "P3501", "8590350000011", "4");
 
                 // the rest goes into a new box
                 t.Klikni("Nový obal");
-                CekejNa(t, "FrmJinaPaletaNew" + sz);
-                Skenuj(t, "txtPaleta", szNovyObal);
+                t.CekejNa("FrmJinaPaletaNew" + sz);
+                t.SkenujDo("txtPaleta", szNovyObal);
                 ZpetNa(t, "FrmVyskladneniKomplet" + sz);
                 Assert.Equal("Paleta: " + szNovyObal, t.Text("lblInfo2"));
-                Vyskladni(t, "P3502", "8590350000028", "3");
+                VyskladneniTest.Vyskladni(t, "P3502", "8590350000028", "3");
 
                 // the glue has a batch to collect before its count
-                Vyskladni(t, "P3503", "8590350000035", null);
-                CekejNa(t, "FrmParametrDataSet" + sz);
+                VyskladneniTest.Vyskladni(t, "P3503", "8590350000035", null);
+                t.CekejNa("FrmParametrDataSet" + sz);
                 t.Cekej(() => t.Text("lblParametr") == "Naskenujte parametr(Šarže)", "vybraná šarže");
                 t.Skenuj("240301");
                 t.Cekej(() => t.Radky("listParametry")[0][4] == "OK", "uložená šarže");
                 t.Klikni("OK");
-                CekejNa(t, "FrmVyskladneniKomplet" + sz);
-                ZadejPocet(t, "2");
+                t.CekejNa("FrmVyskladneniKomplet" + sz);
+                VyskladneniTest.ZadejPocet(t, "2");
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
                 Assert.Equal(new[] { "Z3501 4" }, VObalu(szObal));
@@ -65,16 +65,16 @@ namespace TalteFen.Tests
             {
                 string sz = bVelke ? "_Big" : "";
                 OtevriDoklad(t, szDoklad, "FrmVyskladneniKomplet" + sz);
-                Vyskladni(t, "P3501", "8590350000011", null);
+                VyskladneniTest.Vyskladni(t, "P3501", "8590350000011", null);
                 Assert.Equal("Špatný obal.", t.Odpovez());
                 t.Klikni("Nový obal");
-                CekejNa(t, "FrmJinaPaletaNew" + sz);
-                Skenuj(t, "txtPaleta", szObal);
+                t.CekejNa("FrmJinaPaletaNew" + sz);
+                t.SkenujDo("txtPaleta", szObal);
                 ZpetNa(t, "FrmVyskladneniKomplet" + sz);
-                Vyskladni(t, "P3501", "8590350000011", "2");
+                VyskladneniTest.Vyskladni(t, "P3501", "8590350000011", "2");
 
                 t.Cekej(() => t.Text("txtPaleta") == szCelaPaleta && t.Text("txtPocet") == "10", "celá paleta");
-                Skenuj(t, "txtPaleta", szCelaPaleta);
+                t.SkenujDo("txtPaleta", szCelaPaleta);
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
                 Assert.Equal(new[] { "Z3501 2" }, VObalu(szObal));
@@ -94,16 +94,16 @@ namespace TalteFen.Tests
                 OtevriDoklad(t, szDoklad, "FrmVyskladneniKompletDRAVARIO");
                 Assert.Equal(new[] { "P3507", "0", "8", "ks" }, new[] { t.Text("txtPaleta"), t.Text("txtPocet"), t.Text("txtPocetCelkem"), t.Text("txtJednotka") });
                 t.Klikni("Nový obal");
-                CekejNa(t, "FrmJinaPaletaNew");
-                Skenuj(t, "txtPaleta", szObal);
+                t.CekejNa("FrmJinaPaletaNew");
+                t.SkenujDo("txtPaleta", szObal);
                 ZpetNa(t, "FrmVyskladneniKompletDRAVARIO");
-                Skenuj(t, "txtPaleta", "P3507");
-                Skenuj(t, "txtZbozi", "E350501");
+                t.SkenujDo("txtPaleta", "P3507");
+                t.SkenujDo("txtZbozi", "E350501");
                 t.Cekej(() => t.Text("txtPocet") == "4", "první etiketa");
-                Skenuj(t, "txtZbozi", "E350502");
+                t.SkenujDo("txtZbozi", "E350502");
                 t.Cekej(() => t.Text("txtPaleta") == "P3508" && t.Text("txtPocetCelkem") == "3", "druhá položka");
 
-                Skenuj(t, "txtPaleta", "P3508");
+                t.SkenujDo("txtPaleta", "P3508");
                 t.Napis("txtPocet", "3");
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
@@ -119,35 +119,29 @@ namespace TalteFen.Tests
             using (var t = new Obsluha())
             {
                 OtevriDoklad(t, "KP35-007", "FrmPaleta");
-                Skenuj(t, "txtPaleta", "P3501");
+                t.SkenujDo("txtPaleta", "P3501");
                 Assert.Equal("Chybná paleta.", t.Odpovez());
                 t.Klikni("Přerušit");
                 t.CekejNa<FormHlavni>();
                 Assert.True(Otevreny("KP35-007"));
 
                 t.Klikni("7 Vyskladnění s kontrolou");
-                CekejNa(t, "FrmVysklAKontrola");
+                t.CekejNa("FrmVysklAKontrola");
                 t.Klikni("Seznam dokladů");
-                CekejNa(t, "FrmSeznamHD");
-                var seznam = (ListView)t.Prvek("lstHrDoklad");
-                t.Na(() =>
-                {
-                    foreach (ListViewItem i in seznam.Items)
-                        i.Selected = i.Text == "KP35-007";   // the first row comes selected
-                    return seznam.SelectedItems.Count;
-                });
+                t.CekejNa("FrmSeznamHD");
+                t.Vyber("lstHrDoklad", "KP35-007");
                 t.Klikni("OK");
-                CekejNa(t, "FrmPaleta");
-                Skenuj(t, "txtPaleta", "B3507");
-                CekejNa(t, "FrmVyskladneniKomplet");
-                Vyskladni(t, "P3501", "8590350000011", "2");
+                t.CekejNa("FrmPaleta");
+                t.SkenujDo("txtPaleta", "B3507");
+                t.CekejNa("FrmVyskladneniKomplet");
+                VyskladneniTest.Vyskladni(t, "P3501", "8590350000011", "2");
                 t.Cekej(() => t.Text("txtPaleta") == "P3502" && t.Text("txtPocet") == "5", "druhá položka");
 
                 t.Klikni("butZbyva");
-                CekejNa(t, "FormInfo");
+                t.CekejNa("FormInfo");
                 Assert.Equal(new[] { "P3502", "E-01-02", "Z3502", "Matice M8 (100 ks)", "5" }, t.Radky("lstZbyva").Single());
                 t.Klikni("butStorno");
-                CekejNa(t, "FrmVyskladneniKomplet");
+                t.CekejNa("FrmVyskladneniKomplet");
                 t.Klikni("butUlozit");
                 Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
                 t.CekejNa<FormHlavni>();
@@ -165,28 +159,28 @@ namespace TalteFen.Tests
                 double fP3501 = NaPalete("P3501");
                 Assert.Equal(0, Vyskl3(2, 3508, "KP35-008", 3));
                 OtevriDoklad(t, "KP35-008", "FrmPaleta_Big");
-                Skenuj(t, "txtPaleta", "B3508");
+                t.SkenujDo("txtPaleta", "B3508");
                 Assert.Equal("Chcete převzít poslední položku pro vyskladnění?", t.Odpovez(DialogResult.Yes));
-                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.CekejNa("FrmVyskladneniKomplet_Big");
                 t.Cekej(() => t.Text("txtPaleta") == "P3501", "převzatá položka");
 
                 // 2 found on P3501, the other 4 from the lot on P3506
                 t.Napis("txtPocet", "2", false);
                 t.Klikni("butNeni");
-                CekejNa(t, "FormInfo_Big");
+                t.CekejNa("FormInfo_Big");
                 Assert.Equal(new[] { "P3506", "E-03-01", "Z3501", "Šroub M8x40 (100 ks)", "50" }, t.Radky("lstZbyva").Single());
                 t.Klikni("Vyber loto");
-                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.CekejNa("FrmVyskladneniKomplet_Big");
                 t.Cekej(() => t.Text("txtPaleta") == "P3506" && t.Text("txtPocet") == "4", "zbytek z P3506");
 
                 t.Klikni("Jiná pozice");
-                CekejNa(t, "FormInfo_Big");
+                t.CekejNa("FormInfo_Big");
                 Assert.Equal(new[] { "E-01-01", "P3501", "Šroub M8x40 (100 ks)", (fP3501 - 2).ToString() }, t.Radky("lstZbyva").Single());
                 t.Klikni("Vyber pozici");
-                CekejNa(t, "FrmVyskladneniKomplet_Big");
+                t.CekejNa("FrmVyskladneniKomplet_Big");
                 t.Cekej(() => t.Text("txtPaleta") == "P3501", "položka z pozice E-01-01");
                 t.Klikni("butNeni");
-                CekejNa(t, "FormInfo_Big");
+                t.CekejNa("FormInfo_Big");
                 t.Klikni("Není loto");
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
@@ -201,33 +195,10 @@ namespace TalteFen.Tests
             t.Klikni("7 Vyskladnění s kontrolou");
             t.CekejNa<Form>();
             t.Skenuj(szDoklad);
-            CekejNa(t, szFormular);
+            t.CekejNa(szFormular);
         }
 
-        /// <summary>One line: the source pallet, the goods and (unless null) the count with Enter.</summary>
-        private static void Vyskladni(Obsluha t, string szPaleta, string szEan, string szPocet)
-        {
-            t.Cekej(() => t.Text("txtPaleta") == szPaleta, "položka na paletě " + szPaleta);
-            Skenuj(t, "txtPaleta", szPaleta);
-            Skenuj(t, "txtZbozi", szEan);
-            if (szPocet != null)
-                ZadejPocet(t, szPocet);
-        }
 
-        private static void ZadejPocet(Obsluha t, string szPocet)
-        {
-            var pocet = (TextBox)t.Prvek("txtPocet");
-            t.Cekej(() => !pocet.ReadOnly, "odemčený počet");
-            t.Napis("txtPocet", szPocet);
-        }
-
-        /// <summary>A scan into the box the form routes it by: waits until the box has the focus.</summary>
-        private static void Skenuj(Obsluha t, string szPole, string szKod)
-        {
-            Control pole = t.Prvek(szPole);
-            t.Cekej(() => pole.Focused, szPole + " se zaměřením");
-            t.Skenuj(szKod);
-        }
 
         /// <summary>
         /// Back on the picking screen from "Nový obal": the screen puts the focus on txtPaleta as the
@@ -237,7 +208,7 @@ namespace TalteFen.Tests
         /// </summary>
         private static void ZpetNa(Obsluha t, string szFormular)
         {
-            CekejNa(t, szFormular);
+            t.CekejNa(szFormular);
             Control pole = t.Prvek("txtPaleta");
             DateTime konec = DateTime.Now.AddSeconds(3);
             for (int nStale = 0; nStale < 5 && DateTime.Now < konec; nStale++)
@@ -250,32 +221,16 @@ namespace TalteFen.Tests
             }
         }
 
-        private static void CekejNa(Obsluha t, string szFormular)
-        {
-            t.Cekej(() => t.Horni.GetType().Name == szFormular, szFormular);
-        }
-
         /// <summary>Content of a box or pallet at dispatch (stock inquiry, mode 16/4) as "goods quantity".</summary>
         private static List<string> VObalu(string szPaleta)
         {
-            return Sklad(szPaleta, 4).Select(r => r[1] + " " + r[3]).OrderBy(s => s).ToList();
+            return Obsluha.StavSkladu(szPaleta, 4).Select(r => r[0] + " " + r[2]).OrderBy(s => s).ToList();
         }
 
         /// <summary>Quantity on a pallet in stock (stock inquiry, mode 16/3).</summary>
         private static double NaPalete(string szPaleta)
         {
-            return Sklad(szPaleta, 3).Sum(r => double.Parse((string)r[4], CultureInfo.InvariantCulture));
-        }
-
-        private static IEnumerable<DataRow> Sklad(string szPaleta, int nTyp)
-        {
-            string s1 = "", s2 = "", s3 = "", s4 = "", s5 = "", s6 = "";
-            int n1 = 0, n2 = 0, n3 = 0, n4 = 0, nStatus = 999;
-            double f1 = 0, f2 = 0;
-            DataSet ds = Obsluha.Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szPaleta, 0, 0, "", "", "", "", 0, 16, nTyp, 0, "", 0,
-                ref s1, ref s2, ref s3, ref s4, ref n1, ref s5, ref f1, ref s6, ref f2, ref n2, ref n3, ref n4, ref nStatus);
-            Assert.Equal(0, nStatus);
-            return ds.Tables[0].Rows.Cast<DataRow>();
+            return Obsluha.StavSkladu(szPaleta, 3).Sum(r => double.Parse(r[3], CultureInfo.InvariantCulture));
         }
 
         /// <summary>Whether the document is still in the list of open dispatch documents (mode 30).</summary>

@@ -29,12 +29,12 @@ namespace TalteFen.Tests
 
                 // the oil has a batch to collect before its count
                 Vyskladni(t, "P3003", "8590300000035", null);
-                CekejNa(t, bVelke ? "FrmParametrDataSet_Big" : "FrmParametrDataSet");
+                t.CekejNa(bVelke ? "FrmParametrDataSet_Big" : "FrmParametrDataSet");
                 t.Cekej(() => t.Text("lblParametr") == "Naskenujte parametr(Šarže)", "vybraná šarže");
                 t.Skenuj("230115");
                 t.Cekej(() => t.Radky("listParametry")[0][4] == "OK", "uložená šarže");
                 t.Klikni("OK");
-                CekejNa(t, szFormular);
+                t.CekejNa(szFormular);
                 ZadejPocet(t, "2");
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
@@ -50,7 +50,7 @@ namespace TalteFen.Tests
             {
                 double fP3001 = NaPalete("P3001", "Z3001"), fP3004 = NaPalete("P3004", "Z3001");
                 OtevriDoklad(t, "HD30-004", "FrmVyskladEANHromad");
-                Skenuj(t, "txtPaleta", "P3004");
+                t.SkenujDo("txtPaleta", "P3004");
                 Assert.Equal("Špatné číslo palety!", t.Odpovez());
                 Vyskladni(t, "P3001", "8590300000011", "6");
                 Assert.Equal("Překročen maximální počet kusů!", t.Odpovez());
@@ -58,10 +58,10 @@ namespace TalteFen.Tests
                 // 2 found on P3001, the other 3 from the lot on P3004
                 t.Napis("txtPocet", "2", false);
                 t.Klikni("Není");
-                CekejNa(t, "FormInfo");
+                t.CekejNa("FormInfo");
                 Assert.Equal(new[] { "P3004", "B-03-01", "Z3001", "Mouka hladká 1 kg", fP3004.ToString() }, t.Radky("lstZbyva").Single());
                 t.Klikni("Vyber loto");
-                CekejNa(t, "FrmVyskladEANHromad");
+                t.CekejNa("FrmVyskladEANHromad");
                 t.Cekej(() => t.Text("txtPaleta") == "P3004" && t.Text("txtPocet") == "3", "zbytek z P3004");
                 Vyskladni(t, "P3004", "8590300000011", "3");
                 Assert.Equal(Konec, t.Odpovez());
@@ -79,27 +79,27 @@ namespace TalteFen.Tests
                 // another terminal holds the only line
                 Assert.Equal(0, Vyskl2(2, 3005, "", 3).nErr);
                 t.Klikni("1 Vyskladnění");
-                CekejNa(t, "FrmVysklEANCislo_Big");
+                t.CekejNa("FrmVysklEANCislo_Big");
                 t.Skenuj("HD30-005");
                 Assert.Equal("Chcete převzít poslední položku pro vyskladnění?", t.Odpovez(DialogResult.Yes));
-                CekejNa(t, "FrmVyskladEANHromad_Big");
+                t.CekejNa("FrmVyskladEANHromad_Big");
                 t.Cekej(() => t.Text("txtPaleta") == "P3001", "převzatá položka");
 
                 t.Klikni("Jiná paleta");
-                CekejNa(t, "FrmJinaPaleta_Big");
-                Skenuj(t, "txtPaleta", "P3004");
-                CekejNa(t, "FrmVyskladEANHromad_Big");
+                t.CekejNa("FrmJinaPaleta_Big");
+                t.SkenujDo("txtPaleta", "P3004");
+                t.CekejNa("FrmVyskladEANHromad_Big");
                 Assert.Equal("P3004", t.Text("txtPaleta"));
 
                 t.Klikni("Jiná pozice");
-                CekejNa(t, "FormInfo_Big");
+                t.CekejNa("FormInfo_Big");
                 Assert.Equal(new[] { "B-01-01", "P3001", "Mouka hladká 1 kg", fP3001.ToString() }, t.Radky("lstZbyva").Single());
                 t.Klikni("Vyber pozici");
-                CekejNa(t, "FrmVyskladEANHromad_Big");
+                t.CekejNa("FrmVyskladEANHromad_Big");
                 t.Cekej(() => t.Text("txtPaleta") == "P3001", "položka z pozice B-01-01");
 
                 t.Klikni("Není");
-                CekejNa(t, "FormInfo_Big");
+                t.CekejNa("FormInfo_Big");
                 t.Klikni("Není loto");
                 Assert.Equal(Konec, t.Odpovez());
                 t.CekejNa<FormHlavni>();
@@ -122,20 +122,19 @@ namespace TalteFen.Tests
                 Assert.Equal("přerušený", StavDokladu("HD30-003"));
 
                 t.Klikni("1 Vyskladnění");
-                CekejNa(t, "FrmVysklEANCislo");
+                t.CekejNa("FrmVysklEANCislo");
                 t.Klikni("Seznam dokladů");
-                CekejNa(t, "FrmSeznamHD");
-                var seznam = (ListView)t.Prvek("lstHrDoklad");
-                t.Na(() => seznam.Items.Cast<ListViewItem>().First(i => i.Text == "HD30-003").Selected = true);
+                t.CekejNa("FrmSeznamHD");
+                t.Vyber("lstHrDoklad", "HD30-003");
                 t.Klikni("OK");
-                CekejNa(t, "FrmVyskladEANHromad");
+                t.CekejNa("FrmVyskladEANHromad");
                 t.Cekej(() => t.Text("txtPaleta") == "P3002" && t.Text("txtPocet") == "4", "pokračování druhou položkou");
 
                 t.Klikni("Seznam");
-                CekejNa(t, "FormInfo");
+                t.CekejNa("FormInfo");
                 Assert.Equal(new[] { "P3002", "B-01-02", "Z3002", "Cukr krupice 1 kg", "4" }, t.Radky("lstZbyva").Single());
                 t.Klikni("butStorno");
-                CekejNa(t, "FrmVyskladEANHromad");
+                t.CekejNa("FrmVyskladEANHromad");
 
                 t.Klikni("Ulož");
                 Assert.Equal("Opravdu uložit data?", t.Odpovez(DialogResult.Yes));
@@ -153,14 +152,14 @@ namespace TalteFen.Tests
                 double fPsi = NaPalete("P3005", "Z3004"), fKocky = NaPalete("P3006", "Z3005");
                 OtevriDoklad(t, "HD30-006", "FrmVyskladEANHromadDRAVARIO");
                 Assert.Equal(new[] { "0", "10", "ks" }, new[] { t.Text("txtPocet"), t.Text("txtPocetCelkem"), t.Text("txtJednotka") });
-                Skenuj(t, "txtPaleta", "P3005");
-                Skenuj(t, "txtZbozi", "E300401");
+                t.SkenujDo("txtPaleta", "P3005");
+                t.SkenujDo("txtZbozi", "E300401");
                 t.Cekej(() => t.Text("txtPocet") == "5", "první etiketa");
-                Skenuj(t, "txtZbozi", "E300402");
+                t.SkenujDo("txtZbozi", "E300402");
                 t.Cekej(() => t.Text("txtPaleta") == "P3006" && t.Text("txtPocetCelkem") == "3", "druhá položka");
 
-                Skenuj(t, "txtPaleta", "P3006");
-                Skenuj(t, "txtZbozi", "E300501");
+                t.SkenujDo("txtPaleta", "P3006");
+                t.SkenujDo("txtZbozi", "E300501");
                 Assert.Equal("Nesmíte zadat větší počet než celkový!", t.Odpovez());
                 t.Napis("txtPocet", "3");
                 Assert.Equal(Konec, t.Odpovez());
@@ -175,49 +174,31 @@ namespace TalteFen.Tests
             t.Klikni("1 Vyskladnění");
             t.CekejNa<Form>();
             t.Skenuj(szDoklad);
-            CekejNa(t, szFormular);
+            t.CekejNa(szFormular);
         }
 
         /// <summary>One line: the pallet, the goods and (unless null) the count with Enter.</summary>
-        private static void Vyskladni(Obsluha t, string szPaleta, string szEan, string szPocet)
+        internal static void Vyskladni(Obsluha t, string szPaleta, string szEan, string szPocet)
         {
             t.Cekej(() => t.Text("txtPaleta") == szPaleta, "položka na paletě " + szPaleta);
-            Skenuj(t, "txtPaleta", szPaleta);
-            Skenuj(t, "txtZbozi", szEan);
+            t.SkenujDo("txtPaleta", szPaleta);
+            t.SkenujDo("txtZbozi", szEan);
             if (szPocet != null)
                 ZadejPocet(t, szPocet);
         }
 
         /// <summary>The count with Enter, once the goods has unlocked it.</summary>
-        private static void ZadejPocet(Obsluha t, string szPocet)
+        internal static void ZadejPocet(Obsluha t, string szPocet)
         {
             var pocet = (TextBox)t.Prvek("txtPocet");
             t.Cekej(() => !pocet.ReadOnly, "odemčený počet");
             t.Napis("txtPocet", szPocet);
         }
 
-        /// <summary>A scan into the box the form routes it by: waits until the box has the focus.</summary>
-        private static void Skenuj(Obsluha t, string szPole, string szKod)
-        {
-            Control pole = t.Prvek(szPole);
-            t.Cekej(() => pole.Focused, szPole + " se zaměřením");
-            t.Skenuj(szKod);
-        }
-
-        private static void CekejNa(Obsluha t, string szFormular)
-        {
-            t.Cekej(() => t.Horni.GetType().Name == szFormular, szFormular);
-        }
-
         /// <summary>Quantity of the goods on a pallet in stock (stock inquiry, mode 16/3).</summary>
         private static double NaPalete(string szPaleta, string szZbozi)
         {
-            string s1 = "", s2 = "", s3 = "", s4 = "", s5 = "", s6 = "";
-            int n1 = 0, n2 = 0, n3 = 0, n4 = 0, nStatus = 999;
-            double f1 = 0, f2 = 0;
-            DataSet ds = Obsluha.Server().BHT_Kont_Prij2_EAN_V2(1, 1, 0, szPaleta, 0, 0, "", "", "", "", 0, 16, 3, 0, "", 0,
-                ref s1, ref s2, ref s3, ref s4, ref n1, ref s5, ref f1, ref s6, ref f2, ref n2, ref n3, ref n4, ref nStatus);
-            return ds.Tables[0].Rows.Cast<DataRow>().Where(r => (string)r[2] == szZbozi).Sum(r => double.Parse((string)r[4], CultureInfo.InvariantCulture));
+            return Obsluha.StavSkladu(szPaleta, 3).Where(r => r[1] == szZbozi).Sum(r => double.Parse(r[3], CultureInfo.InvariantCulture));
         }
 
         /// <summary>The state of a picking document in the document list (mode 30); null when it is finished.</summary>
