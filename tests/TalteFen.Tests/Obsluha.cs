@@ -133,8 +133,22 @@ namespace TalteFen.Tests
         /// <summary>Waits until a form of type T is on top and returns it.</summary>
         public T CekejNa<T>() where T : Form
         {
-            Cekej(() => Horni is T && !JeZprava(Horni), typeof(T).Name);
+            CekejNahore(f => f is T, typeof(T).Name);
             return (T)Horni;
+        }
+
+        /// <summary>
+        /// Waits until the form is on top and stays there a moment: when a dialog closes, its modal loop
+        /// may still run what the test posts before the code after ShowDialog has run.
+        /// </summary>
+        private void CekejNahore(Func<Form, bool> jeTo, string szPopis)
+        {
+            do
+            {
+                Cekej(() => jeTo(Horni) && !JeZprava(Horni), szPopis);
+                Thread.Sleep(100);
+            }
+            while (!Na(() => jeTo(Horni) && !JeZprava(Horni)));
         }
 
         private string Popis(Form form)
@@ -230,7 +244,7 @@ namespace TalteFen.Tests
         /// <summary>Waits until the form of that type name is on top (for the types a test does not see).</summary>
         public void CekejNa(string szFormular)
         {
-            Cekej(() => Horni.GetType().Name == szFormular && !JeZprava(Horni), szFormular);
+            CekejNahore(f => f != null && f.GetType().Name == szFormular, szFormular);
         }
 
         /// <summary>Selects the one row of a list view of the top form whose first column is the text (the list may come with its first row selected).</summary>
