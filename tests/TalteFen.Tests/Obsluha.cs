@@ -180,7 +180,8 @@ namespace TalteFen.Tests
         /// <summary>One scan: waits until a form has the scan bar on, then the stand-in scanner reads the code.</summary>
         public void Skenuj(string szKod)
         {
-            var scanner = (Scanner.InterfaceDevice.Scanner)Scanner.InterfaceDevice.Scanner.CreateScanner();
+            // Taken on the UI thread: CreateScanner keeps the synchronization context of its caller for Done.
+            var scanner = Na(() => (Scanner.InterfaceDevice.Scanner)Scanner.InterfaceDevice.Scanner.CreateScanner());
             Cekej(() => scanner.IsOpenBar() && !JeZprava(Horni), "zapnutý skener pro " + szKod);
             scanner.Scan(szKod);
         }
