@@ -135,10 +135,10 @@ namespace TalteFen.Server
             return null;
         }
 
-        /// <summary>The open task of a call (#3, else the document number #4, else the last one of the terminal), or null with the error set.</summary>
-        private Doklad UkolVydeje(VolaniVydeje k)
+        /// <summary>The open task of a call (#3, else the document number, else the last one of the terminal), or null with the error set.</summary>
+        private Doklad UkolVydeje(VolaniVydeje k, string szDoklad)
         {
-            Doklad doklad = m_sklad.NajdiUkol(k.nIDTask, k.szKod, k.nIDBht);
+            Doklad doklad = m_sklad.NajdiUkol(k.nIDTask, szDoklad, k.nIDBht);
             if (doklad == null)
                 k.nError = Chyba.UkolNenalezen;
             else if (doklad.Stav == StavDokladu.Ukonceno)
@@ -153,12 +153,9 @@ namespace TalteFen.Server
         /// </summary>
         private DataSet NactiZboziVydeje(VolaniVydeje k)
         {
-            Doklad doklad = m_sklad.NajdiUkol(k.nIDTask, null, k.nIDBht);
-            if (doklad == null || doklad.Stav == StavDokladu.Ukonceno)
-            {
-                k.nError = doklad == null ? Chyba.UkolNenalezen : Chyba.DokladUzavren;
+            Doklad doklad = UkolVydeje(k, null);
+            if (doklad == null)
                 return null;
-            }
             Zbozi zbozi = m_sklad.NajdiZbozi(k.szKod);
             List<RadekDokladu> radky = zbozi == null ? new List<RadekDokladu>() : doklad.Radky.Where(r => r.Zbozi == zbozi.Cislo).ToList();
             RadekDokladu radek = radky.FirstOrDefault(r => r.Zpracovano < r.Mnozstvi);
@@ -205,6 +202,9 @@ namespace TalteFen.Server
             RadekDokladu radek = ctecka?.VydejRadek;
             Doklad doklad = ctecka == null ? null : m_sklad.Doklady.FirstOrDefault(d => d.Id == ctecka.DokladId);
             string szObal = (k.szKontrola ?? "").Trim();
+            // DRAVARIO sends the scanned position as the check code while its package stays filled.
+            if (radek != null && doklad.Varianta == 51 && radek.Pozice.Length > 0 && szObal == radek.Pozice)
+                szObal = doklad.VydejObal;
             if (radek == null || ctecka.VydejPotvrzeno > 0)
                 k.nError = Chyba.NeznamyKod;
             else if (doklad.Stav == StavDokladu.Ukonceno)
@@ -219,7 +219,7 @@ namespace TalteFen.Server
                 return;
             radek.Zpracovano += k.fPocet;
             ctecka.VydejPotvrzeno = k.fPocet;
-            ctecka.VydejObal = szObal;
+            ctecka.VydejObal = doklad.VydejObal = szObal;
             ctecka.VydejBaleni = int.TryParse(k.szSerCislo, out int nBaleni) ? nBaleni : 0;
             k.szInfo = ctecka.Zbozi.Cislo + ": " + Cislo(radek.Zpracovano) + " z " + Cislo(radek.Mnozstvi) + " " + ctecka.Zbozi.Jednotka + (szObal.Length > 0 ? ", obal " + szObal : "");
             k.n19 = ctecka.Id;
@@ -228,7 +228,7 @@ namespace TalteFen.Server
         /// <summary>Mode 5/1: the lines not fully checked (FormInfo 31: id, Číslo, Název, Načteno).</summary>
         private DataSet ZbyvaVydej(VolaniVydeje k)
         {
-            Doklad doklad = UkolVydeje(k);
+            Doklad doklad = UkolVydeje(k, k.szKod);
             if (doklad == null)
                 return null;
             DataSet ds = Sklad.Tabulka("lID", "Číslo", "Název", "Načteno");
@@ -240,7 +240,7 @@ namespace TalteFen.Server
         /// <summary>Mode 6/3 finishes the document when every line is checked, else 99; 3/3 finishes it anyway.</summary>
         private void UlozVydej(VolaniVydeje k, bool bVynutit)
         {
-            Doklad doklad = UkolVydeje(k);
+            Doklad doklad = UkolVydeje(k, null);
             if (doklad == null)
                 return;
             if (k.nOperace != 3)
@@ -260,7 +260,7 @@ namespace TalteFen.Server
         /// <summary>Mode 0/2: the document stays with what was checked, to be continued later.</summary>
         private void PrerusVydej(VolaniVydeje k)
         {
-            Doklad doklad = UkolVydeje(k);
+            Doklad doklad = UkolVydeje(k, k.szKod);
             if (doklad == null)
                 return;
             if (k.nOperace != 2)
@@ -396,6 +396,12 @@ namespace TalteFen.Server
             public int n16, n19, n20, nError;
             public double f17;
         }
+    }
+
+    public partial class Doklad
+    {
+        /// <summary>The package the last confirmed issue-check line went into.</summary>
+        public string VydejObal { get; set; } = "";
     }
 
     /// <summary>What the issue check keeps on a reading line.</summary>

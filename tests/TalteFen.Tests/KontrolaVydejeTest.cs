@@ -41,6 +41,159 @@ namespace TalteFen.Tests
             }
         }
 
+        [Fact]
+        public void SpatnaPoziceNadpocetPreruseniAUlozeniSChybejicimi()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("2 Kontrola výdeje");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Napis("txtDoklad", "VY31-003");
+                CekejNaFormular(t, "FrmKontVydEANHromad");
+
+                t.Skenuj("8590310003101");
+                t.Cekej(() => t.Text("txtPocet") == "5", "počet 5 ke kontrole");
+                t.Napis("txtPocet", "6");
+                Control pozice = t.Prvek("txtPozice");
+                t.Proved(() => pozice.Focus());
+                Assert.Equal("Překročen maximální počet kusů!", t.Odpovez());
+                t.Napis("txtPocet", "2");
+                t.Skenuj("C-02-02");
+                Assert.Equal("Špatné číslo pozice!", t.Odpovez());
+                t.Skenuj("C-02-01");
+                t.Skenuj("OB31003");
+                t.Cekej(() => t.Text("lblInfo") == "Z3101: 2 z 5 ks, obal OB31003", "odeslané 2 kusy");
+
+                t.Klikni("butZbyva");
+                t.CekejNa<FormInfo>();
+                Assert.Equal(new[] { "Z3101", "Šroubovák plochý 6 mm", "2/5" }, t.Radky("lstZbyva")[0]);
+                Assert.Equal(new[] { "Z3104", "Svinovací metr 5 m", "0/1" }, t.Radky("lstZbyva")[1]);
+                t.Klikni("butStorno");
+
+                t.Klikni("butUlozit");
+                t.Odpovez(DialogResult.Yes);
+                Assert.Equal("Doklad není zkontrolován celý. Chcete přesto uložit?", t.Odpovez(DialogResult.No));
+                t.Klikni("butPrerusit");
+                t.CekejNa<FormHlavni>();
+
+                // The interrupted document comes back through the list with what was checked.
+                t.Klikni("2 Kontrola výdeje");
+                t.CekejNa<FrmVysklEANCislo>();
+                t.Klikni("Seznam dokladů");
+                t.CekejNa<FrmSeznamHD>();
+                var doklady = t.Radky("lstHrDoklad");
+                int i = doklady.FindIndex(r => r[0] == "VY31-003");
+                Assert.Equal("přerušený", doklady[i][1]);
+                var seznam = (ListView)t.Prvek("lstHrDoklad");
+                t.Na(() => { seznam.SelectedItems.Clear(); seznam.Items[i].Selected = true; return true; });
+                t.Klikni("OK");
+                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.Skenuj("8590310003101");
+                t.Cekej(() => t.Text("txtPocet") == "3", "zbývající 3 kusy");
+
+                t.Klikni("butUlozit");
+                t.Odpovez(DialogResult.Yes);
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(7, OtevriDoklad("VY31-003"));
+            }
+        }
+
+        [Fact]
+        public void SerioveCislaAObal()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("2 Kontrola výdeje");
+                t.Skenuj("VY31-004");
+                CekejNaFormular(t, "FrmKontVydEANHromad");
+
+                t.Skenuj("8590310003103");
+                t.CekejNa<FrmVydejSerCislo>();
+                Assert.Equal("Sériová čísla: 0 z 2", t.Text("lblInfo"));
+                t.Skenuj("SN3103001");
+                t.Skenuj("SN3103001");
+                Assert.Equal("Sériové číslo již bylo načteno.", t.Odpovez());
+                t.Skenuj("SN3103009");
+                t.Skenuj("SN3103010");
+                Assert.Equal("Všechna sériová čísla byla již načtena!", t.Odpovez());
+
+                t.Klikni("Seznam");
+                t.CekejNa<FrmSeznamSerCiselVydej>();
+                Assert.Equal(new[] { "SN3103001", "SN3103009" }, t.Radky("listSerioveC").Select(r => r[1]));
+                var seznam = (ListView)t.Prvek("listSerioveC");
+                t.Na(() => { seznam.SelectedItems.Clear(); seznam.Items[1].Selected = true; return true; });
+                t.Klikni("Smazat vybraný");
+                t.Cekej(() => t.Radky("listSerioveC").Count == 1, "smazané číslo");
+                t.Klikni("Konec");
+
+                // An interval from the number read: the typed count says how many follow it.
+                t.CekejNa<FrmVydejSerCislo>();
+                t.Napis("txtSerCislo", "SN3103001", false);
+                t.Klikni("Interval");
+                t.Cekej(() => t.Text("txtPocet") == "1", "počet intervalu");
+                t.Klikni("OK");
+                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.Cekej(() => t.Text("txtPocet") == "2", "počet ze sériových čísel");
+                t.Skenuj("C-03-01");
+                t.Skenuj("OB31004");
+                t.Cekej(() => t.Text("lblInfo") == "Z3103: 2 z 2 ks, obal OB31004", "odeslaná vrtačka");
+                Assert.Equal(new[] { "SN3103001", "SN3103002" }, SerioveCisla(3104, "Z3103"));
+
+                // Scan type 800: the dialog takes the code of the goods' package, the quantity is typed.
+                t.Skenuj("8590310003105");
+                t.CekejNa<FrmVydejSerCislo>();
+                Assert.Equal("Zadejte obal", t.Horni.Text);
+                t.Skenuj("OB3105");
+                CekejNaFormular(t, "FrmKontVydEANHromad");
+                Assert.Equal("1", t.Text("txtJednotka"));
+                t.Napis("txtPocet", "4");
+                t.Skenuj("OB31004");
+                t.Cekej(() => t.Text("lblInfo") == "Z3105: 4 z 4 ks, obal OB31004", "odeslané brýle");
+
+                t.Klikni("butUlozit");
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(7, OtevriDoklad("VY31-004"));
+            }
+        }
+
+        [Fact]
+        public void DravarioViceZboziDoJednohoObalu()
+        {
+            using (var t = new Obsluha())
+            {
+                t.Klikni("2 Kontrola výdeje");
+                t.Skenuj("VY31-005");
+                t.CekejNa<FrmKontVydEANHromadDRAVARIO>();
+
+                t.Skenuj("8590310003101");
+                t.Cekej(() => t.Text("txtPocet") == "2", "počet 2");
+                t.Napis("txtPocet", "2");
+                t.Skenuj("OB31051");
+                t.Cekej(() => t.Text("lblInfo") == "Z3101: 2 z 2 ks, obal OB31051", "první zboží v obalu");
+                Assert.Equal("OB31051", t.Text("txtObal"));
+                t.Klikni("Nový obal");
+
+                t.Skenuj("8590310003102");
+                t.Cekej(() => t.Text("txtPocet") == "1", "počet 1");
+                t.Napis("txtPocet", "1");
+                t.Skenuj("OB31052");
+                t.Cekej(() => t.Text("lblInfo") == "Z3102: 1 z 1 ks, obal OB31052", "zboží v novém obalu");
+                // The package stays: the position scan sends the next goods into it.
+                t.Skenuj("8590310003104");
+                t.Cekej(() => t.Text("txtPozice") == "C-05-01", "pozice C-05-01");
+                t.Napis("txtPocet", "1");
+                t.Skenuj("C-05-01");
+                t.Cekej(() => t.Text("lblInfo") == "Z3104: 1 z 1 ks, obal OB31052", "další zboží ve stejném obalu");
+
+                t.Klikni("Uložit");
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(7, OtevriDoklad("VY31-005"));
+            }
+        }
+
         /// <summary>Waits for the check screen (small or _Big) on top.</summary>
         internal static void CekejNaFormular(Obsluha t, string szTyp)
         {
@@ -54,6 +207,17 @@ namespace TalteFen.Tests
             t.Skenuj(szPozice);
             t.Skenuj(szObal);
             t.Cekej(() => t.Text("txtZbozi") == "" && t.Text("txtObal") == "", "odeslaný řádek");
+        }
+
+        /// <summary>The serial numbers the server keeps on the task's last line of the goods (Vyd2_EAN_V2 8/2, "NAJDIID").</summary>
+        internal static string[] SerioveCisla(int nIDTask, string szZbozi)
+        {
+            string s;
+            int n, nChyba;
+            double f;
+            var ds = Obsluha.Server().BHT_Kont_Vyd2_EAN_V2(1, 99, nIDTask, szZbozi, 0, 8, 2, "NAJDIID", 0, "", out s, out s, out s, out s, out s, out n, out f, out s, out n, out n, out nChyba);
+            Assert.Equal(0, nChyba);
+            return ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => (string)r[1]).ToArray();
         }
 
         /// <summary>Vyd2_EAN_V2 mode 4: the result code of opening the document (7 once it is saved).</summary>
