@@ -85,7 +85,6 @@ namespace TalteFen.Server
             {
                 v.nIDTaskOut = doklad.Id;
                 v.nIDVydejka = doklad.Id;
-                v.szText6 = doklad.Cislo;
             }
             return null;
         }

@@ -44,11 +44,22 @@ namespace TalteFen.Tests
                 Zapis(t, "1", "8590310003102");
                 Assert.Equal("Zboží nebylo nalezeno.", t.Odpovez());
                 Zapis(t, "2", "8590310003101");
+                // Serial-tracked goods: the serial numbers read are the count booked.
+                t.Napis("txtPocet", "1", false);
+                t.Napis("txtZbozi", "", false);
+                t.Skenuj("8590310003103");
+                t.CekejNa<FrmVydejSerCislo>();
+                t.Skenuj("SN3103021");
+                t.Cekej(() => t.Text("lblInfo") == "Sériová čísla: 1 z 1", "načtené číslo");
+                t.Klikni("OK");
+                t.CekejNa<FrmKontVydEANHrBeldevik>();
+                Assert.Equal(new[] { "SN3103021" }, KontrolaVydejeTest.SerioveCisla(3123, "Z3103"));
 
                 t.Klikni("butZbyva");
                 t.CekejNa<FormInfo>();
                 Assert.Equal(new[] { "Z3101", "Šroubovák plochý 6 mm", "2/3" }, t.Radky("lstZbyva")[0]);
-                Assert.Equal("0/1", t.Radky("lstZbyva")[1][2]);
+                Assert.Equal(new[] { "Z3104", "0/1" }, new[] { t.Radky("lstZbyva")[1][0], t.Radky("lstZbyva")[1][2] });
+                Assert.Equal(2, t.Radky("lstZbyva").Count);
                 t.Klikni("butStorno");
 
                 t.Klikni("butUlozit");
