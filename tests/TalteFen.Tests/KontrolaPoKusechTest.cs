@@ -22,7 +22,7 @@ namespace TalteFen.Tests
                 Zapis(t, "2", "8590310003102");
 
                 t.Klikni("butZbyva");
-                t.CekejNa<Form>();
+                KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FormInfo_Big" : "FormInfo");
                 Assert.Empty(t.Radky("lstZbyva"));
                 t.Klikni("butStorno");
 
@@ -53,6 +53,7 @@ namespace TalteFen.Tests
                 t.Cekej(() => t.Text("lblInfo") == "Sériová čísla: 1 z 1", "načtené číslo");
                 t.Klikni("OK");
                 t.CekejNa<FrmKontVydEANHrBeldevik>();
+                t.Cekej(() => t.Text("txtZbozi") == "", "zapsané sériové zboží");
                 Assert.Equal(new[] { "SN3103021" }, KontrolaVydejeTest.SerioveCisla(3123, "Z3103"));
 
                 t.Klikni("butZbyva");
@@ -89,6 +90,7 @@ namespace TalteFen.Tests
         /// <summary>The count first, then the scan of the goods (in the goods field) books the line.</summary>
         private static void Zapis(Obsluha t, string szPocet, string szZbozi)
         {
+            KontrolaVydejeTest.CekejNaSkener(t);
             t.Napis("txtPocet", szPocet, false);
             t.Napis("txtZbozi", "", false);
             t.Skenuj(szZbozi);

@@ -30,7 +30,7 @@ namespace TalteFen.Tests
                 Zkontroluj(t, "2", "C-01-02", "OB31001");
 
                 t.Klikni("butZbyva");
-                t.CekejNa<Form>();
+                CekejNaFormular(t, bVelke ? "FormInfo_Big" : "FormInfo");
                 Assert.Empty(t.Radky("lstZbyva"));
                 t.Klikni("butStorno");
 
@@ -54,9 +54,12 @@ namespace TalteFen.Tests
                 t.Skenuj("8590310003101");
                 t.Cekej(() => t.Text("txtPocet") == "5", "počet 5 ke kontrole");
                 t.Napis("txtPocet", "6");
+                // Leaving the quantity checks it against the maximum and sends the focus back.
                 Control pozice = t.Prvek("txtPozice");
+                Control pocet = t.Prvek("txtPocet");
                 t.Proved(() => pozice.Focus());
                 Assert.Equal("Překročen maximální počet kusů!", t.Odpovez());
+                t.Cekej(() => pocet.Focused, "návrat do počtu");
                 t.Napis("txtPocet", "2");
                 t.Skenuj("C-02-02");
                 Assert.Equal("Špatné číslo pozice!", t.Odpovez());
@@ -117,6 +120,7 @@ namespace TalteFen.Tests
                 t.Skenuj("SN3103009");
                 t.Skenuj("SN3103010");
                 Assert.Equal("Všechna sériová čísla byla již načtena!", t.Odpovez());
+                CekejNaSkener(t);
 
                 t.Klikni("Seznam");
                 t.CekejNa<FrmSeznamSerCiselVydej>();
@@ -126,9 +130,10 @@ namespace TalteFen.Tests
                 t.Klikni("Smazat vybraný");
                 t.Cekej(() => t.Radky("listSerioveC").Count == 1, "smazané číslo");
                 t.Klikni("Konec");
+                t.CekejNa<FrmVydejSerCislo>();
+                t.Cekej(() => t.Text("lblInfo") == "Sériová čísla: 1 z 2", "obnovený počet");
 
                 // An interval from the number read: the typed count says how many follow it.
-                t.CekejNa<FrmVydejSerCislo>();
                 t.Napis("txtSerCislo", "SN3103001", false);
                 t.Klikni("Interval");
                 t.Cekej(() => t.Text("txtPocet") == "1", "počet intervalu");
@@ -146,7 +151,7 @@ namespace TalteFen.Tests
                 Assert.Equal("Zadejte obal", t.Horni.Text);
                 t.Skenuj("OB3105");
                 CekejNaFormular(t, "FrmKontVydEANHromad");
-                Assert.Equal("1", t.Text("txtJednotka"));
+                t.Cekej(() => t.Text("txtJednotka") == "1", "jednotka 1 po obalu");
                 t.Napis("txtPocet", "4");
                 t.Skenuj("OB31004");
                 t.Cekej(() => t.Text("lblInfo") == "Z3105: 4 z 4 ks, obal OB31004", "odeslané brýle");
@@ -192,6 +197,12 @@ namespace TalteFen.Tests
                 t.CekejNa<FormHlavni>();
                 Assert.Equal(7, OtevriDoklad("VY31-005"));
             }
+        }
+
+        /// <summary>Waits until the last scan is handled (the scan bar is on again), e.g. after a message it showed.</summary>
+        internal static void CekejNaSkener(Obsluha t)
+        {
+            t.Cekej(() => Scanner.InterfaceDevice.Scanner.CreateScanner().IsOpenBar(), "dokončený sken");
         }
 
         /// <summary>Waits for the check screen (small or _Big) on top.</summary>

@@ -18,7 +18,7 @@ namespace TalteFen.Tests
                 KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydejka_Big" : "FrmKontVydejka");
                 t.Skenuj("VD-999");
                 Assert.Equal("Doklad nebyl nalezen.", t.Odpovez());
-                Assert.Equal("", t.Text("tbxVydejka"));
+                t.Cekej(() => t.Text("tbxVydejka") == "", "smazané pole");
 
                 t.Skenuj(szVydejka);
                 KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
