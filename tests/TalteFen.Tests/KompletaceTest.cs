@@ -17,7 +17,7 @@ namespace TalteFen.Tests
                 t.Klikni("3 Kompletace");
                 Assert.Equal("Kompletace", t.CekejNa<Form>().Text);
                 t.Skenuj(szDoklad);
-                KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
+                t.CekejNa(bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
                 Assert.Equal("Relace", t.Text("labelPozice"));
 
                 t.Skenuj("8590310003101");

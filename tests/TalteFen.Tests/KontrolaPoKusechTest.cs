@@ -22,7 +22,7 @@ namespace TalteFen.Tests
                 Zapis(t, "2", "8590310003102");
 
                 t.Klikni("butZbyva");
-                KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FormInfo_Big" : "FormInfo");
+                t.CekejNa(bVelke ? "FormInfo_Big" : "FormInfo");
                 Assert.Empty(t.Radky("lstZbyva"));
                 t.Klikni("butStorno");
 
@@ -84,7 +84,7 @@ namespace TalteFen.Tests
         {
             t.Klikni("4 Kontrola výdeje po kusech");
             t.Skenuj(szDoklad);
-            KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydEANHrBeldevik_Big" : "FrmKontVydEANHrBeldevik");
+            t.CekejNa(bVelke ? "FrmKontVydEANHrBeldevik_Big" : "FrmKontVydEANHrBeldevik");
         }
 
         /// <summary>The count first, then the scan of the goods (in the goods field) books the line.</summary>

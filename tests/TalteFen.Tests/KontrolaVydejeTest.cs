@@ -17,7 +17,7 @@ namespace TalteFen.Tests
             {
                 t.Klikni("2 Kontrola výdeje");
                 t.Skenuj(szDoklad);
-                CekejNaFormular(t, bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
+                t.CekejNa(bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
 
                 t.Skenuj("8590310003101");
                 t.Cekej(() => t.Text("txtPocet") == "3", "počet 3 ke kontrole");
@@ -30,7 +30,7 @@ namespace TalteFen.Tests
                 Zkontroluj(t, "2", "C-01-02", "OB31001");
 
                 t.Klikni("butZbyva");
-                CekejNaFormular(t, bVelke ? "FormInfo_Big" : "FormInfo");
+                t.CekejNa(bVelke ? "FormInfo_Big" : "FormInfo");
                 Assert.Empty(t.Radky("lstZbyva"));
                 t.Klikni("butStorno");
 
@@ -49,7 +49,7 @@ namespace TalteFen.Tests
                 t.Klikni("2 Kontrola výdeje");
                 t.CekejNa<FrmVysklEANCislo>();
                 t.Napis("txtDoklad", "VY31-003");
-                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.CekejNa("FrmKontVydEANHromad");
 
                 t.Skenuj("8590310003101");
                 t.Cekej(() => t.Text("txtPocet") == "5", "počet 5 ke kontrole");
@@ -90,7 +90,7 @@ namespace TalteFen.Tests
                 var seznam = (ListView)t.Prvek("lstHrDoklad");
                 t.Na(() => { seznam.SelectedItems.Clear(); seznam.Items[i].Selected = true; return true; });
                 t.Klikni("OK");
-                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.CekejNa("FrmKontVydEANHromad");
                 t.Skenuj("8590310003101");
                 t.Cekej(() => t.Text("txtPocet") == "3", "zbývající 3 kusy");
 
@@ -109,7 +109,7 @@ namespace TalteFen.Tests
             {
                 t.Klikni("2 Kontrola výdeje");
                 t.Skenuj("VY31-004");
-                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.CekejNa("FrmKontVydEANHromad");
 
                 t.Skenuj("8590310003103");
                 t.CekejNa<FrmVydejSerCislo>();
@@ -138,7 +138,7 @@ namespace TalteFen.Tests
                 t.Klikni("Interval");
                 t.Cekej(() => t.Text("txtPocet") == "1", "počet intervalu");
                 t.Klikni("OK");
-                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.CekejNa("FrmKontVydEANHromad");
                 t.Cekej(() => t.Text("txtPocet") == "2", "počet ze sériových čísel");
                 t.Skenuj("C-03-01");
                 t.Skenuj("OB31004");
@@ -150,7 +150,7 @@ namespace TalteFen.Tests
                 t.CekejNa<FrmVydejSerCislo>();
                 Assert.Equal("Zadejte obal", t.Horni.Text);
                 t.Skenuj("OB3105");
-                CekejNaFormular(t, "FrmKontVydEANHromad");
+                t.CekejNa("FrmKontVydEANHromad");
                 t.Cekej(() => t.Text("txtJednotka") == "1", "jednotka 1 po obalu");
                 t.Napis("txtPocet", "4");
                 t.Skenuj("OB31004");
@@ -203,12 +203,6 @@ namespace TalteFen.Tests
         internal static void CekejNaSkener(Obsluha t)
         {
             t.Cekej(() => Scanner.InterfaceDevice.Scanner.CreateScanner().IsOpenBar(), "dokončený sken");
-        }
-
-        /// <summary>Waits for the check screen (small or _Big) on top.</summary>
-        internal static void CekejNaFormular(Obsluha t, string szTyp)
-        {
-            t.Cekej(() => t.Horni.GetType().Name == szTyp, szTyp);
         }
 
         /// <summary>Quantity, position and package of the item on the screen: the line is sent and the screen cleared.</summary>

@@ -15,13 +15,13 @@ namespace TalteFen.Tests
             using (var t = new Obsluha(bVelke))
             {
                 t.Klikni("8 Kontrola výdejky");
-                KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydejka_Big" : "FrmKontVydejka");
+                t.CekejNa(bVelke ? "FrmKontVydejka_Big" : "FrmKontVydejka");
                 t.Skenuj("VD-999");
                 Assert.Equal("Doklad nebyl nalezen.", t.Odpovez());
                 t.Cekej(() => t.Text("tbxVydejka") == "", "smazané pole");
 
                 t.Skenuj(szVydejka);
-                KontrolaVydejeTest.CekejNaFormular(t, bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
+                t.CekejNa(bVelke ? "FrmKontVydEANHromad_Big" : "FrmKontVydEANHromad");
                 t.Skenuj("8590310003101");
                 t.Cekej(() => t.Text("txtPozice") == "C-04-01", "pozice C-04-01");
                 KontrolaVydejeTest.Zkontroluj(t, "1", "C-04-01", "OB31061");
