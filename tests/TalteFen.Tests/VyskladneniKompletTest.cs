@@ -190,6 +190,41 @@ namespace TalteFen.Tests
             }
         }
 
+        /// <summary>Serial goods (#11 = 0): the serials are read on the picking line (Vyd2 47/49), their count is the quantity.</summary>
+        [Theory]
+        [InlineData(false, "KP35-009", 3509, "B3509")]
+        [InlineData(true, "KP35-010", 3510, "B3519")]
+        public void SerioveCislaDoObalu(bool bVelke, string szDoklad, int nIDDokladu, string szObal)
+        {
+            using (var t = new Obsluha(bVelke))
+            {
+                string sz = bVelke ? "_Big" : "";
+                OtevriDoklad(t, szDoklad, "FrmPaleta" + sz);
+                t.SkenujDo("txtPaleta", szObal);
+                t.CekejNa("FrmVyskladneniKomplet" + sz);
+                VyskladneniTest.Vyskladni(t, "P3509", "8590350000073", null);
+                t.CekejNa("FrmVydejSerCislo" + sz);
+                Assert.Equal("Sériová čísla: 0 z 2", t.Text("lblInfo"));
+                string szSn = "SN35070" + (bVelke ? "1" : "0");
+                t.Skenuj(szSn + "1");
+                t.Skenuj(szSn + "1");
+                Assert.Equal("Sériové číslo již bylo načteno.", t.Odpovez());
+                t.Skenuj(szSn + "2");
+                t.Cekej(() => t.Text("lblInfo") == "Sériová čísla: 2 z 2", "načtená čísla");
+                KontrolaVydejeTest.CekejNaSkener(t);
+                t.Klikni("butOK");
+
+                t.CekejNa("FrmVyskladneniKomplet" + sz);
+                var pocet = (TextBox)t.Prvek("txtPocet");
+                t.Cekej(() => pocet.Text == "2" && pocet.ReadOnly, "počet ze sériových čísel");
+                t.Proved(() => Obsluha.Stiskni(pocet, '\r'));
+                Assert.Equal(Konec, t.Odpovez());
+                t.CekejNa<FormHlavni>();
+                Assert.Equal(new[] { "Z3507 2" }, VObalu(szObal));
+                Assert.Equal(new[] { szSn + "1", szSn + "2" }, KontrolaVydejeTest.SerioveCisla(nIDDokladu, "Z3507"));
+            }
+        }
+
         private static void OtevriDoklad(Obsluha t, string szDoklad, string szFormular)
         {
             t.Klikni("7 Vyskladnění s kontrolou");
