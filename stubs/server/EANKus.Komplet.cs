@@ -117,8 +117,7 @@ namespace TalteFen.Server
         /// <summary>Mode 4: opens the document chosen from the list (#3) or scanned (#6); #11 variant, #19 task.</summary>
         private DataSet Vyskl3Otevri(Vyskl3V2 v)
         {
-            Doklad zeSeznamu = m_sklad.Doklady.FirstOrDefault(d => d.Id == v.nIDTask && d.Druh == DruhDokladu.Komplet);
-            v.nErr = m_sklad.OtevriDoklad(zeSeznamu != null ? zeSeznamu.Cislo : v.szKod, DruhDokladu.Komplet, v.nIDBht, out Doklad doklad);
+            v.nErr = m_sklad.OtevriDoklad(v.nIDTask, v.szKod, DruhDokladu.Komplet, v.nIDBht, out Doklad doklad);
             if (v.nErr != Chyba.OK)
                 return null;
             doklad.Obal = null;

@@ -90,8 +90,7 @@ namespace TalteFen.Server
         /// <summary>Mode 4: opens the document chosen from the list (#3) or scanned (#5); #10 variant, #18 task.</summary>
         private DataSet Vyskl2Otevri(Vyskl2V2 v)
         {
-            Doklad zeSeznamu = m_sklad.Doklady.FirstOrDefault(d => d.Id == v.nIDTask && d.Druh == DruhDokladu.Vyskladneni);
-            v.nErr = m_sklad.OtevriDoklad(zeSeznamu != null ? zeSeznamu.Cislo : v.szKod, DruhDokladu.Vyskladneni, v.nIDBht, out Doklad doklad);
+            v.nErr = m_sklad.OtevriDoklad(v.nIDTask, v.szKod, DruhDokladu.Vyskladneni, v.nIDBht, out Doklad doklad);
             if (v.nErr == Chyba.OK)
             {
                 v.szInfo = doklad.Cislo;

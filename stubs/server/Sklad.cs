@@ -77,7 +77,14 @@ namespace TalteFen.Server
         /// </summary>
         public int OtevriDoklad(string szCislo, string szDruh, int nIDBht, out Doklad doklad)
         {
-            doklad = Doklady.FirstOrDefault(d => d.Cislo == szCislo && d.Druh == szDruh);
+            return OtevriDoklad(0, szCislo, szDruh, nIDBht, out doklad);
+        }
+
+        /// <summary>The same for a document chosen from the list (#3 = its id), else the one with this number.</summary>
+        public int OtevriDoklad(int nIDZeSeznamu, string szCislo, string szDruh, int nIDBht, out Doklad doklad)
+        {
+            doklad = Doklady.FirstOrDefault(d => d.Id == nIDZeSeznamu && d.Druh == szDruh)
+                ?? Doklady.FirstOrDefault(d => d.Cislo == szCislo && d.Druh == szDruh);
             if (doklad == null)
                 return Chyba.DokladNenalezen;
             if (doklad.Stav == StavDokladu.Ukonceno)
