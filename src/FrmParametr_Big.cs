@@ -185,8 +185,8 @@ namespace TalteFen
                         e.Handled = true; // potlačím ťouknutí do textboxu a vyvolám akci butOk_Click
                         this.butOK_Click(this, e);
                     } // if (butT ==....)
-                    return;
                 } // if (KeyChar == 13)
+                return;
             }
 
             SetKey(KeyChar, e);

@@ -281,6 +281,30 @@ namespace TalteFen.Tests
             Assert.Equal("5 L2405-A", Obsluha.StavSkladu("8590330003306", 1).Select(r => r[3] + " " + r[4]).Single());
         }
 
+        /// <summary>_Big: an expiry typed key by key keeps its zeros (a '0' from the box is no undo) and is booked.</summary>
+        [Fact]
+        public void ExpiraceSNulouVelke()
+        {
+            using (var t = new Obsluha(true))
+            {
+                t.Klikni("5 Kontrola příjmu");
+                t.CekejNa<FrmVysklEANCislo_Big>();
+                t.Skenuj("PR33-007");
+                t.CekejNa<FrmKontPrijEANHromad_Big>();
+                t.Skenuj("P33007");
+                t.Skenuj("8590330003307");
+                t.CekejNa<FrmParametr_Big>();
+                t.NapisKlavesami("txtSerCislo", "270105");
+                t.CekejNa<FrmKontPrijEANHromad_Big>();
+                t.Napis("txtPocetBaleni", "1");
+                t.Cekej(() => t.Text("lblInfo") == "Přijato Z3307 10 ks na P33007, celkem 10 z 10", "expirace");
+                t.Klikni("Ukončit");
+                t.Odpovez(DialogResult.Yes);
+                t.CekejNa<FormHlavni>();
+            }
+            Assert.Equal("10 270105", Obsluha.StavSkladu("8590330003307", 1).Select(r => r[3] + " " + r[4]).Single());
+        }
+
         /// <summary>A BHT_Kont_Prij2_EAN_V2 call of the test itself, which must succeed.</summary>
         private static DataSet Prij2(string szKod, int nRezim, int nTyp)
         {

@@ -217,11 +217,27 @@ namespace TalteFen.Tests
             });
         }
 
-        /// <summary>A key press on a control, as the keypad of the terminal gives it.</summary>
-        public static void Stiskni(Control c, char znak)
+        /// <summary>Types text key by key into a box of the top form (a key that a handler takes is not typed), then presses Enter.</summary>
+        public void NapisKlavesami(string szNazev, string szText)
         {
+            Control c = Prvek(szNazev);
+            Proved(() =>
+            {
+                c.Focus();
+                foreach (char znak in szText)
+                    if (!Stiskni(c, znak))
+                        c.Text += znak;
+                Stiskni(c, '\r');
+            });
+        }
+
+        /// <summary>A key press on a control, as the keypad of the terminal gives it; true when a handler took the key.</summary>
+        public static bool Stiskni(Control c, char znak)
+        {
+            var e = new KeyPressEventArgs(znak);
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(c, new object[] { new KeyPressEventArgs(znak) });
+                .Invoke(c, new object[] { e });
+            return e.Handled;
         }
 
         /// <summary>One scan: waits until a form has the scan bar on, then the stand-in scanner reads the code.</summary>
