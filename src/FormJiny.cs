@@ -249,10 +249,10 @@ namespace TalteFen
         {
             try
             {
-                // IsDouble only screens the characters. Parsing uses the device's current culture,
-                // so how "." is read follows that culture's number format.
+                // IsDouble only screens the characters. Parsing uses the invariant culture,
+                // so "." is always read as the decimal separator.
                 if (IsDouble(this.txtPocet.Text))
-                    fPocet = System.Double.Parse(this.txtPocet.Text, NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat);
+                    fPocet = System.Double.Parse(this.txtPocet.Text, NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
                 else
                 {
                     MessageBox.Show("Musíte zadat správně počet.");
@@ -331,6 +331,13 @@ namespace TalteFen
                 ,ref nIDTaskLine
                 ,ref nResult);
 
+            if (nResult != 0)
+            {
+                fPocet = 0;
+                MessageBox.Show(new DevTerminal.Library.CisChyba().GetErrText(nResult));
+                return;
+            }
+
             // Closing with OK lets the caller read the accepted count from fPocet.
             DialogResult = DialogResult.OK;
         }
@@ -393,7 +400,7 @@ namespace TalteFen
             try
             {
                 if (IsDouble(this.txtPocet.Text))
-                    fPocet = System.Double.Parse(this.txtPocet.Text, NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat);
+                    fPocet = System.Double.Parse(this.txtPocet.Text, NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);
                 else
                 {
                     MessageBox.Show("Musíte zadat správně počet.");
@@ -467,6 +474,13 @@ namespace TalteFen
                 , ref nIDOldReceiverOrderLine
                 , ref nIDTaskLine
                 , ref nResult);
+
+            if (nResult != 0)
+            {
+                fPocet = 0;
+                MessageBox.Show(new DevTerminal.Library.CisChyba().GetErrText(nResult));
+                return;
+            }
 
             DialogResult = DialogResult.OK;
 

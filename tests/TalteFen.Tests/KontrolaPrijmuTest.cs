@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -28,9 +30,24 @@ namespace TalteFen.Tests
                 Assert.Equal(new[] { "2", "12", "Karton" }, new[] { t.Text("txtPocetBaleni"), t.Text("txtPocetJednotek"), t.Text("lblJednBal") });
                 t.Klikni("Jiný počet");
                 t.CekejNa<FormJiny>();
-                t.Napis("txtPocet", "6", false);
+                t.Napis("txtPocet", "0", false);
                 t.Klikni("OK");
-                t.CekejNa<FrmKontPrijEANHromad>();
+                Assert.Equal("Neznámý kód.", t.Odpovez());
+                t.CekejNa<FormJiny>();
+                // a device culture with a decimal comma still reads the count with a dot (what the
+                // test thread posts runs in its culture)
+                CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("cs-CZ");
+                    t.Napis("txtPocet", "6.0", false);
+                    t.Klikni("OK");
+                    t.CekejNa<FrmKontPrijEANHromad>();
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = kultura;
+                }
                 Assert.Equal("6", t.Text("txtPocetJednotek"));
                 t.Skenuj("8590330003301");
                 t.Cekej(() => t.Text("lblInfo") == "Přijato Z3301 12 ks na P33001, celkem 12 z 24", "přijato 12");
