@@ -258,10 +258,9 @@ namespace TalteFen
                 }
                 else
                 {
-                    // NumberStyles.Any with the current culture: on a culture whose decimal
-                    // separator is a comma, "2.5" may be read with '.' as a group separator,
-                    // giving 25 rather than 2.5.
-                    this.fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any,CultureInfo.CurrentCulture.NumberFormat);
+                    // NumberStyles.Any with the invariant culture, so "2.5" is read with '.' as
+                    // the decimal separator whatever the device culture is.
+                    this.fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any,CultureInfo.InvariantCulture.NumberFormat);
                 }
             }
             catch (Exception)
@@ -285,14 +284,19 @@ namespace TalteFen
             Int32 lCislo = 0;
             Int32 lSarze = 0;
             Int32 lErrCode = 999;
-            // The server's error code and error text are never read, so the dialog closes with OK
-            // even when the server rejects the count.
+            // A non-zero error code from the server shows its error text and keeps the dialog
+            // open, so it closes with OK only when the server accepts the count.
             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, this.m_szCarKod, this.fPocet, 0,
                                                            "", this.m_szPaleta, "", this.m_szCislo, 0, 8, (Int32)EnumTypBHT.BHT_CASIO_30, 0, "",
                                                            0,
                                                            ref szErrText, ref szDatum, ref szTxt1, ref szTxt2, ref lIDZbo, ref szTxt3,
                                                            ref fCena, ref szMat, ref fMnoz, ref lPocet, ref lSarze, ref lCislo, ref lErrCode);
 
+            if (lErrCode != 0)
+            {
+                MessageBox.Show(new CisChyba().GetErrText(lErrCode));
+                return;
+            }
 
             this.DialogResult = DialogResult.OK;
         }
@@ -370,7 +374,7 @@ namespace TalteFen
                 }
                 else
                 {
-                    this.fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any,CultureInfo.CurrentCulture.NumberFormat);
+                    this.fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any,CultureInfo.InvariantCulture.NumberFormat);
                 }
             }
             catch (Exception)
@@ -401,6 +405,12 @@ namespace TalteFen
                                                            0,
                                                            ref szErrText, ref szDatum, ref szTxt1, ref szTxt2, ref lIDZbo, ref szTxt3,
                                                            ref fCena, ref szMat, ref fMnoz, ref lPocet, ref lSarze, ref lCislo, ref lErrCode);
+
+            if (lErrCode != 0)
+            {
+                MessageBox.Show(new CisChyba().GetErrText(lErrCode));
+                return;
+            }
 
             this.DialogResult = DialogResult.OK;
         }
