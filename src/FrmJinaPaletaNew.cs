@@ -220,7 +220,16 @@ namespace TalteFen
             // Operation 31 with empty box, pallet and packaging arguments asks only for the
             // packaging list. The returned DataSet feeds the combo box, and the ref outputs are
             // ignored here.
-            _dsBaleni = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, "", 0, "", 0, 31, 1, ref szTradeCod, ref nDocNumber, ref szAlias, ref szUpperLotNumber, ref szCheckNumber, ref szLoto, ref szZvlBal, ref szLabel, ref rWeight, ref cMhd, ref Chyba);
+            try
+            {
+                _dsBaleni = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, "", 0, "", 0, 31, 1, ref szTradeCod, ref nDocNumber, ref szAlias, ref szUpperLotNumber, ref szCheckNumber, ref szLoto, ref szZvlBal, ref szLabel, ref rWeight, ref cMhd, ref Chyba);
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(exc.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                return;
+            }
             // Chyba starts at 999, so the call must overwrite it with 0 to count as success. If
             // the call leaves it untouched, that is treated as an error.
             if (Chyba!=0)
@@ -442,9 +451,18 @@ namespace TalteFen
                 int lIDTypBalKus = System.Convert.ToInt32(cbCisBaleni.SelectedValue);
                 m_szPaleta = this.txtPaleta.Text;
                 string szAutoskladHromad = m_szPaleta + "*" + m_szOldPaleta;
-                // This path has no try/catch, so a service or connection exception propagates out
-                // of the key handler.
-                eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, this.szBox_In, m_nIDLotot, szAutoskladHromad, lIDTypBalKus, 32, 1, ref szTradeCod, ref nDocNumber, ref szAlias, ref szUpperLotNumber, ref szCheckNumber, ref szLoto, ref szZvlBal, ref szLabel, ref rWeight, ref cMhd, ref Chyba);
+                // A service or connection exception is reported as a connection error and the
+                // key handler returns.
+                try
+                {
+                    eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, this.szBox_In, m_nIDLotot, szAutoskladHromad, lIDTypBalKus, 32, 1, ref szTradeCod, ref nDocNumber, ref szAlias, ref szUpperLotNumber, ref szCheckNumber, ref szLoto, ref szZvlBal, ref szLabel, ref rWeight, ref cMhd, ref Chyba);
+                }
+                catch (Exception exc)
+                {
+                    MessageBox.Show(exc.Message);
+                    MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                    return;
+                }
                 if (Chyba != 0)
                 {
                     _scanner.ErrorBeep();
