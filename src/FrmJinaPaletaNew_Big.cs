@@ -447,6 +447,8 @@ namespace TalteFen
             
             // This call only fetches the packaging list; the empty strings and zeros stand in for
             // box, lot and parameters, which this request type does not use.
+            try
+            {
             _dsBaleni = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask,
                                                                    "", 0, "", 0,
                                                                    (Int32)EnumTypVykouzleni.TypVykChybCisBal, 
@@ -454,6 +456,14 @@ namespace TalteFen
                                                                    ref szDatum,
                                                                    ref lIDZbo, ref szTxt3, ref szMat, ref szTxt1, ref szTxt5, ref szTxt2,
                                                                    ref szTxt4, ref fCena, ref lMnoz, ref iErrCode);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK,
+                                MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (iErrCode != 0)
             {
@@ -721,6 +731,8 @@ namespace TalteFen
             #endregion
             // Only Enter with a non-empty box sends the pallet; other keys fall through to normal
             // typing.
+            try
+            {
             if (e.KeyChar == '\r' && !String.IsNullOrEmpty(((TextBox)sender).Text))
             {
                 this.m_szCodeScanner = ((TextBox)sender).Text; ;
@@ -756,6 +768,13 @@ namespace TalteFen
                     this.DialogResult = DialogResult.OK;
                 }
                 #endregion
+            }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK,
+                                MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
             }
         }
 
