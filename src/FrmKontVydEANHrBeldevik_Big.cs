@@ -242,7 +242,7 @@ namespace TalteFen
                 txtZbozi.Text = szZbozi;
 
                 // Informace o zbozi
-                nKusu = Convert.ToInt32(txtPocet.Text);
+                nKusu = Convert.ToInt32(Convert.ToDouble(txtPocet.Text));
 
                 // The first call passes 1 as the step argument and only reads the item and the
                 // scan type; the quantity is booked by the later calls with 2. It also returns
