@@ -337,11 +337,11 @@ namespace TalteFen
               double DecB = 0;
               try
               {
-                // IsDouble allows only digits and '.', so a culture that uses a comma as the
-                // decimal separator is turned away here before Double.Parse runs.
+                // IsDouble allows only digits and '.', so the text is parsed with '.' as the
+                // decimal separator whatever the device culture is.
                 if (IsDouble(this.txtPocet.Text))
                 {
-                  DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                  DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                 }
                 else
                 {
@@ -630,7 +630,7 @@ namespace TalteFen
           {
             // By default the quantity is the full maximum the service allows, and the worker may
             // only lower it.
-            this.txtPocet.Text = this.m_fMaxPocet.ToString();
+            this.txtPocet.Text = this.m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
             this.txtPozice.Text = szPozice;
           }
 
@@ -671,7 +671,7 @@ namespace TalteFen
             else
             {
               this.txtPocet.ReadOnly = true;
-              this.txtPocet.Text = frmVydejSerCislo.fPocetKusu.ToString();
+              this.txtPocet.Text = frmVydejSerCislo.fPocetKusu.ToString(CultureInfo.InvariantCulture);
               if (txtPozice.Text.Length == 0)
               {
                 txtObal.Focus();
@@ -808,7 +808,7 @@ namespace TalteFen
           {
             if (IsDouble(this.txtPocet.Text))
             {
-              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
             }
             else
             {
@@ -858,7 +858,7 @@ namespace TalteFen
           {
             if (IsDouble(this.txtPocet.Text))
             {
-              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
             }
             else
             {
@@ -1010,7 +1010,7 @@ namespace TalteFen
             this.txtPozice.Text = szPozice;
             this.txtZbozi.Text = szZbozo;
             this.txtNazev.Text = szNazev;
-            this.txtPocet.Text = this.m_fMaxPocet.ToString();
+            this.txtPocet.Text = this.m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
             this.txtJednotka.Text = szJednotka;
             this.DialogResult = DialogResult.OK;
           }
@@ -1064,7 +1064,7 @@ namespace TalteFen
           this.txtPozice.Text = szPozice;
           this.txtZbozi.Text = szZbozo;
           this.txtNazev.Text = szNazev;
-          this.txtPocet.Text = this.m_fMaxPocet.ToString();
+          this.txtPocet.Text = this.m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
           this.txtJednotka.Text = szJednotka;
         }
         this.txtObal.Focus();
@@ -1170,7 +1170,7 @@ namespace TalteFen
         {
           if (IsDouble(this.txtPocet.Text))
           {
-            DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+            DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
           }
           else
           {
@@ -1296,7 +1296,7 @@ namespace TalteFen
           {
             if (IsDouble(this.txtPocet.Text))
             {
-              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+              DecB = Double.Parse(this.txtPocet.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
             }
             else
             {
