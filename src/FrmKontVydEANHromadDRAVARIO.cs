@@ -380,7 +380,7 @@ namespace TalteFen
 								// Parse throws on it, the catch shows the same message, and focus
 								// stays in txtPocet.
 								if(IsDouble(txtPocet.Text))
-									dPocet = Double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+									dPocet = Double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
 								else
 								{
 									System.Windows.Forms.MessageBox.Show("Musíte zadat správně počet.");
@@ -693,7 +693,7 @@ namespace TalteFen
 					}
 					else
 					{
-						txtPocet.Text = m_fMaxPocet.ToString();
+						txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
 						txtPozice.Text = szPozice;
 					}
 					txtJednotka.Text = szJednotka;
@@ -741,7 +741,7 @@ namespace TalteFen
 							txtPocet.ReadOnly = true;
 							// For other scan types, the quantity counted in the child form
 							// replaces the quantity from the service.
-							txtPocet.Text = tmpForm.fPocetKusu.ToString();
+							txtPocet.Text = tmpForm.fPocetKusu.ToString(CultureInfo.InvariantCulture);
 						
 							if(txtPozice.Text.Length == 0)
 								txtObal.Focus();
@@ -919,7 +919,7 @@ namespace TalteFen
                     {
                         if (IsDouble(txtPocet.Text))
                         {
-                            fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+                            fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
                         }
                         else
                         {
@@ -942,7 +942,7 @@ namespace TalteFen
                             {
                                 if (IsDouble(txtPocet.Text))
                                 {
-                                    fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+                                    fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
                                 }
                                 else
                                 {
@@ -1055,7 +1055,7 @@ namespace TalteFen
                                 {
                                     if (IsDouble(txtPocet.Text))
                                     {
-                                        fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+                                        fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
                                     }
                                     else
                                     {
@@ -1157,7 +1157,7 @@ namespace TalteFen
                         {
                             if (IsDouble(txtPocet.Text))
                             {
-                                fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+                                fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
                             }
                             else
                             {
@@ -1377,7 +1377,7 @@ namespace TalteFen
                         txtNazev.Text = szNazev;
                         // The quantity shown is the item's m_fMaxPocet, not the quantity returned
                         // by the service, since nHmotnost is an int out value that is not used.
-                        txtPocet.Text = m_fMaxPocet.ToString();
+                        txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
                         txtJednotka.Text = szJednotka;
                         DialogResult = DialogResult.OK;
                     }
@@ -1425,7 +1425,7 @@ namespace TalteFen
                     txtPozice.Text = szPozice;
                     txtZbozi.Text = szZbozi;
                     txtNazev.Text = szNazev;
-                    txtPocet.Text = m_fMaxPocet.ToString();
+                    txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
                     txtJednotka.Text = szJednotka;
                 }
                 txtObal.Focus();
@@ -1487,7 +1487,7 @@ namespace TalteFen
                     {
                         if (IsDouble(txtPocet.Text))
                         {
-                            fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.CurrentInfo);
+                            fNaVys = double.Parse(txtPocet.Text, System.Globalization.NumberStyles.Any, NumberFormatInfo.InvariantInfo);
                         }
                         else
                         {
