@@ -387,7 +387,7 @@ namespace TalteFen
 							{
                                 if (IsDouble(txtPocet.Text))
                                 {
-                                    pocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                                    pocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                                 }
                                 else
                                 {
@@ -485,7 +485,7 @@ namespace TalteFen
 			// still goes through SetKey.
 			if (c == (char)Keys.Enter)
 			{				
-				TextBox txtBox = (TextBox) sender;				
+				TextBox txtBox = sender as TextBox;				
 				if(txtBox == txtZbozi) 
 				{
 					e.Handled = true;
@@ -678,7 +678,7 @@ namespace TalteFen
                     }
                     else
                     {
-					    txtPocet.Text = m_fMaxPocet.ToString();
+					    txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
 					    txtPozice.Text = szLokace;
                     }
                     txtJednotka.Text = szJMN;
@@ -720,7 +720,7 @@ namespace TalteFen
                         else
                         {
                             txtPocet.ReadOnly = true;                            
-                            txtPocet.Text = frmVydejSarze.fPocetKusu.ToString();
+                            txtPocet.Text = frmVydejSarze.fPocetKusu.ToString(CultureInfo.InvariantCulture);
 
                             if (txtPozice.Text.Length == 0)
                             {
@@ -836,7 +836,7 @@ namespace TalteFen
                 {
                     if (IsDouble(txtPocet.Text))
                     {
-                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     else
                     {
@@ -888,7 +888,7 @@ namespace TalteFen
                 {
                     if (IsDouble(txtPocet.Text))
                     {
-                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     else
                     {
@@ -1020,7 +1020,7 @@ namespace TalteFen
                         txtPozice.Text = szLokace;
                         txtZbozi.Text = szZbozi;
                         txtNazev.Text = szNazev;
-						txtPocet.Text = m_fMaxPocet.ToString();
+						txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
 						txtJednotka.Text = szJMN;                        
 						
                         DialogResult = DialogResult.OK;                        
@@ -1070,7 +1070,7 @@ namespace TalteFen
                     txtPozice.Text = szLokace;
                     txtZbozi.Text = szZbozi;
                     txtNazev.Text = szNazev;
-                    txtPocet.Text = m_fMaxPocet.ToString();
+                    txtPocet.Text = m_fMaxPocet.ToString(CultureInfo.InvariantCulture);
 					txtJednotka.Text = szJMN;
 				}
                 txtObal.Focus();
@@ -1165,7 +1165,7 @@ namespace TalteFen
                 {
                     if (IsDouble(txtPocet.Text))
                     {
-                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                        fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     else
                     {
@@ -1202,7 +1202,7 @@ namespace TalteFen
         /// <summary>
         /// An empty string and a value like "1.2.3" both pass this check, so the Double.Parse that
         /// follows can still throw. Every caller catches that exception and shows the count
-        /// message. How '.' is interpreted depends on the current culture used in the parse.
+        /// message. The parse reads '.' as the decimal separator whatever the device culture is.
         /// </summary>
         internal static bool IsDouble(string numberString)
         {
@@ -1273,7 +1273,7 @@ namespace TalteFen
                     {
                         if (IsDouble(txtPocet.Text))
                         {
-                            fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
+                            fPocet = Double.Parse(txtPocet.Text, NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                         }
                         else
                         {
