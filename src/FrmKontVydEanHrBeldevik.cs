@@ -356,9 +356,9 @@ namespace TalteFen
                 }
 
                 this.txtZbozi.Text = szZbozi;
-                // Throws FormatException for input like "2.5" or "1.", because txtPocet_KeyPress
-                // lets '.' through. The catch below then reports it as a lost signal.
-                nPocetKusu = System.Convert.ToInt32(this.txtPocet.Text);
+                // Read as a double first, because txtPocet_KeyPress lets '.' through, then rounded
+                // to the whole count the service takes.
+                nPocetKusu = System.Convert.ToInt32(System.Convert.ToDouble(this.txtPocet.Text));
 
                 // Lookup call with the sixth argument 1. It passes reader id 0 and gets the reader
                 // id back by ref into m_nIDCteckaVydejKont, and the later calls on this form send
@@ -762,11 +762,11 @@ namespace TalteFen
         private void FrmKontVydEANHrBeldevik_KeyPress(object sender, KeyPressEventArgs e)
         {
             char pressedChar = e.KeyChar;
-            // Enter in the goods field sends the typed text down the same path as a scan. sender
-            // is cast to TextBox, so this handler expects to be raised by a text box.
+            // Enter in the goods field sends the typed text down the same path as a scan. When
+            // sender is not a text box, textBox is null and nothing is sent.
             if (pressedChar == (char)13)
             {
-                var textBox = (TextBox)sender;
+                var textBox = sender as TextBox;
                 if (textBox == this.txtZbozi)
                 {
                     e.Handled = true;
