@@ -304,6 +304,7 @@ namespace TalteFen
 
             catch (Exception ex)
             {
+                RegisterEventScanner();
                 MessageBox.Show(ex.Message);
                 MessageBoxButtons but = MessageBoxButtons.OK;
                 DialogResult dlg = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",

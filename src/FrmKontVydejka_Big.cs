@@ -320,6 +320,7 @@ namespace TalteFen
 			}
 			catch (Exception er)
 			{
+				this.RegisterEventScanner();
 				MessageBox.Show(er.Message);
 				MessageBoxButtons mesBoxButt = MessageBoxButtons.OK;
 				DialogResult mesRes = MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", mesBoxButt, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
