@@ -519,6 +519,8 @@ namespace TalteFen
             pMnozstvi = 0; pTypPilne = 0; pStav = 0;
             // This uses the same service call in mode 2 with an empty code and type 0, to cancel
             // the dispatch.
+            try
+            {
             this.eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(this.nIDUser, this.nIDBht, this.m_nIDTask, string.Empty, 0, "", 0, 0, 2, 
                 ref pErrorMes, ref pTypPilne, ref pBarKod, ref pCisDokumentu, ref pPozice, ref pAlfaCislo, ref pskladm, ref pPohyb, ref pMnozstvi, ref pStav, ref pErrorNum);
             if (pErrorNum != 0)
@@ -529,6 +531,14 @@ namespace TalteFen
                 this.txtPaleta.Focus();
             }
             
+            }
+            catch (System.Exception err)
+            {
+                System.Windows.Forms.MessageBox.Show(err.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
+                                MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+            }
+
             // The dialog closes with OK whether or not the call failed, so the clearing and focus
             // above are seen only until it closes.
             this.DialogResult = DialogResult.OK;
@@ -611,6 +621,8 @@ namespace TalteFen
                 // The typed code goes into m_szCodeScanner so that CallKompletVyskl passes it on
                 // as szBox_IN.
                 m_szCodeScanner = ((TextBox)sender).Text;
+                try
+                {
 
                 int pErrorNum; string pErrorMes; string pBarKod; string pCisDokumentu; string pPozice; string pAlfaCislo;
                 string pskladm; string pPohyb; double pMnozstvi; int pTypPilne; int pStav;
@@ -636,6 +648,13 @@ namespace TalteFen
                     this.txtPaleta.Focus();
 
                     CallKompletVyskl();
+                }
+                }
+                catch (System.Exception err)
+                {
+                    System.Windows.Forms.MessageBox.Show(err.Message);
+                    MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
+                                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
                 }
             }
         }
