@@ -450,6 +450,8 @@ namespace TalteFen
             int nIDZboziPol = 0;
 
             //spusteni webove sluzby
+            try
+            {
             eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht,
                                 m_nIDTask, String.Empty, 0, "", 0,
                                 (int)EANak.E_NEUVEDENO, (int)EANoperace.EANOP_KONEC,
@@ -458,6 +460,14 @@ namespace TalteFen
                                 ref szSaratoACista, ref szCisStred,
                                 ref szCisCenik, ref szPozice,
                                 ref szNazev, ref dbMnozstvi, ref nPocetBaleni, ref nErr);
+            }
+            catch (Exception)
+            {
+                System.Windows.Forms.MessageBox.Show("Není signál. "
+                    + "Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK,
+                    System.Windows.Forms.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (nErr != 0)
             {
@@ -582,6 +592,8 @@ namespace TalteFen
                 int nIDZboziPol = 0;
                 int nMJ = Convert.ToInt32(cbCisBaleni.SelectedValue);
 
+                try
+                {
                 eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht,
                                     m_nIDTask, m_szCodeScanner, nMJ, "", 0,
                                     (int)EANak.E_NEUVEDENO, (int)EANoperace.EANOP_PALETA_V,
@@ -590,6 +602,15 @@ namespace TalteFen
                                     ref szSaratoACista, ref szCisStred,
                                     ref szCisCenik, ref szPozice,
                                     ref szNazev, ref dbMnozstvi, ref nPocetBaleni, ref nErr);
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message);
+                    System.Windows.Forms.MessageBox.Show("Není signál. "
+                        + "Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK,
+                        System.Windows.Forms.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                    return;
+                }
 
                 // Pokud lze palatu vysklasdnit -> vyvolej form vyskladneni
                 if (nErr == 0)
