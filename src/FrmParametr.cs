@@ -473,7 +473,7 @@ namespace TalteFen
                 string szT = txtSerCislo.Text;
                 // Typed expiry must be exactly YYMMDD, e.g. "251231" gives 2025-12-31; only years
                 // 2000-2099 can be entered.
-                if (szT.Length != 6)
+                if (szT.Length != 6 || !Regex.IsMatch(szT, "^[0-9]{6}$"))
                 {
                     System.Windows.Forms.MessageBox.Show("Špatný fotmát datumu expirace. Zadejte znovu.");
                     txtSerCislo.Text = "";
@@ -483,8 +483,8 @@ namespace TalteFen
                 {
                     string szR = szT.Substring(0, 2);
                     szR = "20" + szR;
-                    // Convert.ToInt32 throws on non-digits, and this lies outside the try, so a
-                    // value like "25AB31" raises an exception here instead of the format message.
+                    // Convert.ToInt32 throws on non-digits; the check above already sends a
+                    // value like "25AB31" to the format message.
                     int nR = Convert.ToInt32(szR);
 
                     string szRR = szT.Substring(2, 2);

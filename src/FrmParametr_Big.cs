@@ -474,7 +474,7 @@ namespace TalteFen
 
                 // A typed expiry must be exactly six characters, YYMMDD. Example: "250615" is 15
                 // Jun 2025, and the text is stored as typed, not as a date.
-                if (sText.Length != 6)
+                if (sText.Length != 6 || !Regex.IsMatch(sText, "^[0-9]{6}$"))
                 {
                     MessageBox.Show("Špatný fotmát datumu expirace. Zadejte znovu.");
                     txtSerCislo.Text = "";
@@ -484,8 +484,8 @@ namespace TalteFen
                 {
                     string sYear = sText.Substring(0, 2);
                     sYear = "20" + sYear;
-                    // Non-digit input throws here, outside the try below, and the handler is left
-                    // with an unhandled exception.
+                    // Non-digit input never gets here; the check above sends it to the format
+                    // message.
                     int iYear = Convert.ToInt32(sYear);
                     string sMonth = sText.Substring(2, 2);
                     string sDay = sText.Substring(4, 2);
