@@ -650,7 +650,16 @@ namespace TalteFen
 				if (txtPocet.Text == "")
 					nPocet = 0;
 				else
-					nPocet = Convert.ToInt32(txtPocet.Text);
+				{
+					try
+					{
+						nPocet = Convert.ToInt32(txtPocet.Text);
+					}
+					catch (FormatException)
+					{
+						nPocet = 0;
+					}
+				}
 
 				if (nPocet == 0)
 				{
