@@ -274,11 +274,11 @@ namespace TalteFen
                 // Ulozeni vybraneho radku seznamu ///
 				int index = (int)ix;
 				HromadnyDokladID = (int)m_lstHrDoklad[index];
-                // SubItems[1] and SubItems[2] hold row columns 2 and 3, since column 0 sits in
-                // m_lstHrDoklad and column 1 is SubItems[0]. The type text must parse as an
-                // integer, or Convert.ToInt32 throws.
-                TypFromHD        = Convert.ToInt32(lstHrDoklad.Items[index].SubItems[2].Text);
-                CisloFromHD      = lstHrDoklad.Items[index].SubItems[1].Text;	
+                // Text (SubItems[0]) and SubItems[2] hold row columns 1 and 3, since column 0
+                // sits in m_lstHrDoklad. An empty type text counts as 0.
+                string szTyp     = lstHrDoklad.Items[index].SubItems[2].Text;
+                TypFromHD        = (szTyp.Length != 0) ? Convert.ToInt32(szTyp) : 0;
+                CisloFromHD      = lstHrDoklad.Items[index].Text;	
                 
                 break;
 			}

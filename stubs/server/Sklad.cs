@@ -67,7 +67,7 @@ namespace TalteFen.Server
         {
             var ds = Tabulka("HromadnyDokladID", "Cislo", "Stav", "Typ");
             foreach (Doklad d in Doklady.Where(d => d.Druh == szDruh && d.Stav != StavDokladu.Ukonceno))
-                ds.Tables[0].Rows.Add(d.Id, d.Cislo, d.Druh == DruhDokladu.Komplet ? d.Cislo : d.Stav, d.Vratka ? "1" : "0");
+                ds.Tables[0].Rows.Add(d.Id, d.Cislo, d.Stav, d.Vratka ? "1" : "0");
             return ds;
         }
 
