@@ -338,10 +338,11 @@ namespace TalteFen
             {
                 int nIndex = (int)obj;
                 this.HromadnyDokladID = (int)m_lstHrDoklad[nIndex];
-                // SubItems[2] is row column 3 and SubItems[1] is row column 2, following the
-                // mapping in ReadHrDoklad.
-                this.TypFromHD = Convert.ToInt32(this.lstHrDoklad.Items[nIndex].SubItems[2].Text);
-                this.CisloFromHD = this.lstHrDoklad.Items[nIndex].SubItems[1].Text;
+                // SubItems[2] is row column 3 and Text is row column 1, following the mapping in
+                // ReadHrDoklad.
+                string szTyp = this.lstHrDoklad.Items[nIndex].SubItems[2].Text;
+                this.TypFromHD = (szTyp.Length != 0) ? Convert.ToInt32(szTyp) : 0;
+                this.CisloFromHD = this.lstHrDoklad.Items[nIndex].Text;
                 break;
             }
             // The form closes only when the ID is nonzero. While it is still 0, or a row's ID is
