@@ -345,9 +345,17 @@ namespace TalteFen
                     double celkCena;
                     // Operation 3 removes the row whose id is passed last. The returned DataSet is
                     // the refreshed list.
-                    this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 3, string.Empty, IdCteckaVydejKont, idCteckaSN.ToString(),
+                    try
+                    {
+                        this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 3, string.Empty, IdCteckaVydejKont, idCteckaSN.ToString(),
                                                                             out popis, out ZC, out AC, out cenJed, out kategZC, out kod,
                                                                             out celkCena, out dekrZC, out pocet, out nBalic, out nChyba);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
+                        return;
+                    }
                     if (nChyba != 0)
                     {
                         MessageBox.Show(m_cisChyba.GetErrText(nChyba));
@@ -380,9 +388,17 @@ namespace TalteFen
             double celkCena;
             // Operation 4 removes every serial number for this reader and task at once, with no
             // confirmation prompt.
-            this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 4, string.Empty, IdCteckaVydejKont, string.Empty,
+            try
+            {
+                this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 4, string.Empty, IdCteckaVydejKont, string.Empty,
                                                                             out popis, out ZC, out AC, out cenJed, out kategZC, out kod,
                                                                             out celkCena, out dekrZC, out pocet, out nBalic, out nChyba);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             if (nChyba != 0)
             {

@@ -235,9 +235,17 @@ namespace TalteFen
                     double celkCena;
                     // Mode 3 with the row id as the last argument deletes that one row. The reply
                     // is the new list, which replaces the DataSet.
-                    this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 3, string.Empty, IdCteckaVydejKont, idCteckaSN.ToString(),
+                    try
+                    {
+                        this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 3, string.Empty, IdCteckaVydejKont, idCteckaSN.ToString(),
                                                                             out popis, out ZC, out AC, out cenJed, out kategZC, out kod,
                                                                             out celkCena, out dekrZC, out pocet, out nBalic, out nChyba);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
+                        return;
+                    }
                     if (nChyba != 0)
                     {
                         MessageBox.Show(m_cisChyba.GetErrText(nChyba));
@@ -266,9 +274,17 @@ namespace TalteFen
             double celkCena;
             // Mode 4 with no id deletes all rows, using the same parameters as the load call. No
             // confirmation is asked before the call.
-            this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 4, string.Empty, IdCteckaVydejKont, string.Empty,
+            try
+            {
+                this._dataSetSn = this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, string.Empty, 0, IsVyskladneniKomplet ? 48 : 8, 4, string.Empty, IdCteckaVydejKont, string.Empty,
                                                                             out popis, out ZC, out AC, out cenJed, out kategZC, out kod,
                                                                             out celkCena, out dekrZC, out pocet, out nBalic, out nChyba);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             if (nChyba != 0)
             {
