@@ -251,11 +251,11 @@ namespace TalteFen
                         this.Close();
                         return;
                 }
-                // Goods barcode is the starting mode, matching the designer's initial caption and
-                // label. The reader is enabled only after the services and the version check
-                // succeeded.
+                // Goods barcode is the starting mode, set up through its button handler so the
+                // list gets all of its columns. The reader is enabled only after the services and
+                // the version check succeeded.
                 txtEanZbozi.Focus();
-                m_lTypScanu = 1;
+                btnEAN_Click(this, EventArgs.Empty);
                 _scanner.EnableBar();
             }
             catch (Exception ex)
@@ -590,10 +590,10 @@ namespace TalteFen
             //ENTER
             if (c == 13)
             {
-                // Only Enter typed while the code box is the sender starts a lookup. Marking the
-                // key handled keeps the Enter from being processed further.
-                System.Windows.Forms.TextBox txt = (System.Windows.Forms.TextBox)sender;
-                if (txt == this.txtEanZbozi)
+                // Only Enter typed while the code box is the sender or has focus starts a lookup.
+                // Marking the key handled keeps the Enter from being processed further.
+                System.Windows.Forms.TextBox txt = sender as System.Windows.Forms.TextBox;
+                if (txt == this.txtEanZbozi || this.txtEanZbozi.Focused)
                 {
                     e.Handled = true;
                     SendKod(this.txtEanZbozi.Text);
