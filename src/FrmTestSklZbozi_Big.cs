@@ -302,8 +302,8 @@ namespace TalteFen
     }
 
     txtEanZbozi.Focus();
-    // Mode 1 (EAN) matches the columns built by the designer.
-    m_lTypScanu = 1;
+    // Mode 1 (EAN) is set up through its button handler so the list gets all of its columns.
+    btnEAN_Click(this, EventArgs.Empty);
 
     _scanner.EnableBar();
 
@@ -671,8 +671,8 @@ namespace TalteFen
    char KeyAscii = e.KeyChar;
    //External Key Enter
    if (KeyAscii == 13) {
-    TextBox txtBox = (TextBox)sender;
-    if (txtBox == this.txtEanZbozi)
+    TextBox txtBox = sender as TextBox;
+    if (txtBox == this.txtEanZbozi || this.txtEanZbozi.Focused)
     {
      e.Handled = true;
      this.SendKod(this.txtEanZbozi.Text);

@@ -23,6 +23,8 @@ namespace TalteFen.Tests
                 var radky = t.Radky("lstZbozi");
                 Assert.Equal(new[] { "Z1001", "Minerální voda 1,5 l", "Aqua s.r.o.", "120", "101", "A-01-01" }, radky[0]);
                 Assert.Equal("A-02-01", radky[1][5]);
+                var seznam = (ListView)t.Prvek("lstZbozi");
+                Assert.Equal(new[] { "Číslo zb.", "Název", "Firma", "Zůstatek", "Loto", "Pozice" }, t.Na(() => seznam.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray()));
 
                 t.Klikni("Pozice");
                 t.Skenuj("A-02-01");
