@@ -587,7 +587,7 @@ namespace TalteFen
           }
           else
           {
-            DialogResult = DialogResult.Cancel;
+            DialogResult = DialogResult.OK;
           }
         }
         else

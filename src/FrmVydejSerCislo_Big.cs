@@ -557,8 +557,8 @@ namespace TalteFen
                     }
                     else
                     {
-                        // In non-450 modes a successful scan closes with OK. A successful OK press
-                        // in the same mode closes with Cancel.
+                        // In non-450 modes a successful scan closes with OK, as does a successful
+                        // OK press in the same mode.
                         DialogResult = DialogResult.OK;
                     }
                 }
@@ -624,7 +624,7 @@ namespace TalteFen
                     }
                     else
                     {
-                        DialogResult = DialogResult.Cancel;
+                        DialogResult = DialogResult.OK;
                     }
                 }
                 else
