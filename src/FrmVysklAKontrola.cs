@@ -601,6 +601,8 @@ namespace TalteFen
 
 			// Same service call as a scan, but with 30 instead of 4 in that argument; here the
 			// returned data set fills the document list.
+			try
+			{
 			dsSeznamHD = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2 (this.nIDUser, this.nIDBht, this.m_nIDTask, 
 								"", 0,m_szCodeScanner
 								,0,30,1, ref szInfo, ref nIDUserCountAssing, 
@@ -614,6 +616,14 @@ namespace TalteFen
                 ClearForm();
                 txtDoklad.Focus();
             }
+
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+				return;
+			}
 
             // The list opens whenever a data set came back, whether or not nErr was nonzero above.
             if (dsSeznamHD != null)

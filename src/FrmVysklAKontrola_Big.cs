@@ -553,6 +553,8 @@ namespace TalteFen
             nIDTaskOut = 0;
 
 
+            try
+            {
             dsSeznamHD = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(
                     nIDUser
                     , nIDBht
@@ -582,6 +584,13 @@ namespace TalteFen
                 MessageBox.Show(m_cisChyba.GetErrText(nResult));
                 ClearForm();
                 txtDoklad.Focus();
+            }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
             }
 
             // The list opens whenever a dataset comes back, whatever nResult was.
