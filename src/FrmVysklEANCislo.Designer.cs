@@ -644,6 +644,7 @@ namespace TalteFen
       }
       catch (Exception ex)
       {
+        RegisterEventScanner();
         System.Windows.Forms.MessageBox.Show(ex.Message);
         messageBoxButtons = MessageBoxButtons.OK;
 		result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -685,6 +686,7 @@ namespace TalteFen
       }
       catch (Exception ex)
       {
+        RegisterEventScanner();
         System.Windows.Forms.MessageBox.Show(ex.Message);
         messageBoxButtons = MessageBoxButtons.OK;
         result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -728,6 +730,7 @@ namespace TalteFen
 		}
 		catch (Exception ex)
 		{
+		  RegisterEventScanner();
 		  System.Windows.Forms.MessageBox.Show(ex.Message);
 		  messageBoxButtons = MessageBoxButtons.OK;
 		  result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -771,6 +774,7 @@ namespace TalteFen
 		}
 		catch (Exception ex)
 		{
+		  RegisterEventScanner();
 		  System.Windows.Forms.MessageBox.Show(ex.Message);
 		  messageBoxButtons = MessageBoxButtons.OK;
 		  result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -811,6 +815,7 @@ namespace TalteFen
       }
       catch (Exception ex)
       {
+        RegisterEventScanner();
         System.Windows.Forms.MessageBox.Show(ex.Message);
         messageBoxButtons = MessageBoxButtons.OK;
         result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -854,6 +859,7 @@ namespace TalteFen
 		}
 		catch (Exception ex)
 		{
+		  RegisterEventScanner();
 		  System.Windows.Forms.MessageBox.Show(ex.Message);
 		  messageBoxButtons = MessageBoxButtons.OK;
 		  result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -899,6 +905,7 @@ namespace TalteFen
 	}
 	catch (Exception ex)
 	{
+	  RegisterEventScanner();
 	  System.Windows.Forms.MessageBox.Show(ex.Message);
 	  messageBoxButtons = MessageBoxButtons.OK;
 	  result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",
@@ -944,6 +951,7 @@ namespace TalteFen
       }
       catch (Exception ex)
       {
+        RegisterEventScanner();
         System.Windows.Forms.MessageBox.Show(ex.Message);
         messageBoxButtons = MessageBoxButtons.OK;
         result = MessageBox.Show("Není signál. Nelze zpracovat požadavek.",

@@ -578,7 +578,8 @@ namespace TalteFen
                 catch (Exception ex)
                 {
                     // An exception while opening or running the child is reported as a missing
-                    // signal, and the handler stays detached in that case.
+                    // signal, and the handler is attached again in that case.
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(ex.Message);
 
                     MessageBoxButtons messageButtons = MessageBoxButtons.OK;
@@ -633,6 +634,7 @@ namespace TalteFen
                 }
                 catch (Exception ex)
                 {
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(ex.Message);
 
                     MessageBoxButtons messageButtons = MessageBoxButtons.OK;
@@ -682,6 +684,7 @@ namespace TalteFen
                 }
                 catch (Exception ex)
                 {
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(ex.Message);
 
                     MessageBoxButtons messageButtons = MessageBoxButtons.OK;
@@ -733,6 +736,7 @@ namespace TalteFen
                 }
                 catch (Exception ex)
                 {
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(ex.Message);
 
                     MessageBoxButtons messageButtons = MessageBoxButtons.OK;
@@ -786,6 +790,7 @@ namespace TalteFen
                 }
                 catch (Exception ex)
                 {
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(ex.Message);
 
                     MessageBoxButtons messageButtons = MessageBoxButtons.OK;
