@@ -638,6 +638,12 @@ namespace TalteFen
                                 DialogResult = DialogResult.OK;
                             }                       
                     }                    
+                    else
+                    {
+                        _scanner.ErrorBeep();
+                        MessageBox.Show(cisChyba.GetErrText(nErr));
+                        ClearForm();
+                    }
                 }
                 else
                 {
@@ -858,6 +864,8 @@ namespace TalteFen
                             MessageBox.Show("Překročen maximální počet kusů!");
                             MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");                            
                             txtPocet.Focus();
+                            frmInfo.Close();
+                            return;
                         }
                         string sMojeZbozi;
                         // Operation 21 takes goods and pallet joined as "goods*pallet", for
@@ -997,6 +1005,8 @@ namespace TalteFen
                 }
                 catch (System.Exception ek)
                 {
+                    UnRegisterEventScanner();
+                    RegisterEventScanner();
                     MessageBox.Show(ek.Message);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
                     res = MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", buttons, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
