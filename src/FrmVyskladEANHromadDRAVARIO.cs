@@ -620,6 +620,13 @@ namespace TalteFen
                         }
 
                     }
+                    else
+                    {
+                        _scanner.ErrorBeep();
+                        MessageBox.Show(cisChyba.GetErrText(nRet));
+                        ClearForm();
+                        _CteckaVydejID = 0;
+                    }
                 }
                 else
                 {
@@ -985,6 +992,8 @@ namespace TalteFen
                                 MessageBox.Show("Překročen maximální počet kusů!");
                                 MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");
                                 txtPocet.Focus();
+                                frm.Close();
+                                return;
                             }
 
                             // The server gets goods and pallet joined by "*", e.g. goods "123" on
@@ -1133,6 +1142,8 @@ namespace TalteFen
                     System.Windows.Forms.MessageBoxButtons mesBtn = System.Windows.Forms.MessageBoxButtons.OK;
                     dr = System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
                             mesBtn, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                    UnRegisterEventScanner();
+                    RegisterEventScanner();
                 }
             }
             finally
@@ -1281,7 +1292,7 @@ namespace TalteFen
 
         /// <summary>
         /// Sub-mode 11 adds the label's quantity to the current item and returns the new running
-        /// count; a failed call returns 0.
+        /// count; a failed call returns the count on screen.
         /// </summary>
         private double savePocetADalsiPolozka(double fPocetKusu)
         {
@@ -1309,7 +1320,7 @@ namespace TalteFen
                 txtPocet.Focus();
             }
             
-            return fMnozstvi;
+            return (nRet != 0) ? Convert.ToDouble(txtPocet.Text) : fMnozstvi;
         }
 
         /// <summary>
