@@ -566,6 +566,13 @@ namespace TalteFen
                             this.DialogResult = System.Windows.Forms.DialogResult.OK;
                         }
                     }
+                    else
+                    {
+                        _scanner.ErrorBeep();
+                        System.Windows.Forms.MessageBox.Show(cisChyba.GetErrText(nChyba));
+                        ClearForm();
+                        _cteckaVydejId = 0;
+                    }
                 }
                 else
                 {
@@ -718,7 +725,18 @@ namespace TalteFen
                 "Uložit", buttons, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2) ==
                 System.Windows.Forms.DialogResult.Yes)
             {
-                eanKusWS.WebServicesEAN.BHT_Vyskl2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_nIDLoto, m_szDoklad, 0, 0, 3, ref szInfo, ref id, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szPoziceSrc, ref szJednotka, ref dAlfa, ref nCheckIdVydej, ref chyba);
+                try
+                {
+                    eanKusWS.WebServicesEAN.BHT_Vyskl2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_nIDLoto, m_szDoklad, 0, 0, 3, ref szInfo, ref id, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szPoziceSrc, ref szJednotka, ref dAlfa, ref nCheckIdVydej, ref chyba);
+                }
+                catch (Exception er)
+                {
+                    System.Windows.Forms.MessageBox.Show(er.Message);
+                    System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
+                      System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                    txtPocet.Focus();
+                    return;
+                }
 
                 if (chyba != 0)
                 {
@@ -857,6 +875,8 @@ namespace TalteFen
                             System.Windows.Forms.MessageBox.Show("Překročen maximální počet kusů!");
                             System.Windows.Forms.MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");
                             txtPocet.Focus();
+                            f.Close();
+                            return;
                         }
                         string kodLoto = txtZbozi.Text + "*" + txtPaleta.Text;
                         eanKusWS.WebServicesEAN.BHT_Vyskl2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_nIDLoto, kodLoto, dPocet, 21, f.nIDLotoReturn, ref szInfo, ref idLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szJednotka, ref szJednotka2, ref alfa, ref nCheckIdVydej, ref chyba);
@@ -973,6 +993,8 @@ namespace TalteFen
                 }
                 catch (Exception er)
                 {
+                    UnRegisterEventScanner();
+                    RegisterEventScanner();
                     System.Windows.Forms.MessageBox.Show(er.Message);
                     System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
                     ret = System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
@@ -1153,7 +1175,18 @@ namespace TalteFen
                             kodZbozi = kodZbozi + input.Substring(x, 1);
                     }
 
-                    _dsParametry = eanKusWS.WebServicesEAN.BHT_Vyskl2_EAN_V2(nIDUser, nIDBht, m_nIDTask, _cteckaVydejId, kodZbozi, 0, 1, 1, ref szInfo, ref idLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szJednotka, ref szJednotka2, ref dAlfa, ref nCheckIdVydej, ref chyba);
+                    try
+                    {
+                        _dsParametry = eanKusWS.WebServicesEAN.BHT_Vyskl2_EAN_V2(nIDUser, nIDBht, m_nIDTask, _cteckaVydejId, kodZbozi, 0, 1, 1, ref szInfo, ref idLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szJednotka, ref szJednotka2, ref dAlfa, ref nCheckIdVydej, ref chyba);
+                    }
+                    catch (Exception er)
+                    {
+                        System.Windows.Forms.MessageBox.Show(er.Message);
+                        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ",
+                          System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                        txtZbozi.Focus();
+                        return;
+                    }
                     if (chyba != 0)
                     {
                         _scanner.ErrorBeep();
