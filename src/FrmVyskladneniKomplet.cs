@@ -454,8 +454,8 @@ namespace TalteFen
                 1,
                 ref szMsg, ref m_nIDLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN_Zbozi, ref
                 szJedn, ref m_fMaxPocet, ref m_nIDCteckaVydej, ref nErr);
-                // Only codes 97, 105 and 50 are handled here. Any other non-zero code leaves the
-                // fields as they were and gives no message, and focus still moves to txtPaleta.
+                // Codes 97, 105 and 50 are handled specially. Any other non-zero code shows the
+                // message and clears the fields, and focus still moves to txtPaleta.
                 if (nErr != 0)
                 {
                     // Code 97 ends the form with OK after clearing it, so the caller sees the task
@@ -524,6 +524,12 @@ namespace TalteFen
                         // This flag is reset to false only by a successful read, so it stays set
                         // until one happens.
                         _ScanOnlyPalette = true;
+                    }
+                    else
+                    {
+                        _scanner.ErrorBeep();
+                        MessageBox.Show(cisChyba.GetErrText(nErr));
+                        ClearForm();
                     }
                 }
                 else
@@ -1040,6 +1046,8 @@ namespace TalteFen
                                 MessageBox.Show("Překročen maximální počet kusů!");
                                 MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");
                                 txtPocet.Focus();
+                                fi.Close();
+                                return;
                             }
                             //provest zapis
                             eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(
@@ -1231,6 +1239,8 @@ namespace TalteFen
             if (MessageBox.Show("Opravdu uložit data?", "Uložit",
                                 buttons, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
+              try
+              {
                 eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(
                 nIDUser,
                 nIDBht,
@@ -1270,6 +1280,14 @@ namespace TalteFen
                     txtJednotka.Text = szJedn;
                     DialogResult = DialogResult.OK;
                 }
+              }
+              catch (Exception ex)
+              {
+                MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBoxButtons okButtons = System.Windows.Forms.MessageBoxButtons.OK;
+                DialogResult result = System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", okButtons,
+                                          System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+              }
             }
             else txtZbozi.Focus();
         }
@@ -1444,6 +1462,8 @@ namespace TalteFen
             int nIDCteckaVydej = 0;
             double KolIngrLotaAktualni = 0;
             DataSet dsRes = null;
+            try
+            {
             dsRes = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(
                 nIDUser,
                 nIDBht,
@@ -1465,6 +1485,14 @@ namespace TalteFen
                 ref KolIngrLotaAktualni, 
                 ref nPocet, 
                 ref nErr);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                fi.Close();
+                return;
+            }
 
             if (nErr != 0)
             {
