@@ -593,8 +593,8 @@ namespace TalteFen
 						{
 							// Error 50 fills the screen the same way as success but sets
 							// _ScanOnlyPalette, so the next pallet confirmation goes through mode
-							// 26 instead of letting goods be scanned. Any other error code leaves
-							// the screen unchanged and shows no message.
+							// 26 instead of letting goods be scanned. Any other error code shows
+							// its message and clears the screen.
 							if (nError == 50)
 							{
 								this.lblInfo.Text = szInfo;
@@ -607,6 +607,12 @@ namespace TalteFen
 								this.txtJednotka.Text = sSgim;
 								_CteckaVydejID = nExpiration;
 								_ScanOnlyPalette = true; //viz. popis promennych
+							}
+							else
+							{
+								_scanner.ErrorBeep();
+								MessageBox.Show(this.cisChyba.GetErrText(nError));
+								ClearForm();
 							}
 						}
 					}
@@ -1040,6 +1046,8 @@ namespace TalteFen
                                 MessageBox.Show("Překročen maximální počet kusů!");
                                 MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");
                                 this.txtPocet.Focus();
+                                f.Close();
+                                return;
                             }
 
                             eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask, this.txtPaleta.Text, m_nIDLoto, this.txtZbozi.Text, fPocetKusu, 21, f.nIDLotoReturn, ref szInfo, ref nPocetDilku, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN, ref szMJ, ref fkolikrat, ref nexpiration, ref nError);
@@ -1171,7 +1179,16 @@ namespace TalteFen
                 // Save: mode 0 with 3 as the ninth argument, sending the current packaging and
                 // lot. OK is set only on success, so a failed save keeps the form open with focus
                 // on the quantity.
-                eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szBox_IN, m_nIDLoto, m_szDoklad, 0, 0, 3, ref szInfo, ref nPocetDilku, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN, ref szMJ, ref fkolikrat, ref nexpiration, ref nError);
+                try
+                {
+                    eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szBox_IN, m_nIDLoto, m_szDoklad, 0, 0, 3, ref szInfo, ref nPocetDilku, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN, ref szMJ, ref fkolikrat, ref nexpiration, ref nError);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                    return;
+                }
 
                 if (nError != 0)
                 {
@@ -1371,7 +1388,17 @@ namespace TalteFen
 
 			// Mode 23 lists other positions. A non-empty returned position is stored as the start
 			// position and sent in ReadVysklad; an empty one clears it.
-			ds = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", m_nIDLoto, this.txtZbozi.Text, 0, 23, 1, ref szInfo, ref nPocetDilku, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN, ref szMJ, ref fkolikrat, ref nexpiration, ref nError);
+			try
+			{
+				ds = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", m_nIDLoto, this.txtZbozi.Text, 0, 23, 1, ref szInfo, ref nPocetDilku, ref szPaleta, ref szPozice, ref szZbozi, ref szNazev, ref szEAN, ref szMJ, ref fkolikrat, ref nexpiration, ref nError);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+				f.Close();
+				return;
+			}
 
 
 			if(nError != 0)
