@@ -283,8 +283,9 @@ namespace TalteFen
 					txtZbozi.Text = szZbozi;
 					txtNazev.Text = szText;
 
-					string szPocetScan = szJednotka.Substring(szJednotka.LastIndexOf("|", 0), szJednotka.Length - szJednotka.LastIndexOf("|", 0));
-					string jednotky = szJednotka.Substring(0, szJednotka.Length - szJednotka.LastIndexOf("|", 0));
+					string szPocetScan = szJednotka.Substring(szJednotka.IndexOf("|", 0), szJednotka.Length - szJednotka.IndexOf("|", 0));
+					szPocetScan = szPocetScan.Replace("|", "");
+					string jednotky = szJednotka.Substring(0, szJednotka.Length - szJednotka.IndexOf("|", 0));
 
 					txtPocet.Text = szPocetScan;
 					txtPocetCelkem.Text = m_fMaxPocet.ToString();
@@ -292,6 +293,12 @@ namespace TalteFen
 					_CteckaVydejID = nIDPreno;
 
 					_ScanOnlyPalette = true;
+				}
+				else
+				{
+					_scanner.ErrorBeep();
+					MessageBox.Show(m_cisChyba.GetErrText(nIDChyba));
+					ClearForm();
 				}
 				txtPaleta.Focus();
 			}
@@ -625,7 +632,7 @@ namespace TalteFen
 				{
 					if (IsDouble(txtPocet.Text))
 					{
-						fvalue = Double.Parse(txtPocetCelkem.Text, NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat);
+						fvalue = Double.Parse(txtPocet.Text, NumberStyles.Any, CultureInfo.CurrentCulture.NumberFormat);
 					}
 					else
 					{
@@ -689,6 +696,8 @@ namespace TalteFen
 								MessageBox.Show("Překročen maximální počet kusů!");
 								MessageBox.Show("Změna lota nebude akceptována. Změnte počet kusů a opět vyberte loto ze seznamu!!", "Neakceptovaná změna");
 								txtPocet.Focus();
+								formInfo.Close();
+								return;
 							}
 
 							eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, txtPaleta.Text, m_nIDLoto, txtZbozi.Text, fvalue, 21, formInfo.nIDLotoReturn,
@@ -833,9 +842,18 @@ namespace TalteFen
 			// Button2 is the default, so an accidental Enter answers No and does not save.
 			if (MessageBox.Show("Opravdu uložit data?", "Uložit", button, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
+				try
+				{
 				eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, m_szBox_IN, m_nIDLoto, m_szDoklad, 0, 0, 3,
 					ref szInfo, ref nIDLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szText, ref szCislo, ref szJednotka, ref fMaxPocet,
 					ref nIDPreno, ref nIDChyba);
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message);
+					MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+					return;
+				}
 				if (nIDChyba != 0)
 				{
 					_scanner.ErrorBeep();
@@ -884,9 +902,19 @@ namespace TalteFen
 
 			DataSet dsCteckaVydej = null;
 
+			try
+			{
 			dsCteckaVydej = eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, "", m_nIDLoto, txtZbozi.Text, 0, 23, 1,
 				ref szInfo, ref nIDLoto, ref szPaleta, ref szPozice, ref szZbozi, ref szText, ref szCislo, ref szJednotka, ref fMaxPocet,
 				ref nIDPreno, ref nIDChyba);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+				formInfo.Close();
+				return;
+			}
 			if (nIDChyba != 0)
 			{
 				_scanner.ErrorBeep();
