@@ -133,10 +133,10 @@ namespace TalteFen
 
         public System.Globalization.CultureInfo CultureInfo
         {
-            get { return cb; }
-            set { cb = value; }
+            get { return m_cultureInfo; }
+            set { m_cultureInfo = value; }
         }
-        CultureInfo cb;
+        CultureInfo m_cultureInfo;
 
         private void InitializeComponent()
         {

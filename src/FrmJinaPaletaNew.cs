@@ -41,7 +41,7 @@ namespace TalteFen
         private ComboBox cbCisBaleni;
         private IScanner _scanner;
         private DataSet _dsBaleni;
-        private System.Globalization.CultureInfo r;
+        private System.Globalization.CultureInfo m_cultureInfo;
         public FrmJinaPaletaNew(IScanner scanner, EANKusWebService eanKusWebService)
         {
             _scanner = scanner;
@@ -122,7 +122,7 @@ namespace TalteFen
             get { return m_lTypCall; }
             set { m_lTypCall = value; }
         }
-        public global::System.Globalization.CultureInfo CultureInfo { get => r; set => r = value; }
+        public global::System.Globalization.CultureInfo CultureInfo { get => m_cultureInfo; set => m_cultureInfo = value; }
         #region Code Vygenerovaný programem Visual Studio(vizuální komponenty)
         /// <summary> Required method for Designer support - do not modify
         /// the contents of this method with the code editor. </summary>

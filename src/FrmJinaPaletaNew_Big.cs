@@ -308,11 +308,11 @@ namespace TalteFen
         {
             get
             {
-                return bb;
+                return m_cultureInfo;
             }
             set
             {
-                bb = value;
+                m_cultureInfo = value;
             }
         }
 
@@ -412,7 +412,7 @@ namespace TalteFen
 
         #region ucese
 
-        CultureInfo bb;
+        CultureInfo m_cultureInfo;
 
         #region Load
 

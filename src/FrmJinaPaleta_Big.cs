@@ -127,16 +127,16 @@ namespace TalteFen
             set { m_nIDLotot = value; }
         }
 
-        private System.Globalization.CultureInfo aw;
+        private System.Globalization.CultureInfo m_cultureInfo;
         public System.Globalization.CultureInfo CultureInfo
         {
             get
             {
-                return this.aw;
+                return this.m_cultureInfo;
             }
             set
             {
-                this.aw = value;
+                this.m_cultureInfo = value;
             }
         }
 

@@ -89,7 +89,7 @@ namespace TalteFen
   
 		public DataSet m_dsCisSkoda;
 
-        private System.Globalization.CultureInfo bi;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
         private System.Windows.Forms.TextBox txtPaleta;
         private System.Windows.Forms.Button butUkoncit;
@@ -1183,8 +1183,8 @@ namespace TalteFen
 
 		public CultureInfo CultureInfo
 		{
-			get => bi;
-            set => bi = value;
+			get => m_cultureInfo;
+            set => m_cultureInfo = value;
         }		
 		#endregion
 

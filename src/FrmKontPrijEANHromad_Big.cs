@@ -39,7 +39,7 @@ namespace TalteFen
         private CallWebServicesProject.EANKusWebService eanKusWS;
         private CallWebServicesProject.TerminalWebService terminalWS;
         private IScanner _scanner;
-        private CultureInfo bk;
+        private CultureInfo m_cultureInfo;
         private double m_nPocetScanKusu = 0;
         private DataSet dsBaleni = null;
         private bool _bZboziIsScan = false;
@@ -68,8 +68,8 @@ namespace TalteFen
         /// </summary>
         public CultureInfo CultureInfo
         {
-            get => bk;
-            set => bk = value;
+            get => m_cultureInfo;
+            set => m_cultureInfo = value;
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace TalteFen
     private TerminalWebService terminalWS;
     private System.Windows.Forms.ComboBox cbBaleni;
     private EANKusWebService eanKusWS;
-    private CultureInfo ca;
+    private CultureInfo m_cultureInfo;
     #endregion
 
     #region Konstruktory
@@ -517,7 +517,7 @@ namespace TalteFen
       get { return m_szDoklad; }
       set { m_szDoklad = value; }
     }
-    public CultureInfo CultureInfo { get => ca; set => ca = value; }
+    public CultureInfo CultureInfo { get => m_cultureInfo; set => m_cultureInfo = value; }
 
     #endregion
 

@@ -112,8 +112,8 @@ namespace TalteFen
             set { this.m_szDoklad = value; }
         }
 
-        private CultureInfo av;
-        public CultureInfo CultureInfo { get => av; set => av = value; } 
+        private CultureInfo m_cultureInfo;
+        public CultureInfo CultureInfo { get => m_cultureInfo; set => m_cultureInfo = value; } 
 
         #endregion
 

@@ -161,12 +161,12 @@ namespace TalteFen
         }
         #endregion
 
-        CultureInfo bn;
+        CultureInfo m_cultureInfo;
 
         public CultureInfo CultureInfo
         {
-            get { return bn; }
-            set { bn = value; }
+            get { return m_cultureInfo; }
+            set { m_cultureInfo = value; }
         }
 
         #region Udalosti

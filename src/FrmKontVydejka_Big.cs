@@ -32,7 +32,7 @@ namespace TalteFen
 		private CallWebServicesProject.EANKusWebService eanKusWS = new CallWebServicesProject.EANKusWebService();
 		private IScanner _scanner;
 		private DevTerminal.Library.ValidVersion m_ValidVersion;
-        private System.Globalization.CultureInfo bz;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
 
 		#region Constructor - Destructor
@@ -175,7 +175,7 @@ namespace TalteFen
 			get { return m_cisChyba; }
 		}
 
-        public System.Globalization.CultureInfo CultureInfo { get => bz; set => bz = value; }
+        public System.Globalization.CultureInfo CultureInfo { get => m_cultureInfo; set => m_cultureInfo = value; }
         #endregion
 		#endregion
 

@@ -305,11 +305,11 @@ namespace TalteFen
         }
         #endregion
 
-        CultureInfo bm;
+        CultureInfo m_cultureInfo;
         public CultureInfo CultureInfo
         {
-            get { return bm; }
-            set { bm = value; }
+            get { return m_cultureInfo; }
+            set { m_cultureInfo = value; }
         }
 
         #region Udalosti

@@ -143,11 +143,11 @@ namespace TalteFen
                 _IDLotoForVysklad = value;
             }
         }
-        private System.Globalization.CultureInfo az;
+        private System.Globalization.CultureInfo m_cultureInfo;
         public System.Globalization.CultureInfo CultureInfo
         {
-            set { az = value; }
-            get { return az; }
+            set { m_cultureInfo = value; }
+            get { return m_cultureInfo; }
         }
         private void RegisterEventScanner()
         {

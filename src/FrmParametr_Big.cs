@@ -42,7 +42,7 @@ namespace TalteFen
         private System.Windows.Forms.Button butOK;
         private System.Windows.Forms.Label lblEdit;
         private System.Windows.Forms.Button btnKonec;
-        private System.Globalization.CultureInfo bh;
+        private System.Globalization.CultureInfo m_cultureInfo;
         #endregion
 
         public FrmParametr_Big(IScanner scanner, EANKusWebService eanKusWebService, TerminalWebService terminalWebService)
@@ -315,8 +315,8 @@ namespace TalteFen
 
         public System.Globalization.CultureInfo CultureInfo
         {
-            get => bh;
-            set => bh = value;
+            get => m_cultureInfo;
+            set => m_cultureInfo = value;
         }
 
         private void FrmVydejSerCislo_Load(object sender, System.EventArgs e)

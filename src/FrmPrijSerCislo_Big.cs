@@ -56,7 +56,7 @@ namespace TalteFen
         private TerminalWebService terminalWS;
         private IScanner _scanner;
 
-        private System.Globalization.CultureInfo bd;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
 		#region Konstruktor + Dispose
 		public FrmPrijSerCislo_Big(IScanner scanner, EANKusWebService eanKusWebService, TerminalWebService terminalWebService)
@@ -352,8 +352,8 @@ namespace TalteFen
 
 		public System.Globalization.CultureInfo CultureInfo
 		{
-            get { return this.bd; }
-            set { this.bd = value; }
+            get { return this.m_cultureInfo; }
+            set { this.m_cultureInfo = value; }
         }
         #endregion
 

@@ -74,12 +74,12 @@ namespace TalteFen
             get { return pocetSn; }
             set { pocetSn = value; }
         }
-        private System.Globalization.CultureInfo cX;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
         public System.Globalization.CultureInfo CultureInfo
         {
-            get { return cX; }
-            set { cX = value; }
+            get { return m_cultureInfo; }
+            set { m_cultureInfo = value; }
         }
 
 

@@ -30,7 +30,7 @@ namespace TalteFen
 		private IScanner _scanner;
 
 		private DataSet _dsBaleni;
-		private System.Globalization.CultureInfo bc;
+		private System.Globalization.CultureInfo m_cultureInfo;
 
 		public string szSluzba
 		{
@@ -130,8 +130,8 @@ namespace TalteFen
 		}
 		public System.Globalization.CultureInfo CultureInfo
 		{
-			get { return bc; }
-			set { bc = value; }
+			get { return m_cultureInfo; }
+			set { m_cultureInfo = value; }
 		}
 
 		/// <summary>

@@ -539,11 +539,11 @@ namespace TalteFen
     /// <summary>
     /// nastavení kultury
     /// </summary>
-    private CultureInfo bf;
+    private CultureInfo m_cultureInfo;
     public CultureInfo CultureInfo
     {
-      get { return bf; }
-      set { bf = value; }
+      get { return m_cultureInfo; }
+      set { m_cultureInfo = value; }
     }
 
 	/// <summary>

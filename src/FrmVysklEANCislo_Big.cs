@@ -28,7 +28,7 @@ namespace TalteFen
 
         private CallWebServicesProject.TerminalWebService terminalWS = new CallWebServicesProject.TerminalWebService();
         private CallWebServicesProject.EANKusWebService eanKusWS = new CallWebServicesProject.EANKusWebService();
-        private System.Globalization.CultureInfo x;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
         /// <summary>
         /// Standardní konstruktor
@@ -188,8 +188,8 @@ namespace TalteFen
 
         public System.Globalization.CultureInfo CultureInfo
         {
-            get => x;
-            set => x = value;
+            get => m_cultureInfo;
+            set => m_cultureInfo = value;
         }
 
         /// <summary>

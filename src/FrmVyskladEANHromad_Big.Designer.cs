@@ -46,7 +46,7 @@ namespace TalteFen
         private CallWebServicesProject.TerminalWebService terminalWS;
         private CallWebServicesProject.EANKusWebService eanKusWS;
         private Scanner.InterfaceDevice.IScanner _scanner;
-        private System.Globalization.CultureInfo au;
+        private System.Globalization.CultureInfo m_cultureInfo;
 
         public FrmVyskladEANHromad_Big(Scanner.InterfaceDevice.IScanner scanner, CallWebServicesProject.EANKusWebService eanKusWebService, CallWebServicesProject.TerminalWebService terminalWebService)
         {
@@ -482,8 +482,8 @@ namespace TalteFen
 
         public System.Globalization.CultureInfo CultureInfo
         {
-            get { return au; }
-            set { au = value; }
+            get { return m_cultureInfo; }
+            set { m_cultureInfo = value; }
         }
 
         private void ClearForm()

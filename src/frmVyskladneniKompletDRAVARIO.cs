@@ -160,9 +160,9 @@ namespace TalteFen
 			set { m_szStartPozice = value; }
 		}
 
-		public CultureInfo CultureInfo { get => bg; set => bg = value; }
+		public CultureInfo CultureInfo { get => m_cultureInfo; set => m_cultureInfo = value; }
 
-		private CultureInfo bg;
+		private CultureInfo m_cultureInfo;
 
 		private void FrmVyskladneniKompletDRAVARIO_Load(object sender, EventArgs e)
 		{
