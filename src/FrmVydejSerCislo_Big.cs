@@ -703,22 +703,22 @@ namespace TalteFen
                         addMultiOrder = 0;
                         nMnIDKmen = 0;
                         nPotMnozstvi = 0;
-                        int szText = 0;
+                        int nPocet = 0;
 
                         // An empty quantity box counts as 0. Non-numeric text makes
                         // Convert.ToInt32 throw, which lands in the catch below and shows the
                         // connection-error dialog.
-                        if (txtPocet.Text == "") szText = 0;
-                        else szText = Convert.ToInt32(txtPocet.Text);
+                        if (txtPocet.Text == "") nPocet = 0;
+                        else nPocet = Convert.ToInt32(txtPocet.Text);
 
                         // The value sent is one more than what was typed. Example: "4" becomes 5,
                         // and it is 5 that is checked against the total and passed to operation 10
                         // or 50.
-                        szText++;
+                        nPocet++;
 
                         // Stops the interval before any service call if the count would exceed the
                         // total. The box is then refilled with m_fPocetKusu.
-                        if (szText > _fPocetSkutCelkem)
+                        if (nPocet > _fPocetSkutCelkem)
                         {
                             MessageBox.Show("Snažíte se vyskladnit více kusů!");
                             txtPocet.Text = "";
@@ -729,11 +729,11 @@ namespace TalteFen
                         if (!IsVyskladneniKomplet)
                         {
                             if (!m_bDontKnowIDKont)
-                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", szText, 10, 1, "", nIDCteckaVydejKont, txtSerCislo.Text,
+                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", nPocet, 10, 1, "", nIDCteckaVydejKont, txtSerCislo.Text,
                                     out szTypCist, out szVstupTest, out szVypisChyby, out szInfo, out szOdberatel, out addMultiOrder, out m_fPocetKusu, out szSkladpol,
                                     out nMnIDKmen, out nPotMnozstvi, out nStatRet);
                             else
-                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szKodZbozi, szText, 10, 1, "NAJDIID", nIDCteckaVydejKont, txtSerCislo.Text,
+                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szKodZbozi, nPocet, 10, 1, "NAJDIID", nIDCteckaVydejKont, txtSerCislo.Text,
                                     out szTypCist, out szVstupTest, out szVypisChyby, out szInfo, out szOdberatel, out addMultiOrder, out m_fPocetKusu, out szSkladpol,
                                     out nMnIDKmen, out nPotMnozstvi, out nStatRet);
                             if (nStatRet != 0)
@@ -751,11 +751,11 @@ namespace TalteFen
                         else
                         {
                             if (!m_bDontKnowIDKont)
-                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", szText, 50, 1, "", nIDCteckaVydejKont, txtSerCislo.Text,
+                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, "", nPocet, 50, 1, "", nIDCteckaVydejKont, txtSerCislo.Text,
                                     out szTypCist, out szVstupTest, out szVypisChyby, out szInfo, out szOdberatel, out addMultiOrder, out m_fPocetKusu, out szSkladpol,
                                     out nMnIDKmen, out nPotMnozstvi, out nStatRet);
                             else
-                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szKodZbozi, szText, 50, 1, "NAJDIID", nIDCteckaVydejKont, txtSerCislo.Text,
+                                eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(nIDUser, nIDBht, m_nIDTask, m_szKodZbozi, nPocet, 50, 1, "NAJDIID", nIDCteckaVydejKont, txtSerCislo.Text,
                                     out szTypCist, out szVstupTest, out szVypisChyby, out szInfo, out szOdberatel, out addMultiOrder, out m_fPocetKusu, out szSkladpol,
                                     out nMnIDKmen, out nPotMnozstvi, out nStatRet);
                             if (nStatRet != 0)

@@ -222,8 +222,8 @@ namespace TalteFen
                 {
                     if (chKeyChar == 13)
                     {
-                        System.Windows.Forms.TextBox button = (System.Windows.Forms.TextBox)sender;
-                        if (button == txtDoklad)
+                        System.Windows.Forms.TextBox txtBox = (System.Windows.Forms.TextBox)sender;
+                        if (txtBox == txtDoklad)
                         {
                             e.Handled = true;
                             txtDoklad.Focus();
@@ -408,8 +408,8 @@ namespace TalteFen
             {
                 if (e.KeyChar == 13)
                 {
-                    System.Windows.Forms.TextBox button = (System.Windows.Forms.TextBox)sender;
-                    if (button == txtDoklad)
+                    System.Windows.Forms.TextBox txtBox = (System.Windows.Forms.TextBox)sender;
+                    if (txtBox == txtDoklad)
                     {
                         e.Handled = true;
                         SendKod(txtDoklad.Text);
