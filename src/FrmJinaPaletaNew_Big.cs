@@ -558,7 +558,7 @@ namespace TalteFen
 
                         eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask,
                                                                    szBox_In, nIDLoto, szParams,
-                                                                   (double)lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
+                                                                   lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
                                                                    ref szDatum1,
                                                                    ref lIDZbo1, ref szTxt31, ref szMat1, ref szTxt11, ref szTxt51, ref szTxt21,
                                                                    ref szTxt41, ref fCena1, ref lMnoz1, ref iErrCode1);
@@ -639,7 +639,7 @@ namespace TalteFen
 
                 eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask,
                                                                szBox_In, nIDLoto, szParams,
-                                                               (double)lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
+                                                               lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
                                                                ref szDatum1,
                                                                ref lIDZbo1, ref szTxt31, ref szMat1, ref szTxt11, ref szTxt51, ref szTxt21,
                                                                ref szTxt41, ref fCena1, ref lMnoz1, ref iErrCode1);
@@ -745,7 +745,7 @@ namespace TalteFen
 
                 eanKusWS.WebServicesEAN.BHT_Vyskl3_EAN_V2(nIDUser, nIDBht, m_nIDTask,
                                                                szBox_In, nIDLoto, szParams,
-                                                               (double)lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
+                                                               lIDCisBaleni, (Int32)EnumTypVykouzleni.ZmenaPaletyNoveZmen, (Int32)EnumTypBHT.BHT_CASIO_30,
                                                                ref szDatum,
                                                                ref lIDZbo, ref szTxt3, ref szMat, ref szTxt1, ref szTxt5, ref szTxt2,
                                                                ref szTxt4, ref fCena, ref lMnoz, ref iErrCode);

@@ -385,14 +385,14 @@ namespace TalteFen
         {
           // The count already read comes from the service, so reopening the form resumes from the
           // stored state instead of from zero.
-          m_fScanPocetKusu = (double) Ret9;
+          m_fScanPocetKusu = Ret9;
           this.lblInfo.Text = Ret1;
 
           // Total that may still be read in this session: numbers already read plus what remains.
           // Example: fPocetKusu 10 and Ret9 3 give 3 + (10 - 3) = 10. The scan handler,
           // btnRucne_Click and btnInterval_Click stop reading once m_fScanPocetKusu reaches this
           // value.
-          _fPocetSkutCelkem = m_fScanPocetKusu + (m_fPocetKusu - (double)Ret9);
+          _fPocetSkutCelkem = m_fScanPocetKusu + (m_fPocetKusu - Ret9);
           // Unlike _fPocetSkutCelkem, this total does not subtract what was already read. With the
           // same numbers it is 3 + 10 = 13, and btnInterval_Click uses it to prefill the quantity.
           _fPocetSkutCelkemStatic = m_fScanPocetKusu + m_fPocetKusu;
@@ -696,11 +696,11 @@ namespace TalteFen
               {
                 if(m_bDontKnowIDKont == false)
                 {
-                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,string.Empty, (double) Pocet, 10, 1, "",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
+                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,string.Empty, Pocet, 10, 1, "",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
                 }
                 else
                 {
-                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,m_szKodZbozi, (double) Pocet, 10, 1, "NAJDIID",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
+                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,m_szKodZbozi, Pocet, 10, 1, "NAJDIID",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
                 }
 
                 if(Vysledek != 0)
@@ -719,11 +719,11 @@ namespace TalteFen
               {
                 if(m_bDontKnowIDKont == false)
                 {
-                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,string.Empty, (double) Pocet, 50, 1, "",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
+                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,string.Empty, Pocet, 50, 1, "",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
                 }
                 else
                 {
-                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,m_szKodZbozi, (double) Pocet, 50, 1, "NAJDIID",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
+                  this.eanKusWS.WebServicesEAN.BHT_Kont_Vyd2_EAN_V2(this.nIDUser, this.nIDBht, m_nIDTask,m_szKodZbozi, Pocet, 50, 1, "NAJDIID",this._IdCteckaVydejKont,txtSerCislo.Text, out Ret1,out Ret3,out Ret4,out Ret5,out Ret6,out Ret7,out m_fPocetKusu,out Ret2,out Ret8,out Ret9,out Vysledek);
                 }
 
                 if(Vysledek != 0)

@@ -523,7 +523,7 @@ namespace TalteFen
             {
                 txtPocet.ReadOnly = true;
                 m_bIsReadingBox = false;
-                nChyba = (Int32)999;
+                nChyba = 999;
                 szInfo = "";
                 szPaleta = "";
                 szPozice = "";
@@ -617,7 +617,7 @@ namespace TalteFen
 
         private void SendKod(string kod)
         {
-            Int32 chyba = (Int32)999;
+            Int32 chyba = 999;
             string szInfo = "";
             string szPaleta = "";
             string szPozice = "";
@@ -706,7 +706,7 @@ namespace TalteFen
 
         private void butUlozit_Click(object sender, System.EventArgs e)
         {
-            Int32 chyba = (Int32)999;
+            Int32 chyba = 999;
             string szInfo = "";
             string szPaleta = "";
             string szPozice = "";
@@ -766,7 +766,7 @@ namespace TalteFen
         {
             try
             {
-                Int32 nChyba = (Int32)999;
+                Int32 nChyba = 999;
                 string szInfo = "";
                 string szPaleta = "";
                 string szPozice = "";
@@ -836,7 +836,7 @@ namespace TalteFen
 
             FormInfo_Big f = new FormInfo_Big(34);
 
-            Int32 chyba = (Int32)999;
+            Int32 chyba = 999;
             string szInfo = "";
             string szPaleta = "";
             string szPozice = "";
@@ -926,7 +926,7 @@ namespace TalteFen
         {
             FormInfo_Big f = new FormInfo_Big(nTyp);
 
-            Int32 chyba = (Int32)999;
+            Int32 chyba = 999;
             string szInfo = "";
             string szPaleta = "";
             string szPozice = "";
@@ -1011,7 +1011,7 @@ namespace TalteFen
         {
             try
             {
-                Int32 chyba = (Int32)999;
+                Int32 chyba = 999;
                 string szInfo = "";
                 string szPaleta = "";
                 string szPozice = "";
@@ -1078,7 +1078,7 @@ namespace TalteFen
             {
                 FormInfo_Big f = new FormInfo_Big(36);
 
-                Int32 chyba = (Int32)999;
+                Int32 chyba = 999;
                 string szInfo = "";
                 string szPaleta = "";
                 string szPozice = "";
@@ -1155,7 +1155,7 @@ namespace TalteFen
                 }
                 else
                 {
-                    Int32 chyba = (Int32)999;
+                    Int32 chyba = 999;
                     string szInfo = "";
                     string szPaleta = "";
                     string szPozice = "";
