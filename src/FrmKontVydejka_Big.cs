@@ -250,16 +250,16 @@ namespace TalteFen
 				string szSklad = "";
 				string szMisto_Send = "";
 				string szMisto_EAN = "";
-				int nKontrolaPriradil = 0;
 				int nIDTaskOut = 0;
+				int nIDDoklad = 0;
 				int nIDPolozkuKontSklad = 0;
 
 				
-				// The nKontrolaPriradil value returned here, not nIDTaskOut, is what becomes the
-				// task id of the per-item check form opened on success.
+				// The nIDTaskOut value returned here, not nIDDoklad, is what becomes the task id of
+				// the per-item check form opened on success.
 				eanKusWS.WebServicesEAN.BHT_Kont_Vyd3_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 4, 1, "", 0, "",
-					ref szNazev_Kontaktu_Prod, ref szNazev, ref szPrijemce, ref szSklad, ref szMisto_EAN, ref nKontrolaPriradil,
-					ref nIDPolozkuKontSklad, ref szMisto_Send, ref this.m_lIDVydejka, ref nIDTaskOut, ref lResult);
+					ref szNazev_Kontaktu_Prod, ref szNazev, ref szPrijemce, ref szSklad, ref szMisto_EAN, ref nIDTaskOut,
+					ref nIDPolozkuKontSklad, ref szMisto_Send, ref this.m_lIDVydejka, ref nIDDoklad, ref lResult);
 				// Any non-zero result is treated as a rejection of the slip: its error text is
 				// shown and the field is cleared, so the next scan starts from empty.
 				if (lResult != 0)
@@ -272,7 +272,7 @@ namespace TalteFen
 				{
 					this.tbxVydejka.Text = m_szCarKod;
 					this.tbxVydejka.Focus();
-					this.CallVyskladneni(nKontrolaPriradil);
+					this.CallVyskladneni(nIDTaskOut);
 				}
 			}
 			catch (Exception er)
