@@ -300,6 +300,8 @@ namespace TalteFen
             // Reports the corrected count for the scanned code against this task, pallet and
             // document number. The three mode constants select scan, reference check and
             // copy-to-text behaviour.
+            try
+            {
             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(
                  m_nIDUser
                 ,m_nIDBht
@@ -330,6 +332,13 @@ namespace TalteFen
                 ,ref nIDOldReceiverOrderLine
                 ,ref nIDTaskLine
                 ,ref nResult);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (nResult != 0)
             {
@@ -444,6 +453,8 @@ namespace TalteFen
             szReceiverOrder = "";
 
 
+            try
+            {
             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(
                 m_nIDUser
                 , m_nIDBht
@@ -474,6 +485,13 @@ namespace TalteFen
                 , ref nIDOldReceiverOrderLine
                 , ref nIDTaskLine
                 , ref nResult);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (nResult != 0)
             {

@@ -286,11 +286,20 @@ namespace TalteFen
             Int32 lErrCode = 999;
             // A non-zero error code from the server shows its error text and keeps the dialog
             // open, so it closes with OK only when the server accepts the count.
+            try
+            {
             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, this.m_szCarKod, this.fPocet, 0,
                                                            "", this.m_szPaleta, "", this.m_szCislo, 0, 8, (Int32)EnumTypBHT.BHT_CASIO_30, 0, "",
                                                            0,
                                                            ref szErrText, ref szDatum, ref szTxt1, ref szTxt2, ref lIDZbo, ref szTxt3,
                                                            ref fCena, ref szMat, ref fMnoz, ref lPocet, ref lSarze, ref lCislo, ref lErrCode);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (lErrCode != 0)
             {
@@ -400,11 +409,20 @@ namespace TalteFen
             Int32 lCislo = 0;
             Int32 lSarze = 0;
             Int32 lErrCode = 999;
+            try
+            {
             eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN_V2(m_nIDUser, m_nIDBht, m_nIDTask, this.m_szCarKod, this.fPocet, 0,
                                                            "", this.m_szPaleta, "", this.m_szCislo, 0, 8, (Int32)EnumTypBHT.BHT_CASIO_30, 0, "",
                                                            0,
                                                            ref szErrText, ref szDatum, ref szTxt1, ref szTxt2, ref lIDZbo, ref szTxt3,
                                                            ref fCena, ref szMat, ref fMnoz, ref lPocet, ref lSarze, ref lCislo, ref lErrCode);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                return;
+            }
 
             if (lErrCode != 0)
             {

@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using CallWebServicesProject;
 using Xunit;
 
 namespace TalteFen.Tests
@@ -34,6 +36,15 @@ namespace TalteFen.Tests
                 t.Klikni("OK");
                 Assert.Equal("Neznámý kód.", t.Odpovez());
                 t.CekejNa<FormJiny>();
+                // a lost connection is shown and the dialog stays (the address where no server listens)
+                EANKus ws = t.Na(() => ((EANKusWebService)typeof(FormJiny).GetField("eanKusWS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(t.Horni)).WebServicesEAN);
+                string szUrl = ws.Url;
+                ws.Url = szUrl.Replace(Obsluha.Nastaveni["IPAdresa"], Obsluha.Nastaveni["IPAdresaBezSpojeni"]);
+                t.Klikni("OK");
+                t.Odpovez();
+                Assert.Equal("Není signál. Nelze zpracovat požadavek.", t.Odpovez());
+                t.CekejNa<FormJiny>();
+                ws.Url = szUrl;
                 // a device culture with a decimal comma still reads the count with a dot (what the
                 // test thread posts runs in its culture)
                 CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
