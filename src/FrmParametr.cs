@@ -561,9 +561,8 @@ namespace TalteFen
                     int nUDILen = 0;
                     int nPOZNAM_ID = 0;
 
-                    // Operation 14 removes the number; nIDSklad is still 0 when it is passed as
-                    // text, which differs from the mode value sent in the store call.
-                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, nIDSklad.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, out szEstr, out szserial, out szSoucast, out szSerCislo, out nIDSklad, out szMistoX, out nMnozstvi, out szUDI, out nIDSklMisto, out nUDILen, out nPOZNAM_ID, out nET);
+                    // Operation 14 removes the number; it sends the mode value as the store call.
+                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, m_nSarze.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, out szEstr, out szserial, out szSoucast, out szSerCislo, out nIDSklad, out szMistoX, out nMnozstvi, out szUDI, out nIDSklMisto, out nUDILen, out nPOZNAM_ID, out nET);
                     if (nET != 0)
                     {
                         _scanner.ErrorBeep();

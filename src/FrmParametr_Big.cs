@@ -558,7 +558,7 @@ namespace TalteFen
                     // The undo sends the text still in the box, so it applies only while the last
                     // scanned or typed number is shown. A successful OK in mode 400 clears the
                     // box, which disables the undo for that number.
-                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, return5.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, out string info, out return_, out return2, out return3, out return5, out return4, out return6, out return10, out return7, out return9, out return8, out iRetValue);
+                    eanKusWS.WebServicesEAN.BHT_Kont_Prij2_EAN(nIDUser, nIDBht, m_nIDTask, m_szCarKod, 0, 1, txtSerCislo.Text, m_szPaleta, nSarze.ToString(), m_szCislo, 0, 14, 1, 0, "", 0, out string info, out return_, out return2, out return3, out return5, out return4, out return6, out return10, out return7, out return9, out return8, out iRetValue);
                     if (iRetValue != 0)
                     {
                         this._scanner.ErrorBeep();
